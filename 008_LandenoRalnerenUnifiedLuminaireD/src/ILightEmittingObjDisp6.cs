@@ -1,0 +1,182 @@
+namespace Landeno.Ralneren.UnifiedLuminaireData
+{
+    using ComTypes = System.Runtime.InteropServices.ComTypes;
+
+    /// <summary>
+    /// This repeats every member of ILightEmittingObjDisp5 and its bases, hiding each inherited
+    /// declaration. StandbyPower and ChargingPower are the only additions.
+    /// </summary>
+    public interface ILightEmittingObjDisp6 : ILightEmittingObjDisp5, ILightEmittingObjDisp4, ILightEmittingObjDisp3, ILightEmittingObjDisp2, ILightEmittingObjDisp
+    {
+        string Name { get; set; }
+        double DimValue { get; set; }
+        object Position { get; set; }
+        object Rotation { get; set; }
+        object Size { get; set; }
+        int Shape2D { get; set; }
+        object PhotometricObj { get; set; }
+        double TiltMin
+        {
+            get;
+            set;
+        }
+        double TiltMax
+        {
+            get;
+            set;
+        }
+        double TiltDist
+        {
+            get;
+            set;
+        }
+        double RotMin
+        {
+            get;
+            set;
+        }
+        double RotMax
+        {
+            get;
+            set;
+        }
+        double RotDist
+        {
+            get;
+            set;
+        }
+        double LVKRotation
+        {
+            get;
+            set;
+        }
+        int LumDistType
+        {
+            get;
+            set;
+        }
+        int NrLampData
+        {
+            get;
+        }
+        object get_LampData(int index);
+        IReadOnlyIndexProperty<int, object> LampData { get; }
+        void AddLampData(object pNewVal);
+        void LoadFile(string bstrFilename);
+        void RemoveLampData(int index);
+        double get_Luminance(double dFlux, double dC, double dG);
+        IReadOnlyIndexProperty<double, double, double, double> Luminance { get; }
+        double get_PositionIndex(double H, double T, double R);
+        IReadOnlyIndexProperty<double, double, double, double> PositionIndex { get; }
+        int MissingValues
+        {
+            get;
+            set;
+        }
+        object DataItem
+        {
+            get;
+        }
+        int index
+        {
+            get;
+            set;
+        }
+        object ExportXML(object pXMLDoc, object pNodeParent);
+
+        void ImportXML(object pNode);
+
+        void SaveXMLFile(string bstrFilename);
+
+        void LoadXMLFile(string bstrFilename);
+
+        double HeightC0
+        {
+            get;
+            set;
+        }
+        double HeightC90
+        {
+            get;
+            set;
+        }
+        double HeightC180
+        {
+            get;
+            set;
+        }
+        double HeightC270
+        {
+            get;
+            set;
+        }
+        int IsEmergency
+        {
+            get;
+            set;
+        }
+
+        void SaveFile(string bstrFilename, int format);
+
+        byte[] SaveAsSafearray(int format);
+
+        void LoadFromSafearray(ref object pVar);
+
+        void LoadFromSafearray(object pVar);
+
+        byte[] GetLVKPictureAsSafearray(int format, int Size);
+
+        string get_DisplayName(short langid);
+
+        void set_DisplayName(short langid, string pVal);
+
+        IIndexProperty<short, string> DisplayName { get; }
+
+        void set_LuminaireMaintenanceIntervals(ref object value);
+
+        void set_LuminaireMaintenanceIntervals(object value);
+
+        object get_LuminaireMaintenanceIntervals();
+
+        int NrLuminaireMaintenanceIntervals { get; }
+
+        /// <summary>
+        /// Factors are read and written per environmentCondition. The count beside them is
+        /// read-only, so it changes only as a result of these setters or loads.
+        /// </summary>
+        object get_LuminaireMaintenanceFactors(int environmentCondition);
+        void set_LuminaireMaintenanceFactors(int environmentCondition, ref object pValues);
+        void set_LuminaireMaintenanceFactors(int environmentCondition, object pValues);
+
+        int NrLuminaireMaintenanceFactors { get; }
+
+        double get_LuminaireMaintenanceFactor(int environmentCondition, double maintenanceInterval);
+        /// <summary>
+        /// Generic arguments follow get_LuminaireMaintenanceFactor in order: int condition, double
+        /// interval, then the double result.
+        /// </summary>
+        IReadOnlyIndexProperty<int, double, double> LuminaireMaintenanceFactor { get; }
+
+        int MaintenanceLuminaireType { get; set; }
+
+        double ParasiticPower { get; set; }
+
+        object get_LampSelectionData();
+        void set_LampSelectionData(ref object value);
+        void set_LampSelectionData(object value);
+        int NrLampSelectionData { get; }
+
+        int LampCanOverridePhotometry { get; set; }
+
+        int LampUpdateFlags { get; set; }
+
+        /// <summary>
+        /// These first appear here, typed double like ParasiticPower. Code written against
+        /// ILightEmittingObjDisp5 cannot see them.
+        /// </summary>
+        double StandbyPower { get; set; }
+
+        double ChargingPower { get; set; }
+
+    }
+}

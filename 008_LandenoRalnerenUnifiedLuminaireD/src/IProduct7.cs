@@ -1,0 +1,139 @@
+using System;
+using Landeno.Ralneren.UnifiedLuminaireData;
+
+namespace Landeno.Ralneren.UnifiedLuminaireData
+{
+	/// <summary>
+	/// Repeats every IProduct6 member, hiding the inherited ones. GlobalId is the only addition.
+	/// </summary>
+	public interface IProduct7 : Landeno.Ralneren.UnifiedLuminaireData.IProduct6
+	{
+		string Manufacturer {get;set;}
+		string get_OrderNo(short langid);
+		void set_OrderNo(short langid, string pVal);
+		IIndexProperty<short, string> OrderNo {get;}
+		int Type {get;set;}
+		string get_Assortment(short langid);
+		void set_Assortment(short langid, string pVal);
+		IIndexProperty<short, string> Assortment {get;}
+		string get_Family(short langid);
+		void set_Family(short langid, string pVal);
+		IIndexProperty<short, string> Family {get;}
+		int ArticleID {get;set;}
+		string get_Description(short langid);
+		void set_Description(short langid, string pVal);
+		IIndexProperty<short, string> Description {get;}
+		int TimeStamp {get;set;}
+		int MountingType {get;set;}
+		int ReferencePlane {get;set;}
+		double get_DefaultDistance(int lMountingType);
+		void set_DefaultDistance(int lMountingType, double pVal);
+		IIndexProperty<int, double> DefaultDistance {get;}
+		Landeno.Ralneren.UnifiedLuminaireData.IDataItem get_DataItem(int index);
+		IReadOnlyIndexProperty<int, Landeno.Ralneren.UnifiedLuminaireData.IDataItem> DataItem {get;}
+		int NrDataItems {get;}
+		void AddDataItem(Landeno.Ralneren.UnifiedLuminaireData.IDataItem pNewItem);
+		void RemoveDataItem(int index);
+		Landeno.Ralneren.UnifiedLuminaireData.IUserDataItem get_UserDataItem(int index);
+		IReadOnlyIndexProperty<int, Landeno.Ralneren.UnifiedLuminaireData.IUserDataItem> UserDataItem {get;}
+		int NrUserDataItems {get;}
+		void AddUserDataItem(Landeno.Ralneren.UnifiedLuminaireData.IUserDataItem pNewItem);
+		void RemoveUserDataItem(int index);
+		byte[] get_PictureFromSize(int ulSize);
+		IReadOnlyIndexProperty<int, byte[]> PictureFromSize {get;}
+		byte[] get_Picture(int index);
+		IReadOnlyIndexProperty<int, byte[]> Picture {get;}
+		string get_PictureURL(int index);
+		IReadOnlyIndexProperty<int, string> PictureURL {get;}
+		int get_PictureSize(int index);
+		IReadOnlyIndexProperty<int, int> PictureSize {get;}
+		int NrPictures {get;}
+		void AddPicture(string bstrURL, int bLoadImmediate);
+		void RemovePicture(int index);
+		void SavePicture(int index, string bstrFilename);
+		int Language {get;set;}
+		int Country {get;set;}
+		string get_ArticleNo(short langid);
+		void set_ArticleNo(short langid, string pVal);
+		IIndexProperty<short, string> ArticleNo {get;}
+		string get_ArticleName(short langid);
+		void set_ArticleName(short langid, string pVal);
+		IIndexProperty<short, string> ArticleName {get;}
+		void LoadFile(string bstrFilename);
+		/// <summary>
+		/// Copy accepts any object, so the source type is not checked at compile time.
+		/// </summary>
+		void Copy(object pOther);
+		string FormatIDString(short langid);
+		string get_ExtraRef(short langid);
+		void set_ExtraRef(short langid, string pVal);
+		IIndexProperty<short, string> ExtraRef {get;}
+		object ExportXML(object pXMLDoc, object pNodeParent);
+		void ImportXML(object pNode);
+		int SavePictures {get;set;}
+		void SaveXMLFile(string bstrFilename);
+		void LoadXMLFile(string bstrFilename);
+		object SaveSafeArray();
+		void LoadXSLPackage(string bstrFilename);
+		void SaveXSLPackage(string bstrFilename);
+		int HasXSLPackage();
+		byte[] get_UserPicture(int index);
+		IReadOnlyIndexProperty<int, byte[]> UserPicture {get;}
+		int NrUserPictures {get;}
+		void AddUserPicture(string bstrURL);
+		void RemoveUserPicture(int index);
+		/// <summary>
+		/// UniqueID has only a getter. Unlike GlobalId, callers cannot assign it.
+		/// </summary>
+		string UniqueID {get;}
+		string get_AdvertisementText(short langid);
+		void set_AdvertisementText(short langid, string pVal);
+		IIndexProperty<short, string> AdvertisementText {get;}
+		double GrossPrice {get;set;}
+		string Currency {get;set;}
+		double get_DefaultMountingHeight(int lMountingType);
+		void set_DefaultMountingHeight(int lMountingType, double pVal);
+		IIndexProperty<int, double> DefaultMountingHeight {get;}
+		string get_UserPictureURL(int index);
+		IReadOnlyIndexProperty<int, string> UserPictureURL {get;}
+		int get_UserPictureSize(int index);
+		IReadOnlyIndexProperty<int, int> UserPictureSize {get;}
+		void AddUserPictureIndexed(int index, string bstrURL);
+		/// <summary>
+		/// User properties are keyed by name plus language, so the same name can hold separate
+		/// values per language.
+		/// </summary>
+		void AddUserProperty(string bstrName, short langid, string bstrDisplayName, string bstrValue);
+		void RemoveUserProperty(string bstrName, short langid);
+		void GetUserProperty(string bstrName, short langid, out string pDisplayName, out string pValue);
+		object AvailableLanguages {get;}
+		int ULDVersion {get;}
+		void LoadModel3D(string bstrFilename);
+		void SaveModel3D(string bstrFilename);
+		/// <summary>
+		/// Presence checks return int rather than bool.
+		/// </summary>
+		int HasModel3D();
+		object GetPictureFromSizeAsSafearray(PictureFormat format, int ulSize);
+		object GetPictureAsSafearray(PictureFormat format, int index);
+		object GetUserPictureAsSafearray(PictureFormat format, int index);
+		/// <summary>
+		/// A call written without ref picks the by-value overload of each safearray loader.
+		/// </summary>
+		void LoadFromSafearray(ref object pVar);
+		void LoadFromSafearray(object pVar);
+		void LoadModel3DFromSafearray(ref object pVar);
+		void LoadModel3DFromSafearray(object pVar);
+		void AddPictureFromSafearray(ref object pVar);
+		void AddPictureFromSafearray(object pVar);
+		void AddUserPictureFromSafearray(ref object pVar);
+		void AddUserPictureFromSafearray(object pVar);
+		Landeno.Ralneren.UnifiedLuminaireData.FilterController FilterController {get;set;}
+		int UseAdvancedJointMode {get;}
+		void SetAdvancedJointMode();
+		/// <summary>
+		/// A settable identifier, unlike the get-only UniqueID.
+		/// </summary>
+		string GlobalId {get;set;}
+	}
+}

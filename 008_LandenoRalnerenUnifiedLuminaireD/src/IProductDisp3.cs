@@ -1,0 +1,122 @@
+using System;
+using Landeno.Ralneren.UnifiedLuminaireData;
+
+namespace Landeno.Ralneren.UnifiedLuminaireData
+{
+	/// <summary>
+	/// IProductDisp is already a base of IProductDisp2, so naming it again adds no members. All
+	/// IProductDisp2 members are repeated and hidden here.
+	/// </summary>
+	public interface IProductDisp3 : Landeno.Ralneren.UnifiedLuminaireData.IProductDisp2, Landeno.Ralneren.UnifiedLuminaireData.IProductDisp
+	{
+		string Manufacturer {get;set;}
+		string get_OrderNo(short langid);
+		void set_OrderNo(short langid, string pVal);
+		IIndexProperty<short, string> OrderNo {get;}
+		int Type {get;set;}
+		string get_Assortment(short langid);
+		void set_Assortment(short langid, string pVal);
+		IIndexProperty<short, string> Assortment {get;}
+		string get_Family(short langid);
+		void set_Family(short langid, string pVal);
+		IIndexProperty<short, string> Family {get;}
+		int ArticleID {get;set;}
+		string get_Description(short langid);
+		void set_Description(short langid, string pVal);
+		IIndexProperty<short, string> Description {get;}
+		int TimeStamp {get;set;}
+		int MountingType {get;set;}
+		int ReferencePlane {get;set;}
+		double get_DefaultDistance(int lMountingType);
+		void set_DefaultDistance(int lMountingType, double pVal);
+		IIndexProperty<int, double> DefaultDistance {get;}
+		/// <summary>
+		/// Items remain typed as object, unlike the typed items on IProduct5.
+		/// </summary>
+		object get_DataItem(int index);
+		IReadOnlyIndexProperty<int, object> DataItem {get;}
+		int NrDataItems {get;}
+		void AddDataItem(object pNewItem);
+		void RemoveDataItem(int index);
+		object get_UserDataItem(int index);
+		IReadOnlyIndexProperty<int, object> UserDataItem {get;}
+		int NrUserDataItems {get;}
+		void AddUserDataItem(object pNewItem);
+		void RemoveUserDataItem(int index);
+		byte[] get_PictureFromSize(int ulSize);
+		IReadOnlyIndexProperty<int, byte[]> PictureFromSize {get;}
+		byte[] get_Picture(int index);
+		IReadOnlyIndexProperty<int, byte[]> Picture {get;}
+		string get_PictureURL(int index);
+		IReadOnlyIndexProperty<int, string> PictureURL {get;}
+		int get_PictureSize(int index);
+		IReadOnlyIndexProperty<int, int> PictureSize {get;}
+		int NrPictures {get;}
+		void AddPicture(string bstrURL, int bLoadImmediate);
+		void RemovePicture(int index);
+		void SavePicture(int index, string bstrFilename);
+		/// <summary>
+		/// Language is an int, while the text accessors below take a short langid.
+		/// </summary>
+		int Language {get;set;}
+		int Country {get;set;}
+		string get_ArticleNo(short langid);
+		void set_ArticleNo(short langid, string pVal);
+		IIndexProperty<short, string> ArticleNo {get;}
+		string get_ArticleName(short langid);
+		void set_ArticleName(short langid, string pVal);
+		IIndexProperty<short, string> ArticleName {get;}
+		void LoadFile(string bstrFilename);
+		void Copy(object pOther);
+		string FormatIDString(short langid);
+		string get_ExtraRef(short langid);
+		void set_ExtraRef(short langid, string pVal);
+		IIndexProperty<short, string> ExtraRef {get;}
+		object ExportXML(object pXMLDoc, object pNodeParent);
+		void ImportXML(object pNode);
+		int SavePictures {get;set;}
+		void SaveXMLFile(string bstrFilename);
+		void LoadXMLFile(string bstrFilename);
+		object SaveSafeArray();
+		void LoadXSLPackage(string bstrFilename);
+		void SaveXSLPackage(string bstrFilename);
+		int HasXSLPackage();
+		byte[] get_UserPicture(int index);
+		IReadOnlyIndexProperty<int, byte[]> UserPicture {get;}
+		int NrUserPictures {get;}
+		void AddUserPicture(string bstrURL);
+		void RemoveUserPicture(int index);
+		string UniqueID {get;}
+		string get_AdvertisementText(short langid);
+		void set_AdvertisementText(short langid, string pVal);
+		IIndexProperty<short, string> AdvertisementText {get;}
+		double GrossPrice {get;set;}
+		string Currency {get;set;}
+		double get_DefaultMountingHeight(int lMountingType);
+		void set_DefaultMountingHeight(int lMountingType, double pVal);
+		IIndexProperty<int, double> DefaultMountingHeight {get;}
+		string get_UserPictureURL(int index);
+		IReadOnlyIndexProperty<int, string> UserPictureURL {get;}
+		int get_UserPictureSize(int index);
+		IReadOnlyIndexProperty<int, int> UserPictureSize {get;}
+		/// <summary>
+		/// Inserts at a given position, whereas AddUserPicture takes no position.
+		/// </summary>
+		void AddUserPictureIndexed(int index, string bstrURL);
+		void AddUserProperty(string bstrName, short langid, string bstrDisplayName, string bstrValue);
+		void RemoveUserProperty(string bstrName, short langid);
+		void GetUserProperty(string bstrName, short langid, out string pDisplayName, out string pValue);
+		object AvailableLanguages {get;}
+		int ULDVersion {get;}
+		/// <summary>
+		/// Adds the file-based 3D model members. There are no safearray loaders or PictureFormat
+		/// exports on this interface.
+		/// </summary>
+		void LoadModel3D(string bstrFilename);
+		void SaveModel3D(string bstrFilename);
+		/// <summary>
+		/// Returns int rather than bool.
+		/// </summary>
+		int HasModel3D();
+	}
+}
