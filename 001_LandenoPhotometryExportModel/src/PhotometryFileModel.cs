@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using Landeno.PhotometryExport.Model.Extensions;
 using Landeno.PhotometryExport.Model.Enumerations;
 
 namespace Landeno.PhotometryExport.Model
@@ -187,6 +189,8 @@ namespace Landeno.PhotometryExport.Model
         public override PhotometryFileModel Clone() =>
             new PhotometryFileModel
             {
+                PhotometryData = (byte[])PhotometryData?.Clone(),
+                EquipmentModels = EquipmentModels?.Clone().ToList(),
                 G0Rotation = G0Rotation,
                 LeoLength = LeoLength,
                 LeoWidth = LeoWidth,

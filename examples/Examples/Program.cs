@@ -1,0 +1,23 @@
+using System;
+using System.Linq;
+
+namespace Examples
+{
+    /// <summary>
+    /// Runs one library's example: <c>Examples.exe &lt;library&gt; &lt;args&gt;</c>.
+    /// </summary>
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            var rest = args.Skip(1).ToArray();
+            switch (args.FirstOrDefault())
+            {
+                case "photometry-export": return PhotometryExportExample.Run(rest);
+                default:
+                    Console.Error.WriteLine("usage: Examples.exe <photometry-export> <args>");
+                    return 1;
+            }
+        }
+    }
+}
