@@ -74,17 +74,18 @@ namespace Landeno.ExcelLibrary.Facializing
 
         public void RemoveColumn(string headerName)
         {
-            // Scans the header row from column 1 and stops at the first match or the first empty
-            // header cell, so headers after a gap are never reached.
+            // Scans the header row from its first used cell and stops at the first match or the first
+            // empty header cell, so headers after a gap are never reached.
             int columnIndex = 1;
             var headerRow = ExcelLibraryModel.CurrentWorksheet.Row(ExcelLibraryModel.HeaderRowIndex).RowUsed();
             while (!headerRow.Cell(columnIndex).IsEmpty())
             {
-                if (this.ExcelLibraryModel.CurrentWorksheet.Cell(this.ExcelLibraryModel.HeaderRowIndex, columnIndex).Value.Equals(headerName))
+                if (headerRow.Cell(columnIndex).Value.Equals(headerName))
                     break;
                 columnIndex++;
             }
-            RemoveColumn(columnIndex);
+            if (headerRow.Cell(columnIndex).IsEmpty()) throw new InvalidOperationException($"No header {headerName} in row {ExcelLibraryModel.HeaderRowIndex}.");
+            RemoveColumn(headerRow.Cell(columnIndex).Address.ColumnNumber);
         }
 
         public void SaveAs(string filepath)

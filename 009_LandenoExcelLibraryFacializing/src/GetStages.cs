@@ -1,5 +1,6 @@
 using Landeno.ExcelLibrary.Facializing.Abstractions;
 using Landeno.ExcelLibrary.Modeling;
+using System;
 
 namespace Landeno.ExcelLibrary.Facializing
 {
@@ -61,6 +62,7 @@ namespace Landeno.ExcelLibrary.Facializing
         public bool TryReading(out string cellValue)
         {
             bool cellExtent;
+            int rowIndex = _rowIndex;
             if (!string.IsNullOrEmpty(_excelAddress))
             {
                 cellExtent = _excelLibraryModel.CurrentWorksheet.Cell(_excelAddress).TryGetValue<string>(out cellValue);
@@ -72,16 +74,18 @@ namespace Landeno.ExcelLibrary.Facializing
                     _columnIndex = 1;
                     // In header mode the row is relative to the header row: with HeaderRowIndex 1
                     // and rowIndex 2, sheet row 3 is read.
-                    _rowIndex += _excelLibraryModel.HeaderRowIndex;
+                    rowIndex += _excelLibraryModel.HeaderRowIndex;
                     var headerRow = _excelLibraryModel.CurrentWorksheet.Row(_excelLibraryModel.HeaderRowIndex).RowUsed();
                     while (!headerRow.Cell(_columnIndex).IsEmpty())
                     {
-                        if (_excelLibraryModel.CurrentWorksheet.Cell(_excelLibraryModel.HeaderRowIndex, _columnIndex).Value.Equals(_headerName))
+                        if (headerRow.Cell(_columnIndex).Value.Equals(_headerName))
                             break;
                         _columnIndex++;
                     }
+                    if (headerRow.Cell(_columnIndex).IsEmpty()) throw new InvalidOperationException($"No header {_headerName} in row {_excelLibraryModel.HeaderRowIndex}.");
+                    _columnIndex = headerRow.Cell(_columnIndex).Address.ColumnNumber;
                 }
-                cellExtent = _excelLibraryModel.CurrentWorksheet.Cell(_rowIndex, _columnIndex).TryGetValue<string>(out cellValue);
+                cellExtent = _excelLibraryModel.CurrentWorksheet.Cell(rowIndex, _columnIndex).TryGetValue<string>(out cellValue);
             }
             return cellExtent;
         }
