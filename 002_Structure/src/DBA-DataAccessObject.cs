@@ -4686,12 +4686,12 @@ namespace Structure
 
         /// <summary>
         /// The values are powers of two, so results combine with |. For example, NodeNotFound |
-        /// NodeMarkedDeleted = 2 + 16 = 18. There is no zero member, so default(NodeResult) matches
-        /// no named value. Test single bits with HasFlag or &amp;.
+        /// NodeMarkedDeleted = 2 + 16 = 18. None (0) is the empty combination. Test single bits with HasFlag or &amp;.
         /// </summary>
         [Flags]
         public enum NodeResult
         {
+            None = 0,
             Success = 1,
             NodeNotFound = 2,
             NodeTypeMismatch = 4,

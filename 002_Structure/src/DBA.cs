@@ -4,13 +4,10 @@ using System.Data;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using Landeno.Data.OleDatabases;
-using Structure.ExceptionHandling;
-using Newtonsoft.Json;
 using Structure.LUMsearchManufFeatures.Container;
 using Structure.LumSearchDataAccess;
 using Structure.Repositories;
 using Structure.ULDAccessories;
-using Structure.UpdateMigrations;
 using StructureEnums;
 using Accessory = Structure.Accessory;
 

@@ -1,4 +1,3 @@
-using Landeno.DataCore;
 using System;
 using System.Collections.Generic;
 

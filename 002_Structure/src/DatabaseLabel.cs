@@ -1,4 +1,3 @@
-using Landeno.DataCore;
 using LandenoEnum = StructureEnums;
 
 namespace Structure

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DBStructureComparer;
 using Structure.FixTools;
+using ToolSettingsAccessLegacy;
 using LandenoEnum = StructureEnums;
 
 namespace Structure
@@ -348,7 +349,7 @@ namespace Structure
             fix(new AfricanRegionTemplateFixer(_errors));
             fix(new ChineseTranslationFixer(_errors));
             fix(new LumSearchAttributeAddDiameterFixer(_errors));
-            fix(new AbsPhotometryITableFixer(_errors));
+            fix(new AbsolutePhotometryFixer(_errors));
             fix(new SwedishTranslationsFixer(_errors));
             fix(new FrenchTranslationsFixer(_errors));
             fix(new LdiMountingTypeFixer());

@@ -14,8 +14,10 @@ namespace Examples
             switch (args.FirstOrDefault())
             {
                 case "photometry-export": return PhotometryExportExample.Run(rest);
+                case "structure": return StructureExample.Run(rest);
+                case "filepath": return FilepathExample.Run(rest);
                 default:
-                    Console.Error.WriteLine("usage: Examples.exe <photometry-export> <args>");
+                    Console.Error.WriteLine("usage: Examples.exe <photometry-export|structure|filepath> <args>");
                     return 1;
             }
         }

@@ -127,9 +127,9 @@ namespace Structure.FixTools
                         {
                             // Only lamps whose stored ColorTemp is empty and whose file gives a
                             // colour are considered.
-                            if (string.IsNullOrEmpty(lampGeometry.GetLampColor()) == false && string.IsNullOrEmpty(colorTemperature))
+                            if (string.IsNullOrEmpty(lampGeometry.GetLampColor(0)) == false && string.IsNullOrEmpty(colorTemperature))
                             {
-                                string lampColor = CleanLampColor(lampGeometry.GetLampColor());
+                                string lampColor = CleanLampColor(lampGeometry.GetLampColor(0));
 
                                 int lampColorNumeric = 0;
                                 if (int.TryParse(lampColor, out lampColorNumeric))

@@ -1098,8 +1098,8 @@ namespace Structure.Repositories
         {
             File file = null;
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> parameterCollection = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
-            OleDatabaseCommandParameter fileNameId = new OleDatabaseCommandParameter("FileNameID:", OleDbType.Integer, fileNameID);
-            parameterCollection.Add(fileNameId);
+            OleDatabaseCommandParameter fileNameIdParameter = new OleDatabaseCommandParameter("FileNameID:", OleDbType.Integer, fileNameID);
+            parameterCollection.Add(fileNameIdParameter);
             // Looks up by FileName ID alone, with no node involved, so Infos and LangDepInfos are
             // not filled here.
             string sqlString = @"SELECT FileName.ID AS FileNameID, FileName.[Label], FileContent.ID AS FileContentID, FileContent.FileCategory, FileContent.BinaryContent, FileContent.CheckSum

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using Landeno.Data.OleDatabases;
 
-using DBA;
 using StructureEnums;
 
 namespace Structure.Repositories
@@ -77,7 +76,7 @@ namespace Structure.Repositories
                     }
                     // The group must already exist as a Group node. This check runs after the info
                     // node above has been written.
-                    if (repo.AssertNodeInDB(item.GroupID, (int)NodeTypes.Group, -1, false, transaction) != NodeResult.Success)
+                    if (repo.AssertNodeInDB(item.GroupID, (int)NodeTypes.Group, -1, false, transaction) != DBA.NodeResult.Success)
                     {
                         throw new ArgumentException("The group node is missing in the database");
                     }
@@ -160,7 +159,7 @@ namespace Structure.Repositories
                         throw new NotImplementedException();
                     }
                 }
-                if (repo.AssertNodeInDB(item.GroupID, (int)NodeTypes.Group, -1, false, transaction) != NodeResult.Success)
+                if (repo.AssertNodeInDB(item.GroupID, (int)NodeTypes.Group, -1, false, transaction) != DBA.NodeResult.Success)
                 {
                     throw new ArgumentException("The group node is missing in the database");
                 }

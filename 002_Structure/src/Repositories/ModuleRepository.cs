@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Linq;
 using Landeno.Data.OleDatabases;
-using Landeno.PhotometrySuite.Core;
 using StructureEnums;
 
 namespace Structure.Repositories

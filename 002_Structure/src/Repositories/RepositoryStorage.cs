@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
-using Landeno.Data;
 using Landeno.Data.OleDatabases;
-using Structure.Exception;
-using Structure.ULD.Interface;
-using Log = Helpers.Log;
 
 namespace Structure.Repositories
 {

@@ -6,7 +6,6 @@ using System.Data.OleDb;
 using System.Linq;
 using Landeno.Data.OleDatabases;
 
-using Structure.Localization;
 
 namespace Structure.Repositories
 {

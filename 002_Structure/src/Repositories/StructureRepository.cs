@@ -1,8 +1,6 @@
 namespace Structure.Repositories
 {
     using Landeno.Data.OleDatabases;
-    using Landeno.Graphics;
-    using Landeno.PhotometrySuite.Gfx.Interface;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -1056,11 +1054,11 @@ namespace Structure.Repositories
                     info.ID = newId;
 
                     this.SaveInformation(info);
-                    this.CreateLinkIfNotExists(baseObj.ID, Structure.StructureEnums.TableNames.Node, info.ID, Structure.StructureEnums.TableNames.Information);
+                    this.CreateLinkIfNotExists(baseObj.ID, StructureEnums.TableNames.Node, info.ID, StructureEnums.TableNames.Information);
                 }
                 else
                 {
-                    this.CreateLinkIfNotExists(baseObj.ID, Structure.StructureEnums.TableNames.Node, iInfoId, Structure.StructureEnums.TableNames.Information);
+                    this.CreateLinkIfNotExists(baseObj.ID, StructureEnums.TableNames.Node, iInfoId, StructureEnums.TableNames.Information);
                 }
             }
         }
@@ -1285,7 +1283,7 @@ namespace Structure.Repositories
                 {
                     // Only pairs that CheckLinkInDb reports as present are deleted. A pair with
                     // two or more rows is therefore left untouched.
-                    if (this.CheckLinkInDb(parentId, Structure.StructureEnums.TableNames.Node, childId, childTableNameID, transaction))
+                    if (this.CheckLinkInDb(parentId, StructureEnums.TableNames.Node, childId, childTableNameID, transaction))
                     {
                         this.DeleteLink(parentId, childId, childTableNameID, transaction);
                     }
@@ -1354,7 +1352,7 @@ namespace Structure.Repositories
             this.ExecuteDBNonQuery(query, parameters, transaction);
         }
 
-        public void DeleteLink(int parentID, Structure.StructureEnums.TableNames parentTable, int childID, Structure.StructureEnums.TableNames childTable, bool transaction)
+        public void DeleteLink(int parentID, StructureEnums.TableNames parentTable, int childID, StructureEnums.TableNames childTable, bool transaction)
         {
             if (parentTable != StructureEnums.TableNames.Node)
             {

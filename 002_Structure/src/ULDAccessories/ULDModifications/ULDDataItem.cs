@@ -1,4 +1,3 @@
-using Landeno.Catalog.UnifiedLuminaireDataTools.Interface;
 using System;
 using System.Collections.Generic;
 using System.Linq;

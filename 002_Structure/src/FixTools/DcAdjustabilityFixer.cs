@@ -1,0 +1,18 @@
+namespace Structure.FixTools
+{
+    /// <summary>
+    /// Fixes the adjustability design criteria.
+    /// What it writes is not in the code base, so it is never due and writes nothing.
+    /// </summary>
+    internal class DcAdjustabilityFixer : IIssueFixer
+    {
+        public void FixIssue(string pathToDatabaseToUpdate)
+        {
+        }
+
+        public bool UpdateRequired()
+        {
+            return false;
+        }
+    }
+}

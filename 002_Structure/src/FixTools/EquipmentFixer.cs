@@ -1,0 +1,18 @@
+namespace Structure.FixTools
+{
+    /// <summary>
+    /// Fixes the equipments.
+    /// What it writes is not in the code base, so it is never due and writes nothing.
+    /// </summary>
+    internal class EquipmentFixer : IIssueFixer
+    {
+        public void FixIssue(string pathToDatabaseToUpdate)
+        {
+        }
+
+        public bool UpdateRequired()
+        {
+            return false;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Structure
+{
+    /// <summary>The attribute repository as DBA hands it out.</summary>
+    public interface IAttributeRepository
+    {
+    }
+}

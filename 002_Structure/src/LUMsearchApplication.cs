@@ -1,0 +1,9 @@
+using System;
+
+namespace Structure
+{
+    [Serializable]
+    public class LUMsearchApplication : BasicFilesObject
+    {
+    }
+}

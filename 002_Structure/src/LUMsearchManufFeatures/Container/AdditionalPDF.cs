@@ -1,0 +1,6 @@
+namespace Structure.LUMsearchManufFeatures.Container
+{
+    public class AdditionalPDF
+    {
+    }
+}

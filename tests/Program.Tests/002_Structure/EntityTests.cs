@@ -1,0 +1,53 @@
+using System.Linq;
+using Structure;
+using StructureEnums;
+using Xunit;
+
+namespace Program.Tests.Structure
+{
+    /// <summary>
+    /// Deep clones of the entities and the lamp's change-detection hash.
+    /// </summary>
+    public class EntityTests
+    {
+        private static LampGeometry Lamp()
+        {
+            var lamp = new LampGeometry
+            {
+                LampData = new LampDataObj { Power = 12, Flux = 1500, ColorTemperature = "3000" },
+                SpectrumRef = new Spectrum(1, "warm", "380;0.1")
+            };
+            lamp.SetName(1031, "Spot");
+            return lamp;
+        }
+
+        [Fact]
+        public void ArticleClone_CopiesTheWholeTree()
+        {
+            var article = new Article { ID = 7, Manufacturer = "M" };
+            article.SetLandenoDefinedLDIString(LanguageDependentInfoTypes.Name, 1031, "Leuchte");
+            var lamp = Lamp();
+            article.Geometries.Add(lamp);
+
+            var clone = (Article)article.Clone();
+            clone.GetLamps().Single().SetName(1031, "Changed");
+
+            Assert.Equal("Leuchte", clone.GetName(1031));
+            Assert.Equal("Spot", article.GetLamps().Single().GetName(1031));
+            Assert.Equal("Changed", clone.GetLamps().Single().GetName(1031));
+        }
+
+        [Fact]
+        public void LampHash_IgnoresTheStatusFlagsButNotOtherInfos()
+        {
+            var lamp = Lamp();
+            var hash = lamp.GetLampHash();
+
+            lamp.Infos.Add(new Information("1") { InformationTypeID = (int)DefaultInformationTypeIds.StatusFlags });
+            Assert.Equal(hash, lamp.GetLampHash());
+
+            lamp.EanGtin = "4000000000000";
+            Assert.NotEqual(hash, lamp.GetLampHash());
+        }
+    }
+}
