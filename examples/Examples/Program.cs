@@ -15,8 +15,10 @@ namespace Examples
             {
                 case "photometry-export": return PhotometryExportExample.Run(rest);
                 case "excel": return ExcelExample.Run(rest);
+                case "structure": return StructureExample.Run(rest);
+                case "filepath": return FilepathExample.Run(rest);
                 default:
-                    Console.Error.WriteLine("usage: Examples.exe <photometry-export|excel> <args>");
+                    Console.Error.WriteLine("usage: Examples.exe <library> <args> (the README lists the libraries)");
                     return 1;
             }
         }
