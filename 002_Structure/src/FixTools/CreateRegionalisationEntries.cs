@@ -1,6 +1,7 @@
 using System.Collections.Generic;
+using System.Data.OleDb;
 using System.IO;
-using System.Linq;
+using Landeno.Data.OleDatabases;
 
 namespace Structure.FixTools
 {
@@ -29,8 +30,14 @@ namespace Structure.FixTools
                     var productionDba = productionDbaScope.Dba;
                     var templateDba = templateDbaScope.Dba;
 
-                    // A database that already has countries keeps its entries, so reruns add nothing.
-                    if (productionDba.GetAllCountries(false).Any())
+                    // A database that already has country nodes (type 7) keeps its entries, wherever
+                    // they are linked, so reruns add nothing.
+                    var countryNodes = productionDba.ExecuteDBQuery("SELECT TOP 1 ID FROM Node WHERE NodeTypeID = [NodeTypeID:]",
+                        new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>
+                        {
+                            new OleDatabaseCommandParameter("NodeTypeID", OleDbType.Integer, 7)
+                        }, false);
+                    if (countryNodes.Rows.Count > 0)
                         return;
 
                     productionDba.BeginTransaction();

@@ -7,7 +7,7 @@ namespace Structure.FixTools
     /// <summary>
     /// Brings the lamp type design criteria of the template database into the productive one:
     /// criteria found by default name take over the template's translations, missing ones are
-    /// created with them under the template's parents.
+    /// created with them under the template's top nodes.
     /// </summary>
     internal class DcLampTypesFixer : IIssueFixer
     {
@@ -47,13 +47,15 @@ namespace Structure.FixTools
                             continue;
                         }
 
-                        // The new criterion gets its own name LDI, linked like the template's.
-                        var nodeId = productiveDba.CreateNewNode((int)NodeTypes.DesignCriteria, (int)NodeSubTypes.LampType, "LampType");
+                        // The new criterion gets its own name LDI, linked like the template's. Its node
+                        // type is the one GetSearchCriteriaList reads, so a rerun finds it.
+                        var nodeId = productiveDba.CreateNewNode((int)NodeTypes.DesignCategory, (int)NodeSubTypes.LampType, "LampType");
                         templateLdi.ID = productiveDba.GetNextFreeID("LanguageDependentInfo");
                         templateLdi.SaveTranslations = true;
                         productiveDba.SaveLanguageDependentInformation(templateLdi);
                         productiveDba.CreateLink(nodeId, TableNames.Node, templateLdi.ID, TableNames.LanguageDependentInfo);
-                        foreach (var parent in templateDba.GetParentNodes(templateLampType.ID, false))
+                        // Only top nodes (IDs up to 10) are the same nodes in every database.
+                        foreach (var parent in templateDba.GetParentNodes(templateLampType.ID, false).Where(x => x.Id <= 10))
                             productiveDba.CreateLink(parent.Id, TableNames.Node, nodeId, TableNames.Node);
                     }
                 }
