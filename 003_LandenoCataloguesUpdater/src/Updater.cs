@@ -44,8 +44,8 @@ namespace Landeno.Catalogues.Updater
             commandLine.AppendFormat("\"{0} {1}\" ", _langId, _langId);
             commandLine.AppendFormat("\"{0}\" ", EscapeArgument(_databasePath));
             commandLine.AppendFormat("\"{0}\" ", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), string.Format("RalneRen PlugIns\\{0}\\Updates", _manufName)));
-            commandLine.AppendFormat("\"http://catalogue-updates.example/{0}/CatalogueUpdateInformation.bin\" ", _manufName);
-            commandLine.AppendFormat("\"http://catalogue-updates.example/{0}/CatalogueDatabaseUpdateIndex.bin\" ", _manufName);
+            commandLine.AppendFormat("\"{0}\" ", CatalogueUpdateInformationUrl);
+            commandLine.AppendFormat("\"{0}\" ", CatalogueDatabaseUpdateIndexUrl);
             commandLine.Append("\"\" "); // standard proxy server
             commandLine.Append("\"3\" "); // retries
             commandLine.Append("\"0\" "); // run internally No

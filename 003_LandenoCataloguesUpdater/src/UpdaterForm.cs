@@ -7,7 +7,6 @@ using Landeno.Catalogues.Update;
 using Landeno.Catalogues.Updater.Data;
 using Landeno.Catalogues.Updater.Properties;
 using Landeno.Data.OleDatabases;
-using Landeno.Common;
 using Landeno.Net;
 
 namespace Landeno.Catalogues.Updater
@@ -460,7 +459,7 @@ namespace Landeno.Catalogues.Updater
             }
         }
 
-        private long GetDatabaseTimestamp(String databaseFileName)
+        internal static long GetDatabaseTimestamp(String databaseFileName)
         {
             // Returns the DBTimestamp value from the _DatabaseStatus table. It returns 0 when the
             // row is missing or appears more than once, when the value does not parse as Int64, or
@@ -810,6 +809,7 @@ namespace Landeno.Catalogues.Updater
             progressBar1.Style = ProgressBarStyle.Continuous;
             progressBar1.Value = e.ProgressPercentage;
             String text = String.Format(Resources.LabelDownloadingDataIndexProgress,
+                Path.GetFileName(_updateData[_currentUpdaterIndex].CatalogueDatabaseUpdateIndexUrl),
                 TextFileUtilities.ConvertFileSize(e.BytesReceived),
                 TextFileUtilities.ConvertFileSize(e.TotalBytesToReceive));
             label1.Text = text;

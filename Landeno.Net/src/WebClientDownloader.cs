@@ -1,0 +1,31 @@
+using System.ComponentModel;
+using System.Net;
+using System.Threading;
+
+namespace Landeno.Net
+{
+    /// <summary>
+    /// A downloader over <see cref="WebClient"/>. Its requests share the connections to a host, so
+    /// concurrent requests queue; <see cref="NetDownloaderType.Default"/> does not.
+    /// </summary>
+    public class WebClientDownloader : NetDownloader
+    {
+        public override DownloadCompletedEventArgs Download(string url, string fileName, object optional)
+        {
+            using (WebClient client = new WebClient())
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                AsyncCompletedEventArgs completed = null;
+                client.DownloadProgressChanged += (sender, e) => OnProgressChanged(e.BytesReceived, e.TotalBytesToReceive, optional);
+                client.DownloadFileCompleted += (sender, e) =>
+                {
+                    completed = e;
+                    done.Set();
+                };
+                client.DownloadFileAsync(new System.Uri(url), fileName, optional);
+                done.WaitOne();
+                return new DownloadCompletedEventArgs(completed, optional);
+            }
+        }
+    }
+}
