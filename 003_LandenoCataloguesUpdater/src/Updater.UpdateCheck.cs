@@ -29,7 +29,8 @@ namespace Landeno.Catalogues.Updater
             Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
             _updateDetector = new UpdateDetector(CatalogueUpdateInformationUrl, CatalogueDatabaseUpdateIndexUrl,
                 _productversion, UpdaterForm.GetDatabaseTimestamp(_databasePath));
-            _updateDetector.CheckForUpdates(updateAvailable => dispatcher.BeginInvoke(new Action(() => OnUpdateAvailable(updateAvailable))));
+            _updateDetector.CheckForUpdates(updateAvailable =>
+                dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => OnUpdateAvailable(updateAvailable))));
         }
     }
 }

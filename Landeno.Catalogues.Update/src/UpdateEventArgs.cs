@@ -10,35 +10,30 @@ namespace Landeno.Catalogues.Update
         Cancelled
     }
 
-    public class FinishEventArgs : EventArgs
+    /// <summary>An event that tells the user something.</summary>
+    public class MessageEventArgs : EventArgs
     {
-        public FinishEventArgs(string message, FinishStatus status)
-        {
-            Message = message;
-            Status = status;
-        }
+        public MessageEventArgs(string message) => Message = message;
 
         public string Message { get; }
+    }
+
+    public class FinishEventArgs : MessageEventArgs
+    {
+        public FinishEventArgs(string message, FinishStatus status) : base(message) => Status = status;
+
         public FinishStatus Status { get; }
     }
 
     /// <summary>An update run stopped by an error.</summary>
-    public class AbortEventArgs : EventArgs
+    public class AbortEventArgs : MessageEventArgs
     {
-        public AbortEventArgs(string message) => Message = message;
-
-        public string Message { get; }
+        public AbortEventArgs(string message) : base(message) { }
     }
 
-    public class ErrorEventArgs : EventArgs
+    public class ErrorEventArgs : MessageEventArgs
     {
-        public ErrorEventArgs(string message, object optional)
-        {
-            Message = message;
-            Optional = optional;
-        }
-
-        public string Message { get; }
+        public ErrorEventArgs(string message, object optional) : base(message) => Optional = optional;
 
         /// <summary>The exception, where there is one.</summary>
         public object Optional { get; }
@@ -53,18 +48,14 @@ namespace Landeno.Catalogues.Update
         public object Optional { get; }
     }
 
-    public class CatalogueEventArgs : EventArgs
+    public class CatalogueEventArgs : MessageEventArgs
     {
-        public CatalogueEventArgs(string message) => Message = message;
-
-        public string Message { get; }
+        public CatalogueEventArgs(string message) : base(message) { }
     }
 
-    public class SetupEventArgs : EventArgs
+    public class SetupEventArgs : MessageEventArgs
     {
-        public SetupEventArgs(string message) => Message = message;
-
-        public string Message { get; }
+        public SetupEventArgs(string message) : base(message) { }
     }
 
     public class DownloadUpdateIndexFileCompletedEventArgs : EventArgs

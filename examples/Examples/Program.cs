@@ -14,8 +14,9 @@ namespace Examples
             switch (args.FirstOrDefault())
             {
                 case "photometry-export": return PhotometryExportExample.Run(rest);
+                case "updater": return UpdaterExample.Run(rest);
                 default:
-                    Console.Error.WriteLine("usage: Examples.exe <photometry-export> <args>");
+                    Console.Error.WriteLine("usage: Examples.exe <photometry-export|updater> <args>");
                     return 1;
             }
         }
