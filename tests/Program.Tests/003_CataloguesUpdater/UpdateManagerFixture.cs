@@ -21,12 +21,16 @@ namespace Program.Tests.CataloguesUpdater
             return folder;
         }
 
-        /// <summary>Compiles the noting program to <paramref name="fileName"/> and returns its bytes.</summary>
-        public static byte[] CompileProgram(string fileName)
+        /// <summary>
+        /// Compiles the noting program to <paramref name="fileName"/> and returns its bytes; after
+        /// <paramref name="runMilliseconds"/> it notes its end in "&lt;name&gt;.done".
+        /// </summary>
+        public static byte[] CompileProgram(string fileName, int runMilliseconds = 0)
         {
             CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(
                 new CompilerParameters { GenerateExecutable = true, OutputAssembly = fileName },
-                "class P { static void Main() { System.IO.File.WriteAllText(System.AppDomain.CurrentDomain.FriendlyName + \".ran\", \"\"); } }");
+                "class P { static void Main() { string name = System.AppDomain.CurrentDomain.FriendlyName; System.IO.File.WriteAllText(name + \".ran\", \"\"); " +
+                "System.Threading.Thread.Sleep(" + runMilliseconds + "); System.IO.File.WriteAllText(name + \".done\", \"\"); } }");
             if (results.Errors.HasErrors)
                 throw new InvalidOperationException(results.Errors[0].ToString());
             return File.ReadAllBytes(fileName);
