@@ -17,6 +17,7 @@ namespace Examples
                 case "excel": return ExcelExample.Run(rest);
                 case "structure": return StructureExample.Run(rest);
                 case "filepath": return FilepathExample.Run(rest);
+                case "updater": return UpdaterExample.Run(rest);
                 default:
                     Console.Error.WriteLine("usage: Examples.exe <library> <args> (the README lists the libraries)");
                     return 1;
