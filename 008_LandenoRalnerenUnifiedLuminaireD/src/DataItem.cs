@@ -15,7 +15,6 @@ using UnifiedLuminaireDataTools.Abstract.UserProperty;
 using UnifiedLuminaireDataTools.Impl.UserProperty;
 using M3DToolBox.Impl;
 using M3DToolBox.Impl.MathTypes;
-using M3DToolBox.Impl.Abstract.Serialization;
 
 namespace Landeno.Ralneren.UnifiedLuminaireData
 {
@@ -181,7 +180,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
 
             // The caches are bound to the wrapped item's own lists, so counts and indices always
             // reflect the ULD data rather than a separate copy.
-            _dataItemCache = new ReferenceCache<IUldDataItem, DataItem>(dataItem => new DataItemClass(dataItem, null, this, null, null), UldDataItem.DataItems);
+            _dataItemCache = new ReferenceCache<IUldDataItem, DataItem>(dataItem => new DataItemClass(dataItem, _product, this, null, null), UldDataItem.DataItems);
             _lightEmittingObjectCache = new ReferenceCache<IUldLightEmittingObject, LightEmittingObj>(lightEmittingObject => new LightEmittingObjClass(lightEmittingObject, this, null, null, null), UldDataItem.LightEmittingObjs);
             _emergencyLightEmittingObjectCache = new ReferenceCache<IUldLightEmittingObject, LightEmittingObj>(ermgencyLightEmittingObject => new LightEmittingObjClass(ermgencyLightEmittingObject, this, null, null, null), UldDataItem.EmergencyLightEmittingObjs);
         }

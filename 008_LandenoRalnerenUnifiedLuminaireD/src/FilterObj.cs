@@ -1,8 +1,6 @@
 using System;
-using Landeno.Ralneren.Filter;
 using LuminaireDataTools.Abstracts;
 using LuminaireDataTools.Impl;
-using LuminaireDataTools.Schemas.Eulumdat;
 using M3DToolBoxLegacy.Impl.Exceptions;
 using M3DToolBoxLegacy.Impl.Utils;
 using SixLabors.ImageSharp;

@@ -1,7 +1,5 @@
 using System;
-using Landeno.Ralneren.Filter;
 using LuminaireDataTools.Abstracts;
-using LuminaireDataTools.Schemas.Eulumdat;
 using M3DToolBoxLegacy.Impl.Exceptions;
 
 // ReSharper disable CheckNamespace

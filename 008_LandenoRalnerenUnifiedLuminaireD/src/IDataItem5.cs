@@ -24,5 +24,6 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
 		// (get) Token: 0x060000BB RID: 187
 		// (set) Token: 0x060000BC RID: 188
 		string M3DName { get; set; }
+		new IProduct Product { get; set; }
 	}
 }

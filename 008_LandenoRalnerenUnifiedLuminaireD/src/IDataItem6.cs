@@ -10,5 +10,6 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
 
 		// Token: 0x060000BE RID: 190
 		void LoadModel3DFromSafearray(object pVar);
+		new IProduct Product { get; set; }
 	}
 }

@@ -51,5 +51,6 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
 
 		// Token: 0x060000CD RID: 205
 		void SetAdvancedJointMode();
+		new IProduct Product { get; set; }
 	}
 }

@@ -49,5 +49,15 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
 
 		// Token: 0x06000143 RID: 323
 		void GetUserProperty(string bstrName, short langid, out string pDisplayName, out string pValue);
+		new object Position { get; set; }
+		new object Rotation { get; set; }
+		new object Size { get; set; }
+		new object Product { get; }
+		new object get_LightEmittingObj(int index);
+		new IReadOnlyIndexProperty<int, object> LightEmittingObj { get; }
+		new object get_EmergencyLightEmittingObj(int index);
+		new IReadOnlyIndexProperty<int, object> EmergencyLightEmittingObj { get; }
+		new void AddLightEmittingObj(object pNewVal);
+		new void AddEmergencyLightEmittingObj(object pNewVal);
 	}
 }

@@ -21,5 +21,15 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
 		// (get) Token: 0x06000148 RID: 328
 		// (set) Token: 0x06000149 RID: 329
 		object SizeM3D { get; set; }
+		new object Position { get; set; }
+		new object Rotation { get; set; }
+		new object Size { get; set; }
+		new object Product { get; }
+		new object get_LightEmittingObj(int index);
+		new IReadOnlyIndexProperty<int, object> LightEmittingObj { get; }
+		new object get_EmergencyLightEmittingObj(int index);
+		new IReadOnlyIndexProperty<int, object> EmergencyLightEmittingObj { get; }
+		new void AddLightEmittingObj(object pNewVal);
+		new void AddEmergencyLightEmittingObj(object pNewVal);
 	}
 }

@@ -6,7 +6,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
     /// Holds a list of ILampData entries and one photometric object, and both can be replaced
     /// through members of this interface.
     /// </summary>
-    public interface ILightEmittingObj
+    public interface ILightEmittingObj : IEulumdat
     {
         string Name { get; set; }
         double DimValue { get; set; }

@@ -63,6 +63,13 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         double HeightC180 { get; set; }
         double HeightC270 { get; set; }
         int IsEmergency { get; set; }
+        new object Position { get; set; }
+        new object Rotation { get; set; }
+        new object Size { get; set; }
+        new object PhotometricObj { get; set; }
+        new object get_LampData(int index);
+        new IReadOnlyIndexProperty<int, object> LampData { get; }
+        new object DataItem { get; }
     }
 
     public interface ILightEmittingObjDisp3 : ILightEmittingObjDisp2
@@ -92,6 +99,13 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         int NrLuminaireMaintenanceFactors { get; }
         double get_LuminaireMaintenanceFactor(int environmentCondition, double maintenanceInterval);
         IReadOnlyIndexProperty<int, double, double> LuminaireMaintenanceFactor { get; }
+        new object Position { get; set; }
+        new object Rotation { get; set; }
+        new object Size { get; set; }
+        new object PhotometricObj { get; set; }
+        new object get_LampData(int index);
+        new IReadOnlyIndexProperty<int, object> LampData { get; }
+        new object DataItem { get; }
     }
 
 }

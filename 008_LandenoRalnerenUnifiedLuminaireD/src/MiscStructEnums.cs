@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using M3DToolBox.Enums;
-using LampArray = System.Collections.Generic.List<LuminaireDataTools.Lamp>;
 
 namespace Landeno.Ralneren.UnifiedLuminaireData
 {
@@ -71,19 +69,6 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         LUF_REPLACE = 3
     }
 
-    public enum LumDistType
-    {
-        LDT_NONE = 0,
-        LDT_DIRECT = 1,
-        LDT_INDIRECT = 2,
-        /// <summary>
-        /// Its own bit (4), not LDT_DIRECT | LDT_INDIRECT, which would be 3.
-        /// </summary>
-        LDT_DIRECT_INDIRECT = 4,
-        LDT_SPOT = 8,
-        LDT_FLOODLIGHT = 16
-    }
-
     /// <summary>
     /// Base types are single bits and the group members are sums of them. Groups overlap, so a
     /// value can belong to several groups.
@@ -122,7 +107,14 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         /// (3072), so one value can test as ceiling and outdoor at once.
         /// </summary>
         MT_CEILING = MT_SURFACEMOUNTED + MT_RECESSED + MT_PENDANT + MT_CABLESPANNED + MT_FLOODLIGHT,
-        MT_OUTDOOR = MT_FLOODLIGHT + MT_PYLON + MT_CABLESPANNED
+        MT_OUTDOOR = MT_FLOODLIGHT + MT_PYLON + MT_CABLESPANNED,
+        MOUNTTYPE_FLOOR = MT_FLOOR,
+        MOUNTTYPE_WALL = MT_WALL,
+        MOUNTTYPE_CEILING_ANY = MT_CEILING,
+        MOUNTTYPE_POLE = MT_PYLON,
+        MOUNTTYPE_STANDING = MT_STANDING,
+        MOUNTTYPE_WORKINGPLANE = MT_WORKINGPLANE,
+        MOUNTTYPE_SURFACE = MT_SURFACEMOUNTED
     }
 
     public enum ReferencePlane
@@ -140,23 +132,6 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         LT_NONE = 0,
         LT_INTERIOR = 1,
         LT_EXTERIOR = 2
-    }
-
-    public enum LampDesignationType
-    {
-        LAMP_DESIGNATION_UNDEF = 0,
-        LAMP_DESIGNATION_ILCOS = 1,
-        LAMP_DESIGNATION_ZVEI = 2,
-        LAMP_DESIGNATION_MANUFACTURER = 3
-    }
-
-    public enum LampDataSource
-    {
-        LDS_UNKNOWN = 0,
-        LDS_USERINPUT = 1,
-        LDS_PHOTOMETRICFILE = 2,
-        LDS_LUMINAIREPLUGIN = 3,
-        LDS_LAMPPLUGIN = 4
     }
 
     public enum StrategyOrientationOffset
@@ -188,24 +163,6 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         SDAOT_MANUAL
     }
 
-    public enum MaintenanceLampType
-    {
-        /// <summary>
-        /// LAMP_UNDEF is -1 and the following members count up implicitly from 0, so
-        /// LAMP_HIGH_PRESSURE_SODIUM is 6. Inserting a member renumbers all later ones; the same
-        /// applies to MaintenanceLeoType.
-        /// </summary>
-        LAMP_UNDEF = -1,
-        LAMP_MANUF_DATA = 0,
-        LAMP_INCANDESCENT_GLS,
-        LAMP_FLUORESCENT_TRI_PHOSPHOR,
-        LAMP_FLUORESCENT_HALOPHOSPHATE,
-        LAMP_MERCURY,
-        LAMP_METAL_HALIDE,
-        LAMP_HIGH_PRESSURE_SODIUM,
-        LAMP_TYPE_USERDEFINED
-    }
-
     public enum MaintenanceLeoType
     {
         LEO_UNDEF = -1,
@@ -235,7 +192,8 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
     {
         LDTTYPE_POINT_ROTSYM = 1,
         LDTTYPE_LINE = 2,
-        LDTTYPE_POINT_NOROTSYM = 3
+        LDTTYPE_POINT_NOROTSYM = 3,
+        LDTTY_POINT_BASED = LDTTYPE_POINT_NOROTSYM
     }
 
     public enum LDTInterpolation
@@ -249,7 +207,8 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         GenericSpectrum = 0,
         EmissionSpectrum,
         BlackBodySpectrum,
-        ModifyingSpectrum
+        ModifyingSpectrum,
+        SPECTRUMTYPE_LED
     }
 
     public enum tagTextureParamType

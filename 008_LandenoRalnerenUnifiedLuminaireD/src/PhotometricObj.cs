@@ -5,12 +5,10 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using Landeno.Ralneren.UnifiedLuminaireData.Prototypes;
 using Landeno.PhotometrySuite.Gfx.Factory;
 using JetBrains.Annotations;
 using LuminaireDataTools.Abstracts;
 using LuminaireDataTools.Impl;
-using LuminaireDataTools.Impl.Utils;
 using M3DToolBoxLegacy.Impl;
 using M3DToolBoxLegacy.Impl.Exceptions;
 using M3DToolBoxLegacy.Impl.Utils;
@@ -218,8 +216,8 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         {
             // The two symmetry enums are converted through their integer values, so matching
             // members must keep the same numbers.
-            get => UldPhotometricObject.Symmetry.ToEnum<LDTSymmetry, int>();
-            set => UldPhotometricObject.Symmetry = value.ToEnum<LdtSymmetry, int>();
+            get => ((int)UldPhotometricObject.Symmetry).ToEnum<LDTSymmetry, int>();
+            set => UldPhotometricObject.Symmetry = ((int)value).ToEnum<LdtSymmetry, int>();
         }
 
         /// <summary>
@@ -868,7 +866,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         /// </summary>
         public override double get_I(double dC, double dG, LDTInterpolation Interpolation)
         {
-            return _calculator.GetIntensityRadianLegacy(UldPhotometricObject, dC, dG, Interpolation.ToEnum<InterpolationType, int>());
+            return _calculator.GetIntensityRadianLegacy(UldPhotometricObject, dC, dG, ((int)Interpolation).ToEnum<InterpolationType, int>());
         }
 
         /// <summary>

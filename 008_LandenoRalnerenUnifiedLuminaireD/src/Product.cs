@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Landeno.Ralneren.UnifiedLuminaireData.Extensions;
 using Landeno.PhotometrySuite.Gfx.Factory;
-using Landeno.PhotometrySuite.Gfx.Factory.Enums;
 using LuminaireDataTools.Abstracts;
 using LuminaireDataTools.Impl;
 using M3DToolBox.Impl;
@@ -37,7 +36,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
     [SuppressMessage("Style", "CA1721:Eigenschaftsnamen dürfen nicht mit Get... beginnen", Justification = "Legacy needs it")]
     [SuppressMessage("ApiDesign", "RS0022:Constructor make noninheritable base class inheritable", Justification = "Needed because of COM inheritance")]
     [SuppressMessage("Usage", "CA2214:Nicht virtuelle Methoden nicht in Konstruktoren aufrufen", Justification = "Is save here because no 3rd party code is being called, just our own classes")]
-    public class Product : EulumdatBase, IProduct7, IEquatable<Product>
+    public class Product : EulumdatBase, IProduct7, IProductDisp7, IProductDisp6, IProductDisp5, IProductDisp4, IProductDisp3, IProductDisp2, IProductDisp, IEquatable<Product>
     {
         private readonly IFileHelper _fileHelper;
         private readonly IDownloader _downloader;

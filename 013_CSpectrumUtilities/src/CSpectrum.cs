@@ -1074,10 +1074,10 @@ namespace CSpectrumUtilities
             double[] vals2 = { 2, 1.2, -1.1, -0.5, -0.7, -1.2, -2.6, -2.9, -2.8, -2.6, -2.6, -1.8, -1.5, -1.3, -1.2, -1, -0.5, -0.3, 0, 0.2, 0.5, 2.1, 3.2, 4.1, 4.7, 5.1, 6.7, 7.3, 8.6, 9.8, 10.2, 8.3, 9.6, 8.5, 7, 7.6, 8, 6.7, 5.2, 7.4, 6.8 };
 
             //Temperature  amplitude
-            for (int i = 0; i < 40; i++)
+            for (int i = 0; i < 41; i++)
             {
                 // The basis tables are in 10 nm steps, so basis entry i is written to list index
-                // 2i. Indices 0 to 78 are written, which is 380 to 770 nm on a 5 nm grid. The list
+                // 2i. Indices 0 to 80 are written, which is 380 to 780 nm on a 5 nm grid. The list
                 // must already hold that grid, for example from MakeNullSpectrum, or the writes
                 // throw.
                 double dIntensity = vals0[i] + M2 * vals1[i] + M1 * vals2[i];

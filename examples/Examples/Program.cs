@@ -14,8 +14,10 @@ namespace Examples
             switch (args.FirstOrDefault())
             {
                 case "photometry-export": return PhotometryExportExample.Run(rest);
+                case "uld": return UldExample.Run(rest);
+                case "spectrum": return SpectrumExample.Run(rest);
                 default:
-                    Console.Error.WriteLine("usage: Examples.exe <photometry-export> <args>");
+                    Console.Error.WriteLine("usage: Examples.exe <photometry-export|uld|spectrum> <args>");
                     return 1;
             }
         }
