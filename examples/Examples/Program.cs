@@ -18,6 +18,8 @@ namespace Examples
                 case "structure": return StructureExample.Run(rest);
                 case "filepath": return FilepathExample.Run(rest);
                 case "updater": return UpdaterExample.Run(rest);
+                case "uld": return UldExample.Run(rest);
+                case "spectrum": return SpectrumExample.Run(rest);
                 default:
                     Console.Error.WriteLine("usage: Examples.exe <library> <args> (the README lists the libraries)");
                     return 1;
