@@ -34,8 +34,8 @@ namespace Structure
     public enum DefaultInformationTypeIds
     {
         GUID = InfoTypes.UpdateGUID,
-        /// <summary>Status flags; left out of the lamp hash.</summary>
-        StatusFlags = 24
+        /// <summary>Status flags; content "0" marks a node as deleted.</summary>
+        StatusFlags = 8
     }
 
     /// <summary>

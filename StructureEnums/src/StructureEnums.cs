@@ -2,35 +2,36 @@ namespace StructureEnums
 {
     /// <summary>
     /// Tables of the catalogue database; the value is the table's id in table TableName (Link.ChildTableNameID).
+    /// The names a parent or child table of a node link passes for the Node table (NodeLink) are
+    /// Node; the names passed for language dependent infos are LanguageDependentInformation.
     /// </summary>
     public enum TableNames
     {
-        Node = 0,
-        node = Node,
+        Article = 0,
         Information = 1,
         LanguageDependentInformation = 2,
-        FileName = 3,
-        FileNode = 4,
-        Filesets = 5,
-        Geometry = 6,
-        GeometryModification = 7,
-        GeometryHeightLightEmittingObject = 8,
-        LDID = 9,
-        LDInfo = 10,
-        Lamp = 11,
+        LanguageDependentInfo = LanguageDependentInformation,
+        LanguageDependent = LanguageDependentInformation,
+        LDID = LanguageDependentInformation,
+        LDInfo = LanguageDependentInformation,
+        Node = 3,
+        node = Node,
+        Nodes = Node,
+        Luminaire = Node,
+        FileNode = Node,
+        Filesets = Node,
+        /// <summary>The PhotometryData table.</summary>
+        Lamp = 9,
         LampData = 12,
-        LampMF = 13,
-        LanguageDependent = 14,
-        LanguageDependentInfo = 15,
-        LightEmittingObjMF = 16,
-        Luminaire = 17,
-        Mounting = 18,
-        MountingInformation = 19,
-        MountingOptionals = 20,
-        Nodes = 21,
+        Geometry = 13,
+        GeometryModification = 14,
+        MountingInformation = 16,
+        LightEmittingObjMF = 17,
+        GeometryHeightLightEmittingObject = 18,
+        LampMF = 19,
         PreviousNode = 22,
         Spectrum = 23,
-        Article = 24
+        FileName = 26
     }
 
     /// <summary>
@@ -40,22 +41,22 @@ namespace StructureEnums
     {
         Article = 0,
         Geometry = 1,
-        GeometryData = 2,
+        GeometryData = Geometry,
         GeometryCombi = 3,
         GeometryCombiOpt = 4,
-        GeometryOpt = 5,
+        FileNode = 5,
+        FileData = FileNode,
         Module = 6,
-        Channel = 16,
         Equipment = 8,
         Mounting = 9,
-        FileNode = 10,
+        GeometryOpt = 10,
         Mounting_Optional = 11,
-        FileData = 12,
         Hierarchy = 13,
         HierarchyItem = 14,
-        DesignCriteria = 15,
         Group = 19,
         DesignCategory = 20,
+        DesignCriteria = DesignCategory,
+        Channel = 24,
         CUSTOM_REGION = 33,
         Accessory = 36,
         AccessoryCombination = 37,
@@ -76,37 +77,39 @@ namespace StructureEnums
     }
 
     /// <summary>
-    /// Node sub types (table NodeSubType, Node.NodeSubTypeID).
+    /// Node sub types (table NodeSubType, Node.NodeSubTypeID). File nodes: 3 is an LDC file, 5 a
+    /// picture. The design criteria sync goes over the sub types 19 to 26. Where names share a
+    /// value, the first one declared is the label ImportEnums writes.
     /// </summary>
     public enum NodeSubTypes
     {
         UNSPECIFIED = 0,
         Equipment = 1,
-        LampGeometry = 2,
+        Lamp = 2,
+        LampGeometry = Lamp,
         PhotometricSolidGeometry = 3,
         LuminaireCase = 4,
         Ldt = 3,
         LdcFileObject = 3,
-        Lamp = 5,
         GeometryFakeLamp = 8,
         GeometrySearchCriteria = 9,
-        DCIP = 10,
         DCIPfirst = 11,
         DCIPsecond = 12,
-        DCShape = 13,
         ELECTRONIC_INSTRUMENT = 14,
         EmergencyInformation = 15,
         MountingPlace = 16,
         LuminaireType = 17,
         spot = 18,
         beanAdjustable = 19,
-        HIERARCHIE = 20,
-        MY_KV_DES_DE = 21,
         LampType = 22,
-        CUSTOMER_HIERARCHY = 23,
-        ROOM = 24,
-        CALCULATION_SURFACE_CONNECTOR = 25,
-        FilterGeometry = 31
+        DCShape = 23,
+        DCIP = 25,
+        HIERARCHIE = 27,
+        MY_KV_DES_DE = 28,
+        CUSTOMER_HIERARCHY = 29,
+        ROOM = 30,
+        FilterGeometry = 31,
+        CALCULATION_SURFACE_CONNECTOR = 32
     }
 
     /// <summary>
@@ -121,9 +124,9 @@ namespace StructureEnums
         LuminaireImage = 4,
         LampImage = 5,
         LampColor = 6,
-        GeoReferencingImage = 7,
-        PDFChartFile = 9,
-        DatabaseLabelName = 11
+        DatabaseLabelName = 11,
+        GeoReferencingImage = 12,
+        PDFChartFile = 13
     }
 
     /// <summary>
@@ -145,7 +148,9 @@ namespace StructureEnums
     }
 
     /// <summary>
-    /// Information types (table InformationType, Information.InformationTypeID).
+    /// Information types (table InformationType, Information.InformationTypeID). Ids the code uses
+    /// as numbers: 4 number of lamps, 5 equipment load, 8 deleted status, 19 LUMsearch PDF type,
+    /// 22 and 25 group order number and tool languages, 55 socket, 56 power range.
     /// </summary>
     public enum InfoTypes
     {
@@ -153,9 +158,9 @@ namespace StructureEnums
         UpdateGuid = UpdateGUID,
         GTIN = 2,
         LanguageID = 3,
-        LDCRotation = 5,
         DatabaseLabelName = 6,
         LANDENO_INFOTYPE_LEO_ID = 7,
+        LDCRotation = 13,
         LANDENO_INFOTYPE_LUM_OVERRIDE_MODELGEOMETRY = 32,
         LANDENO_INFOTYPE_MODEL_OVERRIDE_MODELGEOMETRY_ENUM = 69,
         AccessoryType = 70,
@@ -172,11 +177,11 @@ namespace StructureEnums
     {
         Name = 0,
         ARTICLEUGUID = InfoTypes.UpdateGUID,
-        RalnerenID = 8,
         GEOMETRYTEMP = 9,
         LuminaireCase = 10,
         DesigncriteriaName = 11,
-        LDI_USR_REGION_AREA = 12
+        LDI_USR_REGION_AREA = 12,
+        RalnerenID = 14
     }
 
     /// <summary>
@@ -184,8 +189,8 @@ namespace StructureEnums
     /// </summary>
     public enum InformationType
     {
-        NodeName = InformationTypes.Name,
-        Luminaire_DeleteStatus = 23
+        NodeName = InfoTypes.LanguageID,
+        Luminaire_DeleteStatus = 8
     }
 
     /// <summary>
@@ -282,11 +287,11 @@ namespace StructureEnums
     }
 
     /// <summary>
-    /// Luminaire node types.
+    /// Luminaire node types: a filter is a geometry node (sub type FilterGeometry).
     /// </summary>
     public enum LuminaireType
     {
-        Filter = 30
+        Filter = NodeTypes.Geometry
     }
 
     /// <summary>

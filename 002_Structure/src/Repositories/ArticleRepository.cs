@@ -1428,7 +1428,7 @@ namespace Structure.Repositories
             // Only the first mounting sub-node is used. Any exception while reading it leaves
             // MountingNode null instead of failing the whole read. The same holds for the optional
             // mountings below.
-            List<Node> tempMountingNodes = structureRepository.GetSubNodes(nodeID, (int)TableNames.Mounting, true);
+            List<Node> tempMountingNodes = structureRepository.GetSubNodes(nodeID, (int)NodeTypes.Mounting, true);
             try
             {
                 if (tempMountingNodes.Count > 0)
@@ -1444,7 +1444,7 @@ namespace Structure.Repositories
             {
                 result.MountingNode = null;
             }
-            List<Node> tempMountingOptionalsNodes = structureRepository.GetSubNodes(nodeID, (int)TableNames.MountingOptionals, true);
+            List<Node> tempMountingOptionalsNodes = structureRepository.GetSubNodes(nodeID, (int)NodeTypes.Mounting_Optional, true);
             try
             {
                 if (tempMountingOptionalsNodes.Count > 0)

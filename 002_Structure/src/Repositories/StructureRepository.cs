@@ -1897,16 +1897,16 @@ namespace Structure.Repositories
             {
                 this.BeginTransaction();
 
-                // The table is emptied and refilled from the enum. The ID is the numeric value and
-                // Content is the member name. On any exception the transaction is rolled back,
-                // which restores the old rows.
+                // The table is emptied and refilled from the enum, one row per value. The ID is the
+                // numeric value and Content is the first member name declared for it. On any
+                // exception the transaction is rolled back, which restores the old rows.
                 this.ExecuteDBNonQuery("DELETE FROM TableName", null, true);
 
-                foreach (StructureEnums.TableNames currentValue in Enum.GetValues(typeof(StructureEnums.TableNames)))
+                foreach (StructureEnums.TableNames currentValue in Enum.GetValues(typeof(StructureEnums.TableNames)).Cast<StructureEnums.TableNames>().Distinct())
                 {
                     OleDatabaseCommandParameterCollection parameters = new OleDatabaseCommandParameterCollection();
                     parameters.Add(new OleDatabaseCommandParameter("[ID:]", OleDbType.Integer, (int)currentValue));
-                    parameters.Add(new OleDatabaseCommandParameter("[Content:]", OleDbType.VarWChar, currentValue.ToString()));
+                    parameters.Add(new OleDatabaseCommandParameter("[Content:]", OleDbType.VarWChar, FirstName(currentValue)));
                     parameters.Add(new OleDatabaseCommandParameter("[PrimaryKeyName:]", OleDbType.VarWChar, string.Empty));
                     this.ExecuteDBNonQuery("INSERT INTO TableName ([ID], [Content], [PrimaryKeyName]) VALUES ([ID:], [Content:], [PrimaryKeyName:])", parameters, true);
                 }
@@ -1928,10 +1928,20 @@ namespace Structure.Repositories
             return result;
         }
 
+        /// <summary>
+        /// The first declared name of an enum value; aliases share one value, and the SQL finds
+        /// rows by these names (e.g. NodeType "Geometry", NodeSubType "Lamp").
+        /// </summary>
+        private static string FirstName(object value)
+        {
+            return value.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static).First(field => field.GetValue(null).Equals(value)).Name;
+        }
+
         private bool ImportEnum(Array enumValues, string tableName)
         {
-            // Each lookup table is rebuilt from the enum. The numeric value becomes ID and the
-            // member name becomes Label. Any exception rolls back both the delete and the inserts.
+            // Each lookup table is rebuilt from the enum, one row per value. The numeric value
+            // becomes ID and the first member name declared for it becomes Label. Any exception
+            // rolls back both the delete and the inserts.
             string queryDel = string.Format("DELETE FROM [{0}]", tableName);
             string queryIns = string.Format("INSERT INTO [{0}] (ID, [Label]) VALUES ([ID:], [Label:])", tableName);
 
@@ -1943,11 +1953,11 @@ namespace Structure.Repositories
             {
                 this.ExecuteDBNonQuery(queryDel, null, true);
 
-                foreach (object currentValue in enumValues)
+                foreach (object currentValue in enumValues.Cast<object>().Distinct())
                 {
                     OleDatabaseCommandParameterCollection parameters = new OleDatabaseCommandParameterCollection();
                     parameters.Add(new OleDatabaseCommandParameter("ID:", OleDbType.Integer, (int)currentValue));
-                    parameters.Add(new OleDatabaseCommandParameter("Label:", OleDbType.VarWChar, currentValue.ToString()));
+                    parameters.Add(new OleDatabaseCommandParameter("Label:", OleDbType.VarWChar, FirstName(currentValue)));
                     
                     this.ExecuteDBNonQuery(queryIns, parameters, true);
                 }
@@ -1982,11 +1992,11 @@ namespace Structure.Repositories
             {
                 this.ExecuteDBNonQuery(queryDel, null, true);
 
-                foreach (object currentValue in enumValues)
+                foreach (object currentValue in enumValues.Cast<object>().Distinct())
                 {
                     OleDatabaseCommandParameterCollection parameters = new OleDatabaseCommandParameterCollection();
                     parameters.Add(new OleDatabaseCommandParameter("ID:", OleDbType.Integer, (int)currentValue));
-                    parameters.Add(new OleDatabaseCommandParameter("Label:", OleDbType.VarWChar, currentValue.ToString()));
+                    parameters.Add(new OleDatabaseCommandParameter("Label:", OleDbType.VarWChar, FirstName(currentValue)));
                     // The same LandenoDefined value is written to every row of the table.
                     parameters.Add(new OleDatabaseCommandParameter("LandenoDefined:", OleDbType.Integer, (landenoDefined ? Const.iTRUE : Const.iFALSE)));
 

@@ -38,12 +38,12 @@ namespace Program.Tests.Structure
         }
 
         [Fact]
-        public void LampHash_IgnoresTheStatusFlagsButNotOtherInfos()
+        public void LampHash_IgnoresInfoType24ButNotOtherInfos()
         {
             var lamp = Lamp();
             var hash = lamp.GetLampHash();
 
-            lamp.Infos.Add(new Information("1") { InformationTypeID = (int)DefaultInformationTypeIds.StatusFlags });
+            lamp.Infos.Add(new Information("1") { InformationTypeID = 24 });
             Assert.Equal(hash, lamp.GetLampHash());
 
             lamp.EanGtin = "4000000000000";
