@@ -22,10 +22,27 @@ namespace Landeno.Net
                     completed = e;
                     done.Set();
                 };
-                client.DownloadFileAsync(new System.Uri(url), fileName, optional);
+                // WebClient posts its events to the caller's synchronization context, by default the
+                // thread pool, which can deliver them out of order and after completion; an inline
+                // context raises them in order on the download's own thread.
+                SynchronizationContext callerContext = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new InlineContext());
+                try
+                {
+                    client.DownloadFileAsync(new System.Uri(url), fileName, optional);
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(callerContext);
+                }
                 done.WaitOne();
                 return new DownloadCompletedEventArgs(completed, optional);
             }
+        }
+
+        private sealed class InlineContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback callback, object state) => callback(state);
         }
     }
 }
