@@ -970,7 +970,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             }
 
             lightEmittingObj.DataItem = this;
-            lightEmittingObj.UldLightEmittingObject.IsEmergency = false;
+            lightEmittingObj.UldLightEmittingObject.IsEmergency = true;
             _emergencyLightEmittingObjectCache.AddToList(lightEmittingObj.UldLightEmittingObject, lightEmittingObj);
             UldDataItem.Type = DataItemType.Luminaire;
         }

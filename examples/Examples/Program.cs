@@ -19,6 +19,7 @@ namespace Examples
                 case "filepath": return FilepathExample.Run(rest);
                 case "updater": return UpdaterExample.Run(rest);
                 case "uld": return UldExample.Run(rest);
+                case "uld-extensions": return UldExtensionsExample.Run(rest);
                 case "spectrum": return SpectrumExample.Run(rest);
                 default:
                     Console.Error.WriteLine("usage: Examples.exe <library> <args> (the README lists the libraries)");
