@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using Landeno.PhotometrySuite.Core;
+using Landeno.PhotometrySuite.Core.Public;
 using UnifiedLuminaireDataTools.Abstract.LightEmittingObj;
 using UnifiedLuminaireDataTools.Abstract.Photometry;
 
@@ -54,10 +56,13 @@ namespace UnifiedLuminaireDataTools.Impl.Photometry
         {
             var nC = CAngles.Length;
             var nG = GAngles.Length;
-            if (nC == 0 || nG == 0 || IntensityValues.Length < nC * nG)
+            if (nC == 0 || nG == 0 || IntensityValues.Length != nC * nG)
             {
                 return;
             }
+
+            var distribution = Module.CreateLightDistribution(null, CAngles, GAngles, IntensityValues,
+                (Landeno.PhotometrySuite.Core.Symmetry) (int) Symmetry, 0, false);
 
             // Maximum over the measured values.
             var maxIndex = 0;
@@ -69,7 +74,7 @@ namespace UnifiedLuminaireDataTools.Impl.Photometry
             CIMax = CAngles[maxIndex / nG];
             GIMax = GAngles[maxIndex % nG];
 
-            HalfValueAngles = new[] { 0.0, 90.0, 180.0, 270.0 }.Select(HalfValueAngle).ToArray();
+            HalfValueAngles = new[] { 0.0, 90.0, 180.0, 270.0 }.Select(c => HalfValueAngle(distribution, c)).ToArray();
 
             // Fluxes of the two hemispheres (lm per klm of lamp flux), midpoint rule on a 5° x 1° grid.
             double down = 0, up = 0;
@@ -78,7 +83,7 @@ namespace UnifiedLuminaireDataTools.Impl.Photometry
             {
                 for (var g = 0.5; g < 180; g += 1)
                 {
-                    var flux = Intensity(c, g) * Math.Sin(g * Math.PI / 180) * dG * dC;
+                    var flux = distribution.GetIntensity(c, g, false) * Math.Sin(g * Math.PI / 180) * dG * dC;
                     if (g < 90) down += flux; else up += flux;
                 }
             }
@@ -86,7 +91,7 @@ namespace UnifiedLuminaireDataTools.Impl.Photometry
             EtaBelow = down + up > 0 ? 100.0 * down / (down + up) : 100.0;
             EtaAbove = 100.0 - EtaBelow;
 
-            DirectRatios = RoomIndices.Select(k => DirectRatio(k, down)).ToArray();
+            DirectRatios = RoomIndices.Select(k => DirectRatio(distribution, k, down)).ToArray();
 
             CutoffBelow = 0;
             CutoffAbove = 0;
@@ -99,13 +104,13 @@ namespace UnifiedLuminaireDataTools.Impl.Photometry
             }
         }
 
-        private double HalfValueAngle(double c)
+        private double HalfValueAngle(ILightDistribution distribution, double c)
         {
             var gMax = GAngles[0];
-            var iMax = Intensity(c, gMax);
+            var iMax = distribution.GetIntensity(c, gMax, false);
             foreach (var g in GAngles)
             {
-                var i = Intensity(c, g);
+                var i = distribution.GetIntensity(c, g, false);
                 if (i > iMax) { iMax = i; gMax = g; }
             }
             if (iMax <= 0) return 0;
@@ -115,7 +120,7 @@ namespace UnifiedLuminaireDataTools.Impl.Photometry
             var previousI = iMax;
             foreach (var g in GAngles.Where(x => x > gMax))
             {
-                var i = Intensity(c, g);
+                var i = distribution.GetIntensity(c, g, false);
                 if (i <= half)
                 {
                     return previousG + (g - previousG) * (previousI - half) / (previousI - i);
@@ -130,7 +135,7 @@ namespace UnifiedLuminaireDataTools.Impl.Photometry
         /// The share of the downward flux that reaches the working plane directly, for luminaires
         /// spread evenly under the ceiling of a square room with the given room index (height 1).
         /// </summary>
-        private double DirectRatio(double roomIndex, double downwardFlux)
+        private static double DirectRatio(ILightDistribution distribution, double roomIndex, double downwardFlux)
         {
             if (downwardFlux <= 0) return 0;
             var side = 2 * roomIndex;
@@ -152,74 +157,12 @@ namespace UnifiedLuminaireDataTools.Impl.Photometry
                             var x = x0 + Math.Tan(gr) * Math.Cos(cr);
                             var y = y0 + Math.Tan(gr) * Math.Sin(cr);
                             if (x < 0 || x > side || y < 0 || y > side) continue;
-                            onPlane += Intensity(c, g) * Math.Sin(gr) * dG * dC;
+                            onPlane += distribution.GetIntensity(c, g, false) * Math.Sin(gr) * dG * dC;
                         }
                     }
                 }
             }
             return onPlane / (positions * positions) / downwardFlux;
-        }
-
-        /// <summary>
-        /// The intensity at any C and gamma (degrees): the symmetry is unfolded onto the measured
-        /// C planes, then interpolated linearly between the neighbouring planes and angles.
-        /// </summary>
-        internal double Intensity(double c, double g)
-        {
-            c = Normalize(c);
-            switch (Symmetry)
-            {
-                case LdtSymmetry.RotationalSymmetry:
-                    return IntensityInPlane(0, g);
-                case LdtSymmetry.C0C180:
-                    if (c > 180) c = 360 - c;
-                    break;
-                case LdtSymmetry.C90C270:
-                    if (c > 90 && c < 270) c = Normalize(180 - c);
-                    break;
-                case LdtSymmetry.C0C90:
-                    if (c > 270) c = 360 - c;
-                    else if (c > 180) c -= 180;
-                    else if (c > 90) c = 180 - c;
-                    break;
-            }
-
-            var nC = CAngles.Length;
-            for (var i = 0; i < nC; i++)
-            {
-                var c1 = CAngles[i];
-                var c2 = i + 1 < nC ? CAngles[i + 1] : CAngles[0] + 360;
-                var cc = c < c1 ? c + 360 : c;
-                if (Math.Abs(cc - c1) < 1e-9) return IntensityInPlane(i, g);
-                if (cc > c1 && cc < c2)
-                {
-                    var i2 = (i + 1) % nC;
-                    var t = (cc - c1) / (c2 - c1);
-                    return (1 - t) * IntensityInPlane(i, g) + t * IntensityInPlane(i2, g);
-                }
-            }
-            return IntensityInPlane(0, g);
-        }
-
-        private double IntensityInPlane(int cIndex, double g)
-        {
-            var nG = GAngles.Length;
-            if (g <= GAngles[0]) return IntensityValues[cIndex * nG];
-            for (var j = 1; j < nG; j++)
-            {
-                if (g <= GAngles[j])
-                {
-                    var t = (g - GAngles[j - 1]) / (GAngles[j] - GAngles[j - 1]);
-                    return (1 - t) * IntensityValues[cIndex * nG + j - 1] + t * IntensityValues[cIndex * nG + j];
-                }
-            }
-            return 0;
-        }
-
-        private static double Normalize(double c)
-        {
-            c %= 360;
-            return c < 0 ? c + 360 : c;
         }
     }
 }
