@@ -13,8 +13,8 @@ namespace Landeno.PhotometrySuite.Core
         // planes repeated beyond each end so that interpolation runs across 0/360.
         private readonly List<KeyValuePair<double, int>> _planes;
 
-        public LightDistribution(string name, double[] cAngles, double[] gAngles, double[] intensities,
-            Symmetry symmetry, double flux, bool isAbsolute)
+        public LightDistribution(double[] cAngles, double[] gAngles, double[] intensities, Symmetry symmetry,
+            bool isAbsolute)
         {
             if (cAngles == null || gAngles == null || intensities == null
                 || cAngles.Length == 0 || gAngles.Length == 0
@@ -23,22 +23,18 @@ namespace Landeno.PhotometrySuite.Core
                 throw new ArgumentException("The intensities must hold one value for every C plane and gamma angle");
             }
 
-            Name = name;
             CAngles = cAngles;
             GAngles = gAngles;
             Intensities = intensities;
             Symmetry = symmetry;
-            Flux = flux;
             IsAbsolute = isAbsolute;
             _planes = UnfoldPlanes();
         }
 
-        public string Name { get; }
         public double[] CAngles { get; }
         public double[] GAngles { get; }
         public double[] Intensities { get; }
         public Symmetry Symmetry { get; }
-        public double Flux { get; }
         public bool IsAbsolute { get; }
 
         public double GetIntensity(double c, double g, bool quadratic)

@@ -31,13 +31,6 @@ namespace Landeno.PhotometrySuite.Core
 
     internal sealed class PhotometryData : IPhotometryData
     {
-        public PhotometryData(LorReturnMode lorReturnMode, ILightEmittingObject lightEmittingObject)
-        {
-            LorReturnMode = lorReturnMode;
-            LightEmittingObject = lightEmittingObject;
-        }
-
-        public LorReturnMode LorReturnMode { get; }
         public ILightEmittingObject LightEmittingObject { get; set; }
         public IList<IEquipmentMutable> Equipments { get; } = new List<IEquipmentMutable>();
         public string Company { get; set; } = string.Empty;
@@ -45,8 +38,6 @@ namespace Landeno.PhotometrySuite.Core
         public string MeasurementReport { get; set; } = string.Empty;
         public string LuminaireName { get; set; } = string.Empty;
         public string LuminaireNumber { get; set; } = string.Empty;
-        public string FileName { get; set; } = string.Empty;
-        public string DateUser { get; set; } = string.Empty;
         public double Length { get; set; }
         public double Width { get; set; }
         public double Height { get; set; }
@@ -62,19 +53,18 @@ namespace Landeno.PhotometrySuite.Core
     /// </summary>
     public static class Module
     {
-        public static IPhotometryData CreatePhotometryData(LorReturnMode lorReturnMode) =>
-            new PhotometryData(lorReturnMode, null);
+        public static IPhotometryData CreatePhotometryData(LorReturnMode lorReturnMode) => new PhotometryData();
 
         public static IPhotometryData CreatePhotometryData(ILightEmittingObject lightEmittingObject,
             LorReturnMode lorReturnMode) =>
-            new PhotometryData(lorReturnMode, lightEmittingObject);
+            new PhotometryData { LightEmittingObject = lightEmittingObject };
 
         /// <summary>
         /// Intensities in cd/klm, plane after plane over the C planes the symmetry leaves independent.
         /// </summary>
         public static ILightDistribution CreateLightDistribution(string name, double[] cAngles, double[] gAngles,
             double[] intensities, Symmetry symmetry, double flux, bool isAbsolute) =>
-            new LightDistribution(name, cAngles, gAngles, intensities, symmetry, flux, isAbsolute);
+            new LightDistribution(cAngles, gAngles, intensities, symmetry, isAbsolute);
 
         public static ILightEmittingObject CreateLightEmittingObject(ILightDistribution lightDistribution) =>
             new LightEmittingObject(lightDistribution);

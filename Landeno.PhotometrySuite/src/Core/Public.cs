@@ -8,8 +8,6 @@ namespace Landeno.PhotometrySuite.Core.Public
     /// </summary>
     public interface ILightDistribution
     {
-        string Name { get; }
-
         /// <summary>The stored C planes, in degrees.</summary>
         double[] CAngles { get; }
 
@@ -20,9 +18,6 @@ namespace Landeno.PhotometrySuite.Core.Public
         double[] Intensities { get; }
 
         Symmetry Symmetry { get; }
-
-        /// <summary>The luminous flux the relative intensities refer to, in lm.</summary>
-        double Flux { get; }
 
         bool IsAbsolute { get; }
 
@@ -68,7 +63,6 @@ namespace Landeno.PhotometrySuite.Core.Public
     /// </summary>
     public interface IPhotometryData
     {
-        LorReturnMode LorReturnMode { get; }
         ILightEmittingObject LightEmittingObject { get; set; }
         IList<IEquipmentMutable> Equipments { get; }
 
@@ -78,8 +72,6 @@ namespace Landeno.PhotometrySuite.Core.Public
         string MeasurementReport { get; set; }
         string LuminaireName { get; set; }
         string LuminaireNumber { get; set; }
-        string FileName { get; set; }
-        string DateUser { get; set; }
 
         /// <summary>Luminaire length (or diameter), width and height in mm.</summary>
         double Length { get; set; }

@@ -14,13 +14,7 @@ namespace Landeno.PhotometrySuite.Import
     /// </summary>
     internal sealed class PhotometryParser : IPhotometryParser
     {
-        private readonly LorReturnMode _lorReturnMode;
         private bool _allowLuminousFluxZero;
-
-        public PhotometryParser(LorReturnMode lorReturnMode)
-        {
-            _lorReturnMode = lorReturnMode;
-        }
 
         public void AllowLuminousFluxZero(bool allow)
         {
@@ -49,7 +43,7 @@ namespace Landeno.PhotometrySuite.Import
             double NextNumber() => PhotometryText.Number(Next());
             int NextInteger() => PhotometryText.Integer(Next());
 
-            var data = CoreModule.CreatePhotometryData(_lorReturnMode);
+            var data = new PhotometryData();
             data.Company = Next().Trim();
             data.TypeIndicator = NextInteger();
             var symmetry = NextInteger();
@@ -60,8 +54,8 @@ namespace Landeno.PhotometrySuite.Import
             data.MeasurementReport = Next().Trim();
             data.LuminaireName = Next().Trim();
             data.LuminaireNumber = Next().Trim();
-            data.FileName = Next().Trim();
-            data.DateUser = Next().Trim();
+            Next(); // file name
+            Next(); // date and user
             data.Length = NextNumber();
             data.Width = NextNumber();
             data.Height = NextNumber();
@@ -133,7 +127,7 @@ namespace Landeno.PhotometrySuite.Import
 
         private IPhotometryData ParseIes(string[] lines)
         {
-            var data = CoreModule.CreatePhotometryData(_lorReturnMode);
+            var data = new PhotometryData();
             var keywords = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             var index = 0;
             for (; index < lines.Length && !lines[index].TrimStart().StartsWith("TILT=", StringComparison.OrdinalIgnoreCase); index++)
@@ -222,12 +216,10 @@ namespace Landeno.PhotometrySuite.Import
             keywords.TryGetValue("LUMCAT", out var number);
             keywords.TryGetValue("TEST", out var report);
             keywords.TryGetValue("LAMP", out var lampType);
-            keywords.TryGetValue("DATE", out var date);
             data.Company = company ?? string.Empty;
             data.LuminaireName = name ?? string.Empty;
             data.LuminaireNumber = number ?? string.Empty;
             data.MeasurementReport = report ?? string.Empty;
-            data.DateUser = date ?? string.Empty;
             data.TypeIndicator = symmetry == Symmetry.VerticalAxis ? 1 : 3;
             data.Equipments.Add(CoreModule.CreateEquipment(isAbsolute ? -Math.Abs(lamps) : lamps, lampType ?? string.Empty,
                 flux, string.Empty, 0, watts));
@@ -287,7 +279,7 @@ namespace Landeno.PhotometrySuite.Import
     public static class Module
     {
         public static IPhotometryParser CreatePhotometryParser(LorReturnMode lorReturnMode) =>
-            new PhotometryParser(lorReturnMode);
+            new PhotometryParser();
 
         public static IPhotometryFileTypeDetector CreateFileTypeDetector() => new FileTypeDetector();
     }

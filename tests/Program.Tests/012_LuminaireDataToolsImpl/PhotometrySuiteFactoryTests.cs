@@ -19,7 +19,6 @@ namespace Program.Tests.LuminaireDataToolsImpl
 
             Assert.Equal("Test Downlight", data.LuminaireName);
             Assert.Equal(Symmetry.VerticalAxis, distribution.Symmetry);
-            Assert.Equal(2000, distribution.Flux);
             Assert.Equal(300, distribution.GetIntensity(123, 22.5, false)); // 600 cd per 2 klm
             Assert.Equal(200, data.LightEmittingObject.LuminousWidth, 9);
         }
@@ -43,7 +42,7 @@ namespace Program.Tests.LuminaireDataToolsImpl
             Assert.Throws<InvalidDataException>(() => strict.Parse(zeroFlux));
             // The factory's parser allows it.
             var data = _factory.CreatePhotometryParser(LorReturnMode.FromFile).Parse(zeroFlux);
-            Assert.Equal(0, data.LightEmittingObject.LightDistribution.Flux);
+            Assert.Equal(0, data.Equipments[0].TotalFlux);
         }
 
         [Fact]
