@@ -14,11 +14,9 @@ namespace DcfCommunication
         /// <summary>No design application is connected.</summary>
         public int[] GetRalnerenClientIds() => new int[0];
 
-        public IWrappedMessage CreateMessageForManufValidRequest(string manufacturer) =>
-            new WrappedMessage("ManufValidRequest", manufacturer);
+        public IWrappedMessage CreateMessageForManufValidRequest(string manufacturer) => new WrappedMessage();
 
-        public IWrappedMessage CreateMessageForManufFeatureRequest(string manufacturer) =>
-            new WrappedMessage("ManufFeatureRequest", manufacturer);
+        public IWrappedMessage CreateMessageForManufFeatureRequest(string manufacturer) => new WrappedMessage();
 
         /// <summary>Nobody answers, so the reply is never accepted.</summary>
         public bool SendMessageWithReply(IWrappedMessage message, Func<IWrappedMessage, bool> isReplyAccepted) => false;
@@ -29,15 +27,6 @@ namespace DcfCommunication
 
         private sealed class WrappedMessage : IWrappedMessage
         {
-            private readonly string _name;
-            private readonly string _content;
-
-            public WrappedMessage(string name, string content)
-            {
-                _name = name;
-                _content = content;
-            }
-
             public bool TryGetPart(string name, out IWrappedMessagePart part)
             {
                 part = null;
