@@ -55,17 +55,8 @@ namespace LuminaireDataTools.Impl
         /// <summary>
         /// Adds a light-emitting object with the photometry to the data item.
         /// </summary>
-        public bool TryEnrichDataItem(IUldDataItem dataItem, string file)
-        {
-            var data = Parse(file);
-            if (data == null)
-            {
-                return false;
-            }
-
-            Enrich(dataItem, data);
-            return true;
-        }
+        public bool TryEnrichDataItem(IUldDataItem dataItem, string file) =>
+            TryEnrich(Parse(file), data => Enrich(dataItem, data));
 
         public bool TryEnrichLightEmittingObj(IUldLightEmittingObject leo, string file) =>
             TryEnrich(Parse(file), data => Enrich(leo, data));

@@ -170,7 +170,7 @@ namespace UnifiedLuminaireDataTools.Impl
             ReadTexts(p, product.Texts);
             foreach (var m in Children(p, "DefaultMountingParams"))
             {
-                product.DefaultMountingParams.Add(ParseEnum<UldMountingTypes>((string)m.Attribute("MountingType")),
+                product.DefaultMountingParams.Add((UldMountingTypes)Parse((string)m.Attribute("MountingType"), typeof(UldMountingTypes)),
                     SetValues(m, new MountingParameterContainer()));
             }
             ReadPictures(p, product.Pictures);
@@ -318,11 +318,6 @@ namespace UnifiedLuminaireDataTools.Impl
             var parts = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (type == typeof(double[])) return parts.Select(x => double.Parse(x, c)).ToArray();
             return parts.Select(x => int.Parse(x, c)).ToArray();
-        }
-
-        private static T ParseEnum<T>(string text)
-        {
-            return (T)Enum.Parse(typeof(T), text);
         }
 
         private static IEnumerable<PropertyInfo> PlainProperties(Type type)
