@@ -108,8 +108,8 @@ namespace Landeno.PhotometrySuite.Import
 
             var flux = equipments.Sum(e => e.TotalFlux);
             CheckFlux(flux);
-            var distribution = CoreModule.CreateLightDistribution(data.LuminaireName, cAngles, gAngles, intensities,
-                (Symmetry) symmetry, flux, equipments.Any(e => e.NumberOfLamps < 0));
+            var distribution = new LightDistribution(cAngles, gAngles, intensities, (Symmetry) symmetry,
+                equipments.Any(e => e.NumberOfLamps < 0));
             var leo = CoreModule.CreateLightEmittingObject(distribution);
             leo.LuminousLength = area[0];
             leo.LuminousWidth = area[1];
@@ -206,7 +206,7 @@ namespace Landeno.PhotometrySuite.Import
 
             var isAbsolute = lumensPerLamp < 0;
             var flux = isAbsolute
-                ? Integrate(CoreModule.CreateLightDistribution(null, cAngles, gAngles, candelas, symmetry, 0, true))
+                ? Integrate(new LightDistribution(cAngles, gAngles, candelas, symmetry, true))
                 : lamps * lumensPerLamp;
             CheckFlux(flux);
             var intensities = flux > 0 ? candelas.Select(v => v * 1000 / flux).ToArray() : candelas;
@@ -224,8 +224,7 @@ namespace Landeno.PhotometrySuite.Import
             data.Equipments.Add(CoreModule.CreateEquipment(isAbsolute ? -Math.Abs(lamps) : lamps, lampType ?? string.Empty,
                 flux, string.Empty, 0, watts));
 
-            var distribution = CoreModule.CreateLightDistribution(data.LuminaireName, cAngles, gAngles, intensities,
-                symmetry, flux, isAbsolute);
+            var distribution = new LightDistribution(cAngles, gAngles, intensities, symmetry, isAbsolute);
             var leo = CoreModule.CreateLightEmittingObject(distribution);
             leo.LuminousLength = data.Length;
             leo.LuminousWidth = data.Width;
