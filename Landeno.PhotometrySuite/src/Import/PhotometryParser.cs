@@ -14,13 +14,7 @@ namespace Landeno.PhotometrySuite.Import
     /// </summary>
     internal sealed class PhotometryParser : IPhotometryParser
     {
-        private readonly LorReturnMode _lorReturnMode;
         private bool _allowLuminousFluxZero;
-
-        public PhotometryParser(LorReturnMode lorReturnMode)
-        {
-            _lorReturnMode = lorReturnMode;
-        }
 
         public void AllowLuminousFluxZero(bool allow)
         {
@@ -49,7 +43,7 @@ namespace Landeno.PhotometrySuite.Import
             double NextNumber() => PhotometryText.Number(Next());
             int NextInteger() => PhotometryText.Integer(Next());
 
-            var data = CoreModule.CreatePhotometryData(_lorReturnMode);
+            var data = new PhotometryData();
             data.Company = Next().Trim();
             data.TypeIndicator = NextInteger();
             var symmetry = NextInteger();
@@ -60,8 +54,8 @@ namespace Landeno.PhotometrySuite.Import
             data.MeasurementReport = Next().Trim();
             data.LuminaireName = Next().Trim();
             data.LuminaireNumber = Next().Trim();
-            data.FileName = Next().Trim();
-            data.DateUser = Next().Trim();
+            Next(); // file name
+            Next(); // date and user
             data.Length = NextNumber();
             data.Width = NextNumber();
             data.Height = NextNumber();
@@ -114,8 +108,8 @@ namespace Landeno.PhotometrySuite.Import
 
             var flux = equipments.Sum(e => e.TotalFlux);
             CheckFlux(flux);
-            var distribution = CoreModule.CreateLightDistribution(data.LuminaireName, cAngles, gAngles, intensities,
-                (Symmetry) symmetry, flux, equipments.Any(e => e.NumberOfLamps < 0));
+            var distribution = new LightDistribution(cAngles, gAngles, intensities, (Symmetry) symmetry,
+                equipments.Any(e => e.NumberOfLamps < 0));
             var leo = CoreModule.CreateLightEmittingObject(distribution);
             leo.LuminousLength = area[0];
             leo.LuminousWidth = area[1];
@@ -133,7 +127,7 @@ namespace Landeno.PhotometrySuite.Import
 
         private IPhotometryData ParseIes(string[] lines)
         {
-            var data = CoreModule.CreatePhotometryData(_lorReturnMode);
+            var data = new PhotometryData();
             var keywords = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             var index = 0;
             for (; index < lines.Length && !lines[index].TrimStart().StartsWith("TILT=", StringComparison.OrdinalIgnoreCase); index++)
@@ -212,7 +206,7 @@ namespace Landeno.PhotometrySuite.Import
 
             var isAbsolute = lumensPerLamp < 0;
             var flux = isAbsolute
-                ? Integrate(CoreModule.CreateLightDistribution(null, cAngles, gAngles, candelas, symmetry, 0, true))
+                ? Integrate(new LightDistribution(cAngles, gAngles, candelas, symmetry, true))
                 : lamps * lumensPerLamp;
             CheckFlux(flux);
             var intensities = flux > 0 ? candelas.Select(v => v * 1000 / flux).ToArray() : candelas;
@@ -222,18 +216,15 @@ namespace Landeno.PhotometrySuite.Import
             keywords.TryGetValue("LUMCAT", out var number);
             keywords.TryGetValue("TEST", out var report);
             keywords.TryGetValue("LAMP", out var lampType);
-            keywords.TryGetValue("DATE", out var date);
             data.Company = company ?? string.Empty;
             data.LuminaireName = name ?? string.Empty;
             data.LuminaireNumber = number ?? string.Empty;
             data.MeasurementReport = report ?? string.Empty;
-            data.DateUser = date ?? string.Empty;
             data.TypeIndicator = symmetry == Symmetry.VerticalAxis ? 1 : 3;
             data.Equipments.Add(CoreModule.CreateEquipment(isAbsolute ? -Math.Abs(lamps) : lamps, lampType ?? string.Empty,
                 flux, string.Empty, 0, watts));
 
-            var distribution = CoreModule.CreateLightDistribution(data.LuminaireName, cAngles, gAngles, intensities,
-                symmetry, flux, isAbsolute);
+            var distribution = new LightDistribution(cAngles, gAngles, intensities, symmetry, isAbsolute);
             var leo = CoreModule.CreateLightEmittingObject(distribution);
             leo.LuminousLength = data.Length;
             leo.LuminousWidth = data.Width;
@@ -287,7 +278,7 @@ namespace Landeno.PhotometrySuite.Import
     public static class Module
     {
         public static IPhotometryParser CreatePhotometryParser(LorReturnMode lorReturnMode) =>
-            new PhotometryParser(lorReturnMode);
+            new PhotometryParser();
 
         public static IPhotometryFileTypeDetector CreateFileTypeDetector() => new FileTypeDetector();
     }
