@@ -15,55 +15,18 @@ namespace Structure.Repositories
         /// </summary>
         private const int CountryNodeTypeID = 7;
 
-        protected bool DefaultUseTransaction = true;
-
         public CountryRepository(DBI dbi)
             : base(dbi)
         {
         }
 
-        public int Insert(Country country, bool useTransaction)
-        {
-            StructureRepository structureRep = Locator.Resolve<StructureRepository>();
-
-            country.ID = structureRep.CreateNewNode(CountryNodeTypeID, 0, string.Empty, useTransaction);
-            foreach (var info in country.LangDepInfos)
-            {
-                info.SaveTranslations = true;
-            }
-            structureRep.SaveInformationList(country, useTransaction);
-            structureRep.SaveLangDepInfoList(country, useTransaction);
-
-            // GetAll lists a country only once this pool link exists.
-            structureRep.CreateLinkIfNotExists(TopNode.Pool, TableNames.Node, country.ID, TableNames.Node, 0, useTransaction);
-            return country.ID;
-        }
-
-        public void Update(Country country, bool useTransaction)
-        {
-            StructureRepository structureRep = Locator.Resolve<StructureRepository>();
-
-            // Only the info and text links are rebuilt; the links from regions stay.
-            structureRep.DeleteAllInfoLinks(country.ID, useTransaction);
-            structureRep.DeleteAllLangDepInfoLinks(country.ID, useTransaction);
-            foreach (var info in country.LangDepInfos)
-            {
-                info.SaveTranslations = true;
-            }
-            structureRep.SaveInformationList(country, useTransaction);
-            structureRep.SaveLangDepInfoList(country, useTransaction);
-
-            structureRep.CreateLinkIfNotExists(TopNode.Pool, TableNames.Node, country.ID, TableNames.Node, 0, useTransaction);
-        }
-
+        /// <summary>
+        /// An ID of -1 creates the country's node; otherwise only its info and text links are
+        /// rebuilt, and the links from regions stay. GetAll lists a country by its pool link.
+        /// </summary>
         public int Upsert(Country country, bool useTransaction)
         {
-            // An ID of -1 means the country is new.
-            if (country.ID == -1)
-                return Insert(country, useTransaction);
-
-            Update(country, useTransaction);
-            return country.ID;
+            return SavePoolNode(country, CountryNodeTypeID, 0, useTransaction);
         }
 
         public void Delete(Country country, bool useTransaction)
@@ -82,9 +45,12 @@ namespace Structure.Repositories
             return structureRep.GetSubNodes(TopNode.Pool, CountryNodeTypeID, useTransaction).Select(node => GetById(node.Id, useTransaction));
         }
 
+        /// <summary>
+        /// Reads the country with a transaction, as RegionRepository.GetById calls it.
+        /// </summary>
         public Country GetById(int nodeId)
         {
-            return GetById(nodeId, DefaultUseTransaction);
+            return GetById(nodeId, true);
         }
 
         public Country GetById(int nodeId, bool useTransaction)

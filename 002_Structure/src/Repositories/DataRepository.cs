@@ -62,6 +62,32 @@ namespace Structure.Repositories
         }
 
         /// <summary>
+        /// Saves a node of the pool with its infos and its texts with their translations: an ID of
+        /// -1 creates the node, otherwise only its info and text links are rebuilt. Returns the node id.
+        /// </summary>
+        protected int SavePoolNode(BasicObject item, int nodeType, int nodeSubType, bool transaction)
+        {
+            var structureRepository = Locator.Resolve<StructureRepository>();
+            if (item.ID == -1)
+            {
+                item.ID = structureRepository.CreateNewNode(nodeType, nodeSubType, string.Empty, transaction);
+            }
+            else
+            {
+                structureRepository.DeleteAllInfoLinks(item.ID, transaction);
+                structureRepository.DeleteAllLangDepInfoLinks(item.ID, transaction);
+            }
+            foreach (var info in item.LangDepInfos)
+            {
+                info.SaveTranslations = true;
+            }
+            structureRepository.SaveInformationList(item, transaction);
+            structureRepository.SaveLangDepInfoList(item, transaction);
+            structureRepository.CreateLinkIfNotExists(TopNode.Pool, TableNames.Node, item.ID, TableNames.Node, 0, transaction);
+            return item.ID;
+        }
+
+        /// <summary>
         /// Fills item from the node: subtype (-1 when there is no such node), infos, texts in
         /// language 0 with their translations, and files.
         /// </summary>

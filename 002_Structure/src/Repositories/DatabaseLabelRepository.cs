@@ -35,8 +35,6 @@ namespace Structure.Repositories
 
         public int Upsert(DatabaseLabel databaseLabel, bool useTransaction)
         {
-            StructureRepository structureRep = Locator.Resolve<StructureRepository>();
-
             // A database holds one label: a label given without a stored ID takes over the stored
             // one, so that GetDatabaseLabel finds what was written.
             if (databaseLabel.ID == -1)
@@ -46,24 +44,7 @@ namespace Structure.Repositories
                     databaseLabel.ID = stored.ID;
             }
 
-            if (databaseLabel.ID == -1)
-            {
-                databaseLabel.ID = structureRep.CreateNewNode(databaseLabel.NodeType, databaseLabel.NodeSubType, string.Empty, useTransaction);
-            }
-            else
-            {
-                structureRep.DeleteAllInfoLinks(databaseLabel.ID, useTransaction);
-                structureRep.DeleteAllLangDepInfoLinks(databaseLabel.ID, useTransaction);
-            }
-
-            foreach (var info in databaseLabel.LangDepInfos)
-            {
-                info.SaveTranslations = true;
-            }
-            structureRep.SaveInformationList(databaseLabel, useTransaction);
-            structureRep.SaveLangDepInfoList(databaseLabel, useTransaction);
-            structureRep.CreateLinkIfNotExists(TopNode.Pool, TableNames.Node, databaseLabel.ID, TableNames.Node, 0, useTransaction);
-            return databaseLabel.ID;
+            return SavePoolNode(databaseLabel, databaseLabel.NodeType, databaseLabel.NodeSubType, useTransaction);
         }
 
         public void Delete(bool useTransaction)
