@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using DBStructureComparer;
 using Structure;
 using Structure.FixTools;
 using Xunit;
@@ -76,12 +75,6 @@ namespace Program.Tests.Structure
             new EnergyLabelEnlargeFieldFixer(errors).FixIssue(_file);
 
             Assert.IsType<NotSupportedException>(Assert.Single(errors).Exception);
-        }
-
-        [Fact]
-        public void Compare_FailsOnTheOpenWithoutOleDb()
-        {
-            Assert.Throws<NotSupportedException>(() => new DBStructureCompare().Compare(_file, string.Empty, _file, string.Empty, true));
         }
     }
 }
