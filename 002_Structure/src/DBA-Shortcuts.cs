@@ -70,7 +70,7 @@ namespace Structure
         }
 
         /// <summary>
-        /// Deletes the lamp and its links.
+        /// Deletes the lamp and its links, in the transaction (DeleteLamp's default).
         /// </summary>
         public bool DeleteLamp(int nodeID)
         {
