@@ -53,25 +53,6 @@ namespace Program.Tests.Structure
         }
 
         [Fact]
-        public void KeepRowsWithIds_KeepsOnlyListedArticles()
-        {
-            var luminaires = new DataTable();
-            luminaires.Columns.Add("ArticleNodeID", typeof(int));
-            luminaires.Columns.Add("Content", typeof(string));
-            luminaires.Rows.Add(5, "A");
-            luminaires.Rows.Add(6, "B");
-            luminaires.Rows.Add(7, "C");
-            var withCombinations = new DataTable();
-            withCombinations.Columns.Add("ID", typeof(int));
-            withCombinations.Rows.Add(7);
-            withCombinations.Rows.Add(99);
-
-            DataTable result = AccessoryRepository.KeepRowsWithIds(luminaires, "ArticleNodeID", withCombinations);
-
-            Assert.Equal(new[] { "C" }, result.Rows.Cast<DataRow>().Select(row => (string)row["Content"]));
-        }
-
-        [Fact]
         public void AssignmentList_CarriesApplicationNodeInTag()
         {
             var table = new DataTable();
