@@ -6,7 +6,6 @@ namespace Landeno.FilepathGenerator.GenerationPattern.Enums
     public enum FileExtensionOptions
     {
         None,
-        Ldt,
-        Ies
+        Ldt
     }
 }

@@ -59,10 +59,10 @@ namespace Program.Tests.FilepathGenerator
         {
             var module = new Module { Channels = { Channel(2, 1000, 12.5, 25), Channel(1, 500, 10, 10) } };
             module.SetLandenoDefinedLDIString(LanguageDependentInfoTypes.Name, 0, "Mod");
-            var pattern = Pattern(SeparatorOptions.Hyphen, FileExtensionOptions.Ies, DynamicPatternOptions.ArticleName, DynamicPatternOptions.LampName, DynamicPatternOptions.LampFluxPower, DynamicPatternOptions.EquipmentPower);
+            var pattern = Pattern(SeparatorOptions.Hyphen, FileExtensionOptions.Ldt, DynamicPatternOptions.ArticleName, DynamicPatternOptions.LampName, DynamicPatternOptions.LampFluxPower, DynamicPatternOptions.EquipmentPower);
 
             Assert.True(new StructureFilepathGenerator().TryGetFilepath(pattern, Article(), module, Folder, out var path));
-            Assert.Equal(Path.Combine(Folder, "Downlight-Mod-2500lm-35W.ies"), path);
+            Assert.Equal(Path.Combine(Folder, "Downlight-Mod-2500lm-35W.ldt"), path);
         }
 
         [Fact]
