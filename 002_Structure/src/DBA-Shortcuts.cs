@@ -7,7 +7,7 @@ namespace Structure
 {
     /// <summary>
     /// The short forms of DBA's members that the fix tools and the structure updater call: they run
-    /// without a transaction, on language 0 and on the landeno defined entries unless they say otherwise.
+    /// without a transaction and on language 0 unless they say otherwise.
     /// </summary>
     public partial class DBA
     {
