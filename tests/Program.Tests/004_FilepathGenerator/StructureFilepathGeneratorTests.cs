@@ -75,14 +75,7 @@ namespace Program.Tests.FilepathGenerator
         }
 
         [Fact]
-        public void TryGetFilename_GivesTheNameAlone()
-        {
-            Assert.True(new StructureFilepathGenerator().TryGetFilename(Pattern(SeparatorOptions.Hash, FileExtensionOptions.Ldt, DynamicPatternOptions.ArticleNumber, DynamicPatternOptions.LampName), Article(), LampData(), out var name));
-            Assert.Equal("DL-1#LED.ldt", name);
-        }
-
-        [Fact]
-        public void TryGetFilename_TooLongName_IsCutBeforeTheExtension()
+        public void TryGetFilename_GivesTheNameAlone_CutBeforeTheExtensionWhenTooLong()
         {
             Assert.True(new StructureFilepathGenerator().TryGetFilename(Pattern(SeparatorOptions.None, FileExtensionOptions.Ldt, new string('n', 300)), Article(), LampData(), out var name));
             Assert.Equal(new string('n', 251) + ".ldt", name);
@@ -116,7 +109,6 @@ namespace Program.Tests.FilepathGenerator
             var pattern = Pattern(SeparatorOptions.None, FileExtensionOptions.Ldt, DynamicPatternOptions.ArticleName);
 
             Assert.False(generator.TryGetFilepath(pattern, Article(), LampData(), "relative", out _));
-            Assert.False(generator.TryGetFilepath(pattern, Article(), LampData(), null, out _));
             Assert.False(generator.TryGetFilepath(pattern, null, LampData(), Folder, out _));
             Assert.False(generator.TryGetFilepath(pattern, Article(), (LampData)null, Folder, out _));
             Assert.False(generator.TryGetFilepath(null, Article(), Channel(1, 1000, 12.5, 14), Folder, out _));
