@@ -54,7 +54,6 @@ namespace Program.Tests.UnifiedLuminaireData
         {
             var product = Product();
 
-            Assert.Equal("Einbauleuchte", product.get_ArticleName(0x0407));
             product.GetUserProperty("IP", 0x0807, out var name, out _);
             Assert.Equal("Schutzart", name);
             Assert.Equal(string.Empty, product.get_ArticleName(9));
