@@ -70,19 +70,11 @@ namespace Program.Tests.ExcelLibraryFacializing
             {
                 Assert.Equal("Flux", document.Read.FromCell(2, 1).TheValue());
                 Assert.Equal("LED", document.Read.FromCell("A2").TheValue());
-                Assert.True(document.Read.FromCell("Name", 2).TryReading(out var name));
+                var stage = document.Read.FromCell("Name", 2);
+                Assert.True(stage.TryReading(out var name));
                 Assert.Equal("T5", name);
-            }
-        }
-
-        [Fact]
-        public void Read_ByHeader_GivesTheSameCellEveryTime()
-        {
-            using (var document = Lamps())
-            {
-                var stage = document.Read.FromCell("Flux", 1);
-                Assert.Equal("100", stage.TheValue());
-                Assert.Equal("100", stage.TheValue());
+                // A second read of the stage reads the same cell.
+                Assert.Equal("T5", stage.TheValue());
             }
         }
 
