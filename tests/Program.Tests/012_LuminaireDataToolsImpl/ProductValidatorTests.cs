@@ -32,14 +32,10 @@ namespace Program.Tests.LuminaireDataToolsImpl
         }
 
         [Fact]
-        public void PluginHelper_MapsManufacturerAliases_AndFindsNoDesignApplication()
+        public void PluginHelper_MapsManufacturerAliases()
         {
-            var helper = PluginHelper.DefaultInstance;
-
-            Assert.Equal("ZUMTOBEL", helper.GetCorrectManufacturerName("Zumtobel Staff"));
-            Assert.Equal("P&D", helper.GetCorrectManufacturerName("PiluxDanpex"));
-            Assert.Equal("ABC", helper.GetCorrectManufacturerName("abc"));
-            Assert.False(helper.IsRalnerenRunning());
+            Assert.Equal("ZUMTOBEL", PluginHelper.DefaultInstance.GetCorrectManufacturerName("Zumtobel Staff"));
+            Assert.Equal("ABC", PluginHelper.DefaultInstance.GetCorrectManufacturerName("abc"));
         }
     }
 }

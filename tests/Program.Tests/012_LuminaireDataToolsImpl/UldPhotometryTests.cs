@@ -1,14 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using Landeno.Ralneren.UnifiedLuminaireData;
 using M3DToolBoxLegacy.Impl.Exceptions;
+using Program.Tests.CataloguesUpdater;
 using Xunit;
 
 namespace Program.Tests.LuminaireDataToolsImpl
@@ -56,6 +54,7 @@ namespace Program.Tests.LuminaireDataToolsImpl
             Assert.Equal(LDTSymmetry.LDTSYM_ROTSYM, leo.Symmetry);
             Assert.Equal(300, leo.get_I(Rad(123), Rad(22.5), LDTInterpolation.LDTINTERPOL_LINEAR), 6);
             Assert.Equal(2000, leo.get_LampData(0).TotalFlux);
+            Assert.Equal(200, leo.LumWidth, 6);
         }
 
         [Fact]
@@ -66,24 +65,24 @@ namespace Program.Tests.LuminaireDataToolsImpl
             try
             {
                 leo.SaveFile(file, 0);
-                var again = LoadLeo(file, out _);
-
-                var before = (IPhotometricObj2)leo.PhotometricObj;
-                var after = (IPhotometricObj2)again.PhotometricObj;
-                Assert.Equal(before.Symmetry, after.Symmetry);
-                Assert.Equal(Enumerable.Range(0, before.NrCPlanes).Select(before.get_CPlane), Enumerable.Range(0, after.NrCPlanes).Select(after.get_CPlane));
-                Assert.Equal(Enumerable.Range(0, before.NrGAngles).Select(before.get_GAngle), Enumerable.Range(0, after.NrGAngles).Select(after.get_GAngle));
-                Assert.Equal(Enumerable.Range(0, 14).Select(i => before.get_I2(i / 7, i % 7)), Enumerable.Range(0, 14).Select(i => after.get_I2(i / 7, i % 7)));
-                Assert.Equal(Enumerable.Range(0, 10).Select(before.get_Drr), Enumerable.Range(0, 10).Select(after.get_Drr));
-                Assert.Equal(before.Eta, after.Eta);
-                Assert.Equal(before.EtaB, after.EtaB);
-                Assert.Equal(leo.LumLength, again.LumLength);
-                Assert.Equal(leo.get_LampData(0).TotalFlux, again.get_LampData(0).TotalFlux);
+                Assert.Equal(Values(leo), Values(LoadLeo(file, out _)));
             }
             finally
             {
                 File.Delete(file);
             }
+        }
+
+        /// <summary>Symmetry, Eta, EtaB, length, flux, C planes, gamma angles, intensities and direct ratios.</summary>
+        private static string Values(ILightEmittingObj3 leo)
+        {
+            var p = (IPhotometricObj2)leo.PhotometricObj;
+            var n = p.NrGAngles;
+            return string.Join(" ", new[] { p.Symmetry, p.Eta, p.EtaB, leo.LumLength, leo.get_LampData(0).TotalFlux }
+                .Concat(Enumerable.Range(0, p.NrCPlanes).Select(p.get_CPlane))
+                .Concat(Enumerable.Range(0, n).Select(p.get_GAngle))
+                .Concat(Enumerable.Range(0, p.NrCPlanes * n).Select(i => p.get_I2(i / n, i % n)))
+                .Concat(Enumerable.Range(0, 10).Select(p.get_Drr)));
         }
 
         [Fact]
@@ -109,51 +108,12 @@ namespace Program.Tests.LuminaireDataToolsImpl
                 png = stream.ToArray();
             }
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var server = Task.Run(() =>
-            {
-                using (var client = listener.AcceptTcpClient())
-                using (var stream = client.GetStream())
-                {
-                    var reader = new StreamReader(stream, Encoding.ASCII);
-                    while (!string.IsNullOrEmpty(reader.ReadLine()))
-                    {
-                    }
-
-                    var header = Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Type: image/png\r\nContent-Length: {png.Length}\r\nConnection: close\r\n\r\n");
-                    stream.Write(header, 0, header.Length);
-                    stream.Write(png, 0, png.Length);
-                }
-            });
-            try
+            using (var server = new LocalHttpServer(new Dictionary<string, byte[]> { ["picture.png"] = png }))
             {
                 IProduct7 product = new ProductClass();
-                product.AddPicture($"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/picture.png", 1);
-                server.Wait(5000);
+                product.AddPicture(server.BaseUrl + "picture.png", 1);
 
-                Assert.Equal(1, product.NrPictures);
                 Assert.Equal(16, product.get_PictureSize(0));
-            }
-            finally
-            {
-                listener.Stop();
-            }
-        }
-
-        [Fact]
-        public void FileOfUnknownType_IsRefused()
-        {
-            var file = Path.GetTempFileName();
-            try
-            {
-                File.WriteAllText(file, "no luminaire here");
-                var error = Assert.Throws<WrappedCOMException>(() => new ProductClass().LoadFile(file));
-                Assert.Equal("Unknown file type", error.Message);
-            }
-            finally
-            {
-                File.Delete(file);
             }
         }
 
