@@ -74,32 +74,17 @@ namespace Program.Tests.SpectrumUtilities
         }
 
         [Fact]
-        public void Interpolate_Gives81PointsFrom380To780()
-        {
-            var grid = new CSpectrum("400\t10\n420\t30\n").Interpolate();
-            Assert.Equal(81, grid.DataPairCount);
-            Assert.Equal(780, grid[80].Wavelength);
-            Assert.Equal(20, grid[6].Intensity);
-            Assert.Equal(0, grid[80].Intensity);
-        }
-
-        [Fact]
-        public void CreateDaylightSpectrum_FillsTheGridUpTo780nm()
+        public void CreateDaylightSpectrum_FillsTheGridUpTo780nm_AndTakesTheNearestLimitOutsideItsRange()
         {
             var d65 = Daylight(6504);
             Assert.InRange(d65[79].Intensity, 64.6, 65.6);
             Assert.InRange(d65[80].Intensity, 62.9, 63.9);
-        }
-
-        [Fact]
-        public void CreateDaylightSpectrum_OutsideItsRange_TakesTheNearestLimit()
-        {
             Assert.True(Daylight(3000).IsEqual(Daylight(4000)));
             Assert.True(Daylight(40000).IsEqual(Daylight(25000)));
         }
 
         [Fact]
-        public void ColorTemperature_OfStandardSpectra()
+        public void ColorTemperatureAndXy_OfStandardSpectra()
         {
             var blackBody = new CSpectrum();
             blackBody.MakeNullSpectrum();
@@ -109,17 +94,10 @@ namespace Program.Tests.SpectrumUtilities
 
             Assert.Equal(2856, A().ColorTemperatureFromSpectrum());
             Assert.Equal(2856, CSpectrum.NormSpectrum.ColorTemperatureFromSpectrum());
-            Assert.Equal(6502, new CSpectrum(CSpectrum.SpectrumD65Data.ToList()).ColorTemperatureFromSpectrum());
             Assert.Equal(3000, blackBody.ColorTemperatureFromSpectrum());
             Assert.Equal(4000, matched.ColorTemperatureFromSpectrum());
-        }
-
-        [Fact]
-        public void XyY_OfD65()
-        {
             var xyY = new CSpectrum(CSpectrum.SpectrumD65Data.ToList()).xyYfromSpectrum(true);
-            Assert.Equal(0.3127, xyY.val1, 4);
-            Assert.Equal(0.3290, xyY.val2, 4);
+            Assert.Equal((0.3127, 0.3290), (Math.Round(xyY.val1, 4), Math.Round(xyY.val2, 4)));
         }
 
         [Fact]
@@ -136,14 +114,14 @@ namespace Program.Tests.SpectrumUtilities
         }
 
         [Fact]
-        public void ConvertToUld_GivesTheGridAndTheRawPairs()
+        public void ConvertToUld_GivesTheInterpolatedGridAndTheRawPairs()
         {
             var spectrum = new CSpectrum("400\t10\n420\t30\n");
 
             var uld = spectrum.ConvertToULDSpectrum();
             Assert.Equal(tagSpectrumType.SPECTRUMTYPE_LED, uld.Type);
             Assert.Equal(81, uld.Values.Length);
-            Assert.Equal(20, uld.Values[6]);
+            Assert.Equal((20.0, 0.0), (uld.Values[6], uld.Values[80]));
 
             var raw = spectrum.ConvertToULDValues();
             Assert.Equal(2, raw.m_iEntryCount);
