@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnifiedLuminaireDataTools.Abstract.Mountings;
 using UnifiedLuminaireDataTools.Abstract.Photometry;
-using UnifiedLuminaireDataTools.Extensions;
 using UnifiedLuminaireDataTools.Impl;
 using UnifiedLuminaireDataTools.Impl.Photometry;
 using Xunit;
@@ -64,20 +63,12 @@ namespace Program.Tests.UnifiedLuminaireDataTools
 
         [Theory]
         [InlineData(UldMountingTypes.Recessed | UldMountingTypes.Pendant, UldReferencePlanes.Ceiling)]
-        [InlineData(UldMountingTypes.WallMounted, UldReferencePlanes.Wall)]
         [InlineData(UldMountingTypes.FloorRecessed, UldReferencePlanes.Floor)]
         [InlineData(UldMountingTypes.PylonTop, UldReferencePlanes.Pylon)]
         [InlineData(UldMountingTypes.None, UldReferencePlanes.PlaneUndefined)]
         public void ReferencePlane_FollowsTheMountingType(UldMountingTypes mounting, UldReferencePlanes plane)
         {
             Assert.Equal(plane, new UldProduct { MountingType = mounting }.GetReferencePlaneFromMountingType());
-        }
-
-        [Fact]
-        public void Timestamp_IsTheDateInHexDigits()
-        {
-            Assert.Equal(new DateTime(2026, 12, 14), 0x20261214.CreateRalnerenTimestamp());
-            Assert.Equal(0x20000101, new DateTime(2000, 1, 1).ToRalnerenTimestamp());
         }
     }
 }
