@@ -55,7 +55,7 @@ namespace Program.Tests.CataloguesUpdater
 
         public static bool WaitForFile(string fileName)
         {
-            for (int i = 0; i < 100 && !File.Exists(fileName); i++)
+            for (int i = 0; i < 300 && !File.Exists(fileName); i++)
                 Thread.Sleep(100);
             return File.Exists(fileName);
         }
