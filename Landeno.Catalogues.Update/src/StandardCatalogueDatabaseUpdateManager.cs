@@ -91,9 +91,9 @@ namespace Landeno.Catalogues.Update
             if (!Request(CatalogueDatabaseUpdateRequest, _updates))
                 return Cancelled;
 
-            CloseCatalogue();
             if (!Request(RalnerenClosingRequest, null))
                 return Cancelled;
+            CloseCatalogue();
             RalnerenClosing?.Invoke(this, new CatalogueEventArgs("Closing Ralneren..."));
             Processing.CloseProcesses(RalnerenProcessName);
 

@@ -61,7 +61,7 @@ namespace Landeno.WindowsProcessing
         {
             try
             {
-                if (Type.GetType("Mono.Runtime") == null)
+                if (process.ProcessName != "mono" && process.ProcessName != "mono-sgen")
                     return new[] { process.ProcessName };
                 // Mono names every other managed process after the runtime (mono-sgen); the program
                 // is the runtime's first argument in the process's command line.

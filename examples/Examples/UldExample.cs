@@ -20,6 +20,19 @@ namespace Examples
     {
         public static int Run(string[] args)
         {
+            try
+            {
+                return Load(args);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine($"{ex.GetType().Name}: {ex.Message}");
+                return 2;
+            }
+        }
+
+        private static int Load(string[] args)
+        {
             if (args.Length < 1)
             {
                 Console.Error.WriteLine("usage: uld <file> [output.uld]");

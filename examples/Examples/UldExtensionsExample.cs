@@ -16,6 +16,19 @@ namespace Examples
     {
         public static int Run(string[] args)
         {
+            try
+            {
+                return Read(args);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine($"{ex.GetType().Name}: {ex.Message}");
+                return 2;
+            }
+        }
+
+        private static int Read(string[] args)
+        {
             if (args.Length < 3)
             {
                 Console.Error.WriteLine("usage: uld-extensions <file> <id:name:number> <id:name:number>");

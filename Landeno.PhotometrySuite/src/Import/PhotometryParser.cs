@@ -167,7 +167,9 @@ namespace Landeno.PhotometrySuite.Import
             var nH = (int) Next();
             var photometricType = (int) Next();
             var unitsToMm = (int) Next() == 1 ? 304.8 : 1000.0;
-            data.Width = Math.Abs(Next()) * unitsToMm;
+            // A round opening has a negative width and length, its diameter: stored as Eulumdat stores
+            // a round one, width 0 and length the diameter.
+            data.Width = Math.Max(0, Next()) * unitsToMm;
             data.Length = Math.Abs(Next()) * unitsToMm;
             data.Height = Math.Abs(Next()) * unitsToMm;
             var ballastFactor = Next();

@@ -83,12 +83,13 @@ namespace Program.Tests.CataloguesUpdater
         }
 
         [Fact]
-        public void NoToClosingRalneren_CancelsBeforeTheDatabaseIsTouched()
+        public void NoToClosingRalneren_CancelsBeforeTheCatalogueOrTheDatabaseIsTouched()
         {
             using (var server = new LocalHttpServer(_files))
             {
                 var manager = Manager(server, 20260101);
                 manager.RalnerenClosingRequest += (s, e) => manager.Cancel();
+                manager.CatalogueClosing += (s, e) => Assert.Fail("The catalogue is closed only after the user agreed.");
 
                 Assert.Equal(FinishStatus.Cancelled, Assert.IsType<FinishEventArgs>(Run(manager)).Status);
                 Assert.Equal("old", File.ReadAllText(_database));

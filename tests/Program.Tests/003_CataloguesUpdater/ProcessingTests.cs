@@ -11,17 +11,24 @@ namespace Program.Tests.CataloguesUpdater
     public class ProcessingTests
     {
         [Fact]
-        public void CloseProcesses_EndsARunningProgramFoundByItsName()
+        public void CloseProcesses_EndsARunningProgramFoundByItsName_AndNoOtherProcessOfThatArgument()
         {
             string program = Path.Combine(NewFolder(), "Catalogue" + Path.GetRandomFileName().Replace(".", "") + ".exe");
             CompileProgram(program, 3000);
+            string script = Path.ChangeExtension(program, ".sh");
+            File.WriteAllText(script, "sleep 10");
 
-            Processing.StartProcess(program, ProcessWindowStyle.Normal, "", false);
-            Assert.True(WaitForFile(program + ".ran"));
-            Processing.CloseProcesses(Path.GetFileNameWithoutExtension(program));
-            Thread.Sleep(4000);
+            using (Process shell = Process.Start("sh", script))
+            {
+                Processing.StartProcess(program, ProcessWindowStyle.Normal, "", false);
+                Assert.True(WaitForFile(program + ".ran"));
+                Processing.CloseProcesses(Path.GetFileNameWithoutExtension(program));
+                Thread.Sleep(4000);
 
-            Assert.False(File.Exists(program + ".done"));
+                Assert.False(File.Exists(program + ".done"));
+                Assert.False(shell.HasExited);
+                shell.Kill();
+            }
         }
 
         [Fact]

@@ -58,6 +58,26 @@ namespace Program.Tests.LuminaireDataToolsImpl
         }
 
         [Fact]
+        public void ProductFromRoundIes_IsADiscOfItsDiameter()
+        {
+            var file = Path.GetTempFileName() + ".ies";
+            File.WriteAllText(file, File.ReadAllText(TestFiles.Path("sample.ies")).Replace("0.2 0.2", "-0.2 -0.2"));
+            try
+            {
+                var leo = LoadLeo(file, out _);
+
+                Assert.Equal((int)ShapeCode2D.SC2_CIRCLE, leo.Shape2D);
+                Assert.Equal(200, leo.LumLength, 6);
+                // 640 cd seen on a disc of 200 mm.
+                Assert.Equal(640 / (Math.PI * 0.01), ((IPhotometricObj2)leo.PhotometricObj).get_Luminance(0, 0, 0), 6);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void SavedLdt_ReadsBackWithTheSameValues()
         {
             var leo = LoadLeo(TestFiles.Path("sample.ldt"), out _);
