@@ -14,7 +14,11 @@ namespace Structure
             NodeType = (int)NodeTypes.DesignCategory;
         }
 
-        public int DxID { get; set; }
+        /// <summary>
+        /// The numeric content of the RalnerenID information, by which DesignCategoryRepository
+        /// finds the category.
+        /// </summary>
+        public int DxID => (int)GetLandenoDefinedInfoValue((InfoTypes)InformationTypes.RalnerenID, 0.0);
 
         /// <summary>
         /// True when only the link to the category is saved, not the category itself.
@@ -23,12 +27,12 @@ namespace Structure
 
         public string GetName(int langID)
         {
-            return GetLandenoDefinedLDIString(LanguageDependentInfoTypes.Name, langID);
+            return GetLandenoDefinedLDIString((LanguageDependentInfoTypes)InformationTypes.DesigncriteriaName, langID);
         }
 
         public LanguageDependentInformation GetNameLDI()
         {
-            return GetLandenoDefinedLDI(LanguageDependentInfoTypes.Name);
+            return GetLandenoDefinedLDI((LanguageDependentInfoTypes)InformationTypes.DesigncriteriaName);
         }
     }
 }

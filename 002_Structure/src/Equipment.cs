@@ -20,12 +20,20 @@ namespace Structure
         /// <summary>
         /// Number of lamps.
         /// </summary>
-        public int NoLamps { get; set; }
+        public int NoLamps
+        {
+            get => (int)GetLandenoDefinedInfoValue(InfoTypes.NumberOfLamps, 0.0);
+            set => SetLandenoDefinedInfoValue(InfoTypes.NumberOfLamps, (double)value);
+        }
 
         /// <summary>
         /// Total load in W.
         /// </summary>
-        public double TotalLoad { get; set; }
+        public double TotalLoad
+        {
+            get => GetLandenoDefinedInfoValue(InfoTypes.EquipmentLoad, 0.0);
+            set => SetLandenoDefinedInfoValue(InfoTypes.EquipmentLoad, value);
+        }
 
         public File PhotometryFile { get; set; }
 

@@ -42,11 +42,12 @@ namespace StructureEnums
         Article = 0,
         Geometry = 1,
         GeometryData = Geometry,
-        GeometryCombi = 3,
+        /// <summary>The self-nesting parent of lamps and photometric geometries in the SQL.</summary>
+        GeometryCombi = 2,
         GeometryCombiOpt = 4,
         FileNode = 5,
         FileData = FileNode,
-        Module = 6,
+        Country = 7,
         Equipment = 8,
         Mounting = 9,
         GeometryOpt = 10,
@@ -56,8 +57,12 @@ namespace StructureEnums
         Group = 19,
         DesignCategory = 20,
         DesignCriteria = DesignCategory,
+        /// <summary>The node type ModuleRepository lists modules by.</summary>
+        Module = 23,
         Channel = 24,
         CUSTOM_REGION = 33,
+        RegionTemplate = 34,
+        DatabaseLabel = 35,
         Accessory = 36,
         AccessoryCombination = 37,
         Modification = 38,
@@ -91,10 +96,9 @@ namespace StructureEnums
         LuminaireCase = 4,
         Ldt = 3,
         LdcFileObject = 3,
+        Picture = 5,
         GeometryFakeLamp = 8,
         GeometrySearchCriteria = 9,
-        DCIPfirst = 11,
-        DCIPsecond = 12,
         ELECTRONIC_INSTRUMENT = 14,
         EmergencyInformation = 15,
         MountingPlace = 16,
@@ -109,7 +113,10 @@ namespace StructureEnums
         CUSTOMER_HIERARCHY = 29,
         ROOM = 30,
         FilterGeometry = 31,
-        CALCULATION_SURFACE_CONNECTOR = 32
+        CALCULATION_SURFACE_CONNECTOR = 32,
+        /// <summary>LumSearch attribute ids of the IP digits, apart from the Criteria ids.</summary>
+        DCIPfirst = 33,
+        DCIPsecond = 34
     }
 
     /// <summary>
@@ -124,6 +131,8 @@ namespace StructureEnums
         LuminaireImage = 4,
         LampImage = 5,
         LampColor = 6,
+        MountingType = 8,
+        GroupName = 9,
         DatabaseLabelName = 11,
         GeoReferencingImage = 12,
         PDFChartFile = 13
@@ -148,9 +157,8 @@ namespace StructureEnums
     }
 
     /// <summary>
-    /// Information types (table InformationType, Information.InformationTypeID). Ids the code uses
-    /// as numbers: 4 number of lamps, 5 equipment load, 8 deleted status, 19 LUMsearch PDF type,
-    /// 22 and 25 group order number and tool languages, 55 socket, 56 power range.
+    /// Information types (table InformationType, Information.InformationTypeID), with the ids the
+    /// code uses as numbers.
     /// </summary>
     public enum InfoTypes
     {
@@ -158,10 +166,20 @@ namespace StructureEnums
         UpdateGuid = UpdateGUID,
         GTIN = 2,
         LanguageID = 3,
+        NumberOfLamps = 4,
+        EquipmentLoad = 5,
         DatabaseLabelName = 6,
         LANDENO_INFOTYPE_LEO_ID = 7,
+        StatusFlags = 8,
         LDCRotation = 13,
+        LumSearchPdfType = 19,
+        GroupOrderNumber = 22,
+        GroupToolLanguages = 25,
         LANDENO_INFOTYPE_LUM_OVERRIDE_MODELGEOMETRY = 32,
+        Socket = 55,
+        PowerRange = 56,
+        ComponentConnector = 59,
+        PowerSupply = 60,
         LANDENO_INFOTYPE_MODEL_OVERRIDE_MODELGEOMETRY_ENUM = 69,
         AccessoryType = 70,
         FluxCorrectionFactor = 71,
@@ -179,7 +197,8 @@ namespace StructureEnums
         ARTICLEUGUID = InfoTypes.UpdateGUID,
         GEOMETRYTEMP = 9,
         LuminaireCase = 10,
-        DesigncriteriaName = 11,
+        /// <summary>A design category's name and DxID are of one type.</summary>
+        DesigncriteriaName = RalnerenID,
         LDI_USR_REGION_AREA = 12,
         RalnerenID = 14
     }

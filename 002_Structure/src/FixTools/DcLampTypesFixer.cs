@@ -7,7 +7,7 @@ namespace Structure.FixTools
     /// <summary>
     /// Brings the lamp type design criteria of the template database into the productive one:
     /// criteria found by default name take over the template's translations, missing ones are
-    /// created with them under the template's top nodes.
+    /// created with them under node 2.
     /// </summary>
     internal class DcLampTypesFixer : IIssueFixer
     {
@@ -54,9 +54,8 @@ namespace Structure.FixTools
                         templateLdi.SaveTranslations = true;
                         productiveDba.SaveLanguageDependentInformation(templateLdi);
                         productiveDba.CreateLink(nodeId, TableNames.Node, templateLdi.ID, TableNames.LanguageDependentInfo);
-                        // Only top nodes (IDs up to 10) are the same nodes in every database.
-                        foreach (var parent in templateDba.GetParentNodes(templateLampType.ID, false).Where(x => x.Id <= 10))
-                            productiveDba.CreateLink(parent.Id, TableNames.Node, nodeId, TableNames.Node);
+                        // Under node 2, where MissingDcAndMountingTypeTranslationFixer puts a new DC shape.
+                        productiveDba.CreateLink(2, TableNames.Node, nodeId, TableNames.Node);
                     }
                 }
             }

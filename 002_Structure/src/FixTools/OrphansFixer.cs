@@ -21,8 +21,8 @@ namespace Structure.FixTools
         #region Methods
 
         /// <summary>
-        /// All repairs run in one transaction. On any error it is rolled back and the exception is
-        /// rethrown to the caller.
+        /// All repairs run in the transaction begun here; the cleanup commits it step by step. On any
+        /// error the open step is rolled back and the exception is rethrown to the caller.
         /// </summary>
         public void FixIssue(string pathToDatabaseToUpdate)
         {
@@ -55,8 +55,8 @@ namespace Structure.FixTools
                     _dba.DeleteLink(TopNode.All, article.Id, TableNames.Node, true);
                 }
 
-                // The cleanup runs inside the same transaction, so it is undone together with the
-                // relinking on failure.
+                // The cleanup joins the pending transaction: each of its steps ends it (committing the
+                // relinking too) and begins the next, which EndTransaction below commits.
                 _dba.CleanUpUnusedInfos();
                 _dba.CleanUpDatabase();
                 this._dba.EndTransaction();

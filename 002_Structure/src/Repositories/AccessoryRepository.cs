@@ -267,8 +267,8 @@ namespace Structure.Repositories
         }
 
         /// <summary>
-        /// Returns the existing combination of the same accessories, or a new combination node
-        /// labelled with the hash and linked to the accessories in their order.
+        /// Returns the existing combination of the same accessories, no longer marked deleted, or a
+        /// new combination node labelled with the hash and linked to the accessories in their order.
         /// </summary>
         public int SaveAccessoryCombination(List<int> accessoryIds, bool accessoryOrderMatters, bool transaction)
         {
@@ -276,7 +276,13 @@ namespace Structure.Repositories
             string hash = ComputeAccessoryCombinationHash(accessoryIds, accessoryOrderMatters);
             int combiId = GetAccessoryCombination(hash, transaction);
             if (combiId != 0)
+            {
+                // It may have been marked deleted in the past (isDeleted); saving it again removes
+                // the mark, as SaveLamp does for a lamp marked deleted.
+                if (structureRepository.IsNodeMarkedDeleted(combiId, transaction))
+                    Locator.Resolve<LampRepository>().UndeleteLamp(combiId, transaction);
                 return combiId;
+            }
 
             combiId = structureRepository.CreateNewNode((int)NodeTypes.AccessoryCombination, 0, hash, transaction);
             if (combiId == -1)

@@ -6,7 +6,7 @@ using Xunit;
 namespace Program.Tests.Structure
 {
     /// <summary>
-    /// Deep clones of the entities and the lamp's change-detection hash.
+    /// Deep clones of the entities, the lamp's change-detection hash and the values read from informations.
     /// </summary>
     public class EntityTests
     {
@@ -48,6 +48,21 @@ namespace Program.Tests.Structure
 
             lamp.EanGtin = "4000000000000";
             Assert.NotEqual(hash, lamp.GetLampHash());
+        }
+
+        [Fact]
+        public void InformationBackedValues_ComeFromTheLoadedInformations()
+        {
+            // What the repositories load for the node: its informations and texts.
+            var equipment = new Equipment { Infos = { new Information { InformationTypeID = 4, NumericContent = 2 }, new Information { InformationTypeID = 5, NumericContent = 24.5 } } };
+            var category = new DesignCategory
+            {
+                Infos = { new Information { InformationTypeID = (int)InformationTypes.RalnerenID, NumericContent = 6 } },
+                LangDepInfos = { new LanguageDependentInformation { InformationTypeID = (int)InformationTypes.DesigncriteriaName, Content = "Round" } }
+            };
+
+            Assert.Equal((2, 24.5), (equipment.NoLamps, equipment.TotalLoad));
+            Assert.Equal((6, "Round"), (category.DxID, category.GetName(0)));
         }
     }
 }

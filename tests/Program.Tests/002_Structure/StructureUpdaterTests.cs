@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Structure;
 using Structure.FixTools;
+using StructureEnums;
 using Xunit;
 
 namespace Program.Tests.Structure
@@ -65,6 +67,17 @@ namespace Program.Tests.Structure
             fixer.FixIssue(_file + ".missing");
 
             Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void ImportedEnums_HoldTheValuesTheCodeUsesByNumber()
+        {
+            // ImportEnums rewrites the lookup tables from these enums, one row per value.
+            Assert.All(new[] { 2, 7, 23, 34, 35 }, id => Assert.True(Enum.IsDefined(typeof(NodeTypes), id)));
+            Assert.All(new[] { 4, 5, 8, 19, 22, 25, 55, 56, 59, 60 }, id => Assert.True(Enum.IsDefined(typeof(InfoTypes), id)));
+            Assert.True(Enum.IsDefined(typeof(NodeSubTypes), 5) && Enum.IsDefined(typeof(LanguageDependentInfoTypes), 8) && Enum.IsDefined(typeof(LanguageDependentInfoTypes), 9));
+            // The IP digits come from the attribute column the IK ratings and appliance classes come from.
+            Assert.Empty(Enum.GetValues(typeof(Criteria)).Cast<int>().Intersect(new[] { (int)NodeSubTypes.DCIPfirst, (int)NodeSubTypes.DCIPsecond }));
         }
 
         [Fact]
