@@ -76,8 +76,9 @@ namespace Structure.FixTools
             }
             catch
             {
-                // The failure is rolled back but not rethrown, so the caller sees no error.
+                // The failure is rolled back and rethrown to the caller.
                 _dba.RollBackTransaction();
+                throw;
             }
             finally
             {
