@@ -83,7 +83,7 @@ namespace Structure.FixTools
                     new OleDatabaseCommandParameter("[parentID:]", System.Data.OleDb.OleDbType.Integer, (int) 0),
                     new OleDatabaseCommandParameter("[attributeType:]", System.Data.OleDb.OleDbType.Integer, (int) 1),
                 };
-            var attributeInsertCommandString = "INSERT INTO LS_Attribute (AttributeID, AttributeGroupID, ReplicationID, InternalName, ParentID, AttributeType) VALUES ([attributeGroupID:],[replicationID:], [internalName:], [parentID:], [attributeType:], [attributeID:])";
+            var attributeInsertCommandString = "INSERT INTO LS_Attribute (AttributeID, AttributeGroupID, ReplicationID, InternalName, ParentID, AttributeType) VALUES ([attributeID:], [attributeGroupID:],[replicationID:], [internalName:], [parentID:], [attributeType:])";
 
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> attributeTextEnglishParameters =
                 new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>()
