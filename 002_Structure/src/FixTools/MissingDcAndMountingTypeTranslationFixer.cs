@@ -37,47 +37,51 @@ namespace Structure.FixTools
             var templateDba = new DBA(_pathToTemplateDatabase, false);
             templateDba.OpenDBConnection();
 
-
-            // sync all DC types between production and template db
-            SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)19);
-            SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)20);
-            SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)21);
-            SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)22);
-            SyncDesignCriteria(productiveDba, templateDba, NodeSubTypes.DCShape);
-            SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)24);
-            SyncDesignCriteria(productiveDba, templateDba, NodeSubTypes.DCIP);
-            SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)26);
-
-            // add custom shapes if missing
-            var dCs = productiveDba.GetSearchCriteriaList(0, (int) NodeSubTypes.DCShape);
-
-            // The list is read once, before both adds. A shape is added only when no DC shape
-            // carries that DxID, so repeated runs do not duplicate it.
-            if (dCs.All(x => x.DxID != 6))
-                AddNewDcShape(productiveDba, templateDba, 547, 6);
-            if (dCs.All(x => x.DxID != 7))
-                AddNewDcShape(productiveDba, templateDba, 548, 7);
-
-            // synchronize mounting types
-            var productiveMountingTypes = productiveDba.GetMountingTypeList(0);
-            var templateMountingTypes = templateDba.GetMountingTypeList(0);
-            foreach (var productiveMountingType in productiveMountingTypes)
+            try
             {
-                // Mounting types are matched by Tag. Production types without a template
-                // counterpart keep their current text.
-                var templateMountingType = templateMountingTypes.FirstOrDefault(x => x.Tag.Equals(productiveMountingType.Tag));
-                if (templateMountingType != null)
+                // sync all DC types between production and template db
+                SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)19);
+                SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)20);
+                SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)21);
+                SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)22);
+                SyncDesignCriteria(productiveDba, templateDba, NodeSubTypes.DCShape);
+                SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)24);
+                SyncDesignCriteria(productiveDba, templateDba, NodeSubTypes.DCIP);
+                SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)26);
+
+                // add custom shapes if missing
+                var dCs = productiveDba.GetSearchCriteriaList(0, (int) NodeSubTypes.DCShape);
+
+                // The list is read once, before both adds. A shape is added only when no DC shape
+                // carries that DxID, so repeated runs do not duplicate it.
+                if (dCs.All(x => x.DxID != 6))
+                    AddNewDcShape(productiveDba, templateDba, 547, 6);
+                if (dCs.All(x => x.DxID != 7))
+                    AddNewDcShape(productiveDba, templateDba, 548, 7);
+
+                // synchronize mounting types
+                var productiveMountingTypes = productiveDba.GetMountingTypeList(0);
+                var templateMountingTypes = templateDba.GetMountingTypeList(0);
+                foreach (var productiveMountingType in productiveMountingTypes)
                 {
-                    var productionLdi = GetFullLdi(productiveDba, productiveMountingType.Key);
-                    var templateLdi = GetFullLdi(templateDba, templateMountingType.Key);
-                    TakeoverTranslations(productionLdi, templateLdi);
-                    productiveDba.UpdateLanguageDependentInfo(productionLdi, false);
+                    // Mounting types are matched by Tag. Production types without a template
+                    // counterpart keep their current text.
+                    var templateMountingType = templateMountingTypes.FirstOrDefault(x => x.Tag.Equals(productiveMountingType.Tag));
+                    if (templateMountingType != null)
+                    {
+                        var productionLdi = GetFullLdi(productiveDba, productiveMountingType.Key);
+                        var templateLdi = GetFullLdi(templateDba, templateMountingType.Key);
+                        TakeoverTranslations(productionLdi, templateLdi);
+                        productiveDba.UpdateLanguageDependentInfo(productionLdi, false);
+                    }
                 }
             }
-
-            // close newly created dba instance again :-)
-            templateDba.CloseDBConnection();
-            productiveDba.CloseDBConnection();
+            finally
+            {
+                // close newly created dba instance again :-)
+                templateDba.CloseDBConnection();
+                productiveDba.CloseDBConnection();
+            }
         }
 
         private LanguageDependentInformation GetFullLdi(DBA dba, int mountingTypeId)
