@@ -210,7 +210,7 @@ namespace Structure.FixTools
 
                 // Each template group is inserted with its template AttributeGroupID, followed by
                 // that group's texts from the template. Any exception stops the loop, rows already
-                // inserted stay, and nothing is reported.
+                // inserted stay, and the error is recorded.
                 foreach (DataRow row in templateTable.Rows)
                 {
                     // save the AttributeGroup to the lum search database
@@ -239,9 +239,10 @@ namespace Structure.FixTools
                 }
             }
 
-            // ReSharper disable once EmptyGeneralCatchClause
-            catch
+            // ReSharper disable once CatchAllClause
+            catch (Exception ex)
             {
+               _errors.Add(new ErrorItem(ex, "Exception occured in UpdateLsGroupsTable()."));
             }
         }
 
@@ -261,7 +262,7 @@ namespace Structure.FixTools
                 }
 
                 // AttributeID, AttributeGroupID and ParentID are copied unchanged from the
-                // template; any exception stops the loop without a report.
+                // template; any exception stops the loop and is recorded.
                 foreach (DataRow row in templateTable.Rows)
                 {
                     // save the Attribute to the lum search database
@@ -297,9 +298,10 @@ namespace Structure.FixTools
                 }
             }
 
-            // ReSharper disable once EmptyGeneralCatchClause
-            catch
+            // ReSharper disable once CatchAllClause
+            catch (Exception ex)
             {
+               _errors.Add(new ErrorItem(ex, "Exception occured in UpdateLsAttributesTable()."));
             }
         }
 
@@ -312,6 +314,9 @@ namespace Structure.FixTools
         {
             try
             {
+                // New IDs are first written as temporary negative IDs so that later updates do not
+                // match rows that were already remapped; they are then set to their final values.
+                var remappedIds = new HashSet<int>();
                 foreach (var lsAttributeValue in lsAttributeValues)
                 {
                     var articleNodeId = lsAttributeValue.Item1;
@@ -329,12 +334,23 @@ namespace Structure.FixTools
                             var updateOldAttributeIdCommand =
                                 "UPDATE LS_AttributeValues SET AttributeID = [NewAttributeId:] WHERE ArticleNodeID = [ArticleNodeID:] AND AttributeID = [OldAttributeID:];";
                             var parmsForNewId = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
-                            parmsForNewId.Add(new OleDatabaseCommandParameter("[NewAttributeId:]", System.Data.OleDb.OleDbType.Integer, newAttributeId));
+                            parmsForNewId.Add(new OleDatabaseCommandParameter("[NewAttributeId:]", System.Data.OleDb.OleDbType.Integer, -newAttributeId - 1));
                             parmsForNewId.Add(new OleDatabaseCommandParameter("[ArticleNodeID:]", System.Data.OleDb.OleDbType.Integer, articleNodeId));
                             parmsForNewId.Add(new OleDatabaseCommandParameter("[OldAttributeID:]", System.Data.OleDb.OleDbType.Integer, oldAttributeId));
                             productDba.ExecuteDBNonQuery(updateOldAttributeIdCommand, parmsForNewId);
+                            remappedIds.Add(newAttributeId);
                         }
                     }
+                }
+
+                foreach (var mappedId in remappedIds)
+                {
+                    var finalAttributeIdCommand =
+                        "UPDATE LS_AttributeValues SET AttributeID = [NewAttributeId:] WHERE AttributeID = [TempAttributeId:];";
+                    var parmsForFinalId = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
+                    parmsForFinalId.Add(new OleDatabaseCommandParameter("[NewAttributeId:]", System.Data.OleDb.OleDbType.Integer, mappedId));
+                    parmsForFinalId.Add(new OleDatabaseCommandParameter("[TempAttributeId:]", System.Data.OleDb.OleDbType.Integer, -mappedId - 1));
+                    productDba.ExecuteDBNonQuery(finalAttributeIdCommand, parmsForFinalId);
                 }
             }
 
