@@ -70,7 +70,10 @@ namespace Structure
         public static int GetDcIdByLampType(string lampType) 
         {
             // Names are compared with invariant culture, ignoring case, so "led" finds 48.
-            return LampTypes.SingleOrDefault(kvp => kvp.Value.Equals(lampType, StringComparison.InvariantCultureIgnoreCase)).Key.DcId;
+            var entry = LampTypes.SingleOrDefault(kvp => kvp.Value.Equals(lampType, StringComparison.InvariantCultureIgnoreCase));
+            if (entry.Key == null)
+                throw new KeyNotFoundException("Unknown lamp type: " + lampType);
+            return entry.Key.DcId;
         }
     }
 }
