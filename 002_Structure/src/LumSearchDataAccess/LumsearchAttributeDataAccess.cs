@@ -270,10 +270,13 @@ namespace Structure.LumSearchDataAccess
                 _dba.ExecuteDBNonQuery(saveSql, saveParameters, true);
 
                 // Save AttributeGroup Translations.
-                id = attributeGroup.Id;
-                // Translations and attributes are keyed by the caller's attributeGroup.Id, not by
-                // the AttributeGroupId read from the existing row. For an existing group the two
-                // must match, or the children attach to another group id.
+                if (!insertMode)
+                {
+                    id = attributeGroup.Id;
+                }
+
+                // Translations and attributes are keyed by the AttributeGroupId read from the
+                // existing row, or by the caller's attributeGroup.Id for a new group.
                 SaveAttributeGroupTranslations(attributeGroup, id);
 
                 // Save attributes.
@@ -1107,16 +1110,19 @@ namespace Structure.LumSearchDataAccess
         {
             List<ArticleAttribute> attributeList = new List<ArticleAttribute>();
 
-            // An attribute with several value rows for the article matches once per row. A
-            // multiple-numeric attribute with 3 stored values appears 3 times in the result, each
-            // time with the full value list.
+            // An attribute with several value rows for the article matches once per row. Only
+            // the first row of each attribute is loaded, with the full value list.
             string sql = "SELECT a.*, v.ArticleNodeID FROM LS_Attribute AS a INNER JOIN LS_AttributeValues AS v ON a.AttributeID = v.AttributeID WHERE v.ArticleNodeID = [ArticleNodeId:];";
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> oleDatabaseCommandParameters = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[ArticleNodeId:]", OleDbType.Integer, articleId));
             DataTable attributeTable = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true);
+            HashSet<string> loadedReplicationIds = new HashSet<string>();
             foreach (DataRow attributeRow in attributeTable.Rows)
             {
-                attributeList.Add(GetLocalizedAttributeInitData(attributeRow["ReplicationId"].ToString(), articleId));
+                if (loadedReplicationIds.Add(attributeRow["ReplicationId"].ToString()))
+                {
+                    attributeList.Add(GetLocalizedAttributeInitData(attributeRow["ReplicationId"].ToString(), articleId));
+                }
             }
 
             return attributeList;
