@@ -25,18 +25,18 @@ namespace Structure
             set { m_MountingHeight = value; }
         }
         /// <summary>
-        /// Only this constructor sets NodeType. The two overloads below leave it at the base class
+        /// This constructor sets NodeType. The two overloads below call it to set the same
         /// value.
         /// </summary>
         public MountingType()
         {
             this.NodeType = 9;
         }
-        public MountingType(int mountingTypeID)
+        public MountingType(int mountingTypeID) : this()
         {
             m_MountingTypeID = mountingTypeID;
         }
-        public MountingType(int mountingTypeID, double defaultDistance, double mountingHeight)
+        public MountingType(int mountingTypeID, double defaultDistance, double mountingHeight) : this()
         {
             m_MountingTypeID = mountingTypeID;
             m_MountingHeight = mountingHeight;
