@@ -182,14 +182,17 @@ namespace Structure
             set
             {
                 bool fileFound = false;
-                // Replaces the first sub type 3 file in place, even with null. In this branch, the
+                // Replaces the first sub type 3 file in place, or removes it when value is null. In this branch, the
                 // sub type of value is left as it is.
                 for (int i = 0; i < Files.Count; i++)
                 {
                     if (this.Files[i].NodeSubType == 3)
                     {
                         fileFound = true;
-                        this.Files[i] = value;
+                        if (value == null)
+                            this.Files.RemoveAt(i);
+                        else
+                            this.Files[i] = value;
                         break;
                     }
                 }
