@@ -301,144 +301,364 @@ namespace Structure.Repositories
             {
                 BeginTransaction();
 
-                // When a new node is created from an article whose ARTICLEUGUID information is
-                // already stored, the content gets a fresh GUID so the two articles do not share
-                // it. If the check returns -1, the content is kept. Only the first LandenoDefined
-                // ARTICLEUGUID entry is looked at.
-                foreach (Information curInfo in luminaire.Infos)
+                try
                 {
-                    if (curInfo.LandenoDefined == 1 && curInfo.InformationTypeID == (int)StructureEnums.InformationTypes.ARTICLEUGUID)
+                    // When a new node is created from an article whose ARTICLEUGUID information is
+                    // already stored, the content gets a fresh GUID so the two articles do not share
+                    // it. If the check returns -1, the content is kept. Only the first LandenoDefined
+                    // ARTICLEUGUID entry is looked at.
+                    foreach (Information curInfo in luminaire.Infos)
                     {
-                        if (structureRepository.CheckInformationInDB(curInfo, true) == -1)
+                        if (curInfo.LandenoDefined == 1 && curInfo.InformationTypeID == (int)StructureEnums.InformationTypes.ARTICLEUGUID)
                         {
+                            if (structureRepository.CheckInformationInDB(curInfo, true) == -1)
+                            {
+                                break;
+                            }
+                            curInfo.Content = Guid.NewGuid().ToString();
                             break;
                         }
-                        curInfo.Content = Guid.NewGuid().ToString();
-                        break;
                     }
-                }
 
-                // The node has to exist before anything else is written, because every status row
-                // and link below uses its ID. A result of -1 skips all of that and leads to the
-                // exception after this block.
-                int newNodeID = structureRepository.CreateNewNode((int)StructureEnums.TableNames.Article, (int)NodeTypeEnum.Article, string.Empty, true);
-                luminaire.ID = newNodeID;
-                if (newNodeID != -1)
+                    // The node has to exist before anything else is written, because every status row
+                    // and link below uses its ID. A result of -1 skips all of that and leads to the
+                    // exception after this block.
+                    int newNodeID = structureRepository.CreateNewNode((int)StructureEnums.TableNames.Article, (int)NodeTypeEnum.Article, string.Empty, true);
+                    luminaire.ID = newNodeID;
+                    if (newNodeID != -1)
+                    {
+                        SaveArticleStatus(newNodeID, luminaire.Status, true);
+                        structureRepository.CreateLinkIfNotExists((int)StructureEnums.GlobalIDs.RootID, TableNames.Node, newNodeID, TableNames.Node);
+                        structureRepository.SaveInformationList(luminaire, true);
+                        structureRepository.SaveLangDepInfoList(luminaire, true);
+                        lumSearchRepository.SaveLUMsearchApplicationForArticle(luminaire, true);
+
+                        //Groups
+                        foreach (Group luminaireGroup in luminaire.Groups)
+                        {
+                            // Groups may only be linked. A group that is not LinkOnly throws from
+                            // inside the open transaction. GetSimpleLuminaire sets LinkOnly on every
+                            // group it reads, so an article loaded from the database saves back
+                            // without throwing here.
+                            if (luminaireGroup.LinkOnly)
+                            {
+                                structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, luminaireGroup.ID, TableNames.Node);
+                            }
+                            else
+                            {
+                                throw new Exception("Groups should not be saved while luminaire is saved. Groups should be linked");
+                            }
+                        }
+
+                        //Design Criteria
+                        foreach (DesignCategory designCategory in luminaire.DesignCategories)
+                        {
+                            // The same link-only rule as for groups applies to design categories.
+                            if (designCategory.LinkOnly)
+                            {
+                                structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, designCategory.ID, TableNames.Node);
+                            }
+                            else
+                            {
+                                throw new Exception("Design criteria should not be saved while luminaire is saved. Design criteria should be linked");
+                            }
+                        }
+
+                    
+                        // ArticleInfoID is forced to -1, so a new node always gets its own new Article
+                        // row, even when the caller passed an existing ID. The condition on the next
+                        // line is therefore always true.
+                        luminaire.ArticleInfoID = -1;
+                        if (luminaire.ArticleInfoID == -1)
+                        // This is the article-info which might be connected to the article node via link.
+                        {
+                            int newArticleID = structureRepository.GetNextFreeId("Article", true);
+                            luminaire.ArticleInfoID = newArticleID;
+                            string sqlInsertFormat = "INSERT INTO Article (ID, InternalIdentifier, [TimeStamp], Manufacturer, LastModified) VALUES ([ID:], [InternalIdentifier:], [TimeStamp:], [Manufacturer:], [LastModified:])";
+                            var insertQueryParams = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>
+                                {
+                                    new OleDatabaseCommandParameter("ID", OleDbType.Integer, newArticleID),
+                                    new OleDatabaseCommandParameter("InternalIdentifier", OleDbType.WChar, luminaire.InternalIdentifier),
+                                    new OleDatabaseCommandParameter("TimeStamp", OleDbType.DBTimeStamp, GetDateTimeAsOleCompatibleString(luminaire.TimeStamp)),
+                                    new OleDatabaseCommandParameter("Manufacturer", OleDbType.WChar, luminaire.Manufacturer),
+                                    new OleDatabaseCommandParameter("LastModified", OleDbType.DBTimeStamp, GetDateTimeAsOleCompatibleString(luminaire.LastModified))
+                                };
+
+                            if (ExecuteDBNonQuery(sqlInsertFormat, insertQueryParams, true) != 1)
+                            {
+                                throw new Exception(
+                                    "Save Article-Information failed");
+                            }
+
+                            structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, newArticleID,
+                                                         TableNames.Article);
+                        }
+
+                        if (luminaire.MountingNode != null)
+                        {
+                            int newMountingNodeID = mountingRepository.SaveMounting(luminaire.MountingNode, true);
+                            structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, newMountingNodeID, TableNames.Node);
+                        }
+                        if (luminaire.MountingOptionalsNode != null)
+                        {
+                            int newMountingOptionalsNodeID = mountingRepository.SaveMountingOptionals(luminaire.MountingOptionalsNode, true);
+                            structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, newMountingOptionalsNodeID, TableNames.Node);
+                        }
+
+                        foreach (Geometry curGeo in luminaire.Geometries)
+                        {
+                            int geoID = curGeo.ID;
+                            // A link-only geometry keeps its existing ID and is only linked. A
+                            // geometry ID of -1 is never linked.
+                            if (!curGeo.LinkOnly)
+                            {
+                                geoID = geometryRepository.SaveGeometry(curGeo, true);
+                            }
+                            if (geoID != -1)
+                            {
+                                structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, geoID, TableNames.Node);
+                            }
+                        }
+
+                        foreach (GeometryCombi curGeoCombi in luminaire.GeometryCombis)
+                        {
+                            int geoCombiID = geometryRepository.SaveGeometryCombi(curGeoCombi, true);
+                            structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, geoCombiID, TableNames.Node);
+                        }
+
+                        // The ID is reset to -1 so each file is saved as a new record for the new node
+                        // rather than overwriting the record it was read from.
+                        foreach (File curFile in luminaire.Files)
+                        {
+                            curFile.ID = -1;
+                            int newFileID = filesRepository.SaveFile(curFile, true);
+                            structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, newFileID, TableNames.Node);
+                        }
+
+                        #region Save Geometry Parent References
+
+                        // This pass has to run after every geometry, combination and file above has
+                        // been saved, because it reads the parent geometry's final ID and throws while
+                        // that ID is still -1. TempIdTable was reset at the top of this method, so it
+                        // only holds entries added during this save.
+                        foreach (Geometry geo in reposStorage.TempIdTable.Keys)
+                        {
+                            if (reposStorage.TempIdTable[geo] != null && reposStorage.TempIdTable[geo] is Geometry)
+                            {
+                                var parentGeo = (Geometry) reposStorage.TempIdTable[geo];
+                                int parentID = parentGeo.ID;
+                                if (parentID == -1)
+                                {
+                                    throw new NotSupportedException("ParentID must not be -1");
+                                }
+
+                                List<Information> infos = structureRepository.GetInformationList(geo.ID, true);
+                                bool parentRefInfoFound = false;
+                                for (int i = 0; i < infos.Count; i++)
+                                {
+                                    if (infos[i].InformationTypeID == (int)InformationTypes.GEOMETRYTEMP &&
+                                        infos[i].LandenoDefined == 1)
+                                    {
+                                            // Setting the ID to -1 makes the existing parent-reference
+                                            // info be written as a new record when the list is saved
+                                            // again below. Only the first LandenoDefined GEOMETRYTEMP
+                                            // entry is reused and the loop stops there.
+                                            infos[i].ID = -1;
+                                            infos[i].NumericContent = parentID;
+                                            parentRefInfoFound = true;
+                                            break;
+                                    }
+                                }
+
+                                if (!parentRefInfoFound)
+                                {
+                                    var info = new Information
+                                                   {
+                                                       ID = -1,
+                                                       LandenoDefined = 1,
+                                                       Content = string.Empty,
+                                                       InformationTypeID = (int)InformationTypes.GEOMETRYTEMP,
+                                                       NumericContent = parentID
+                                                   };
+                                    infos.Add(info);
+                                }
+
+                                geo.Infos = infos;
+                                // The old info links are removed before the list is saved again.
+                                // Without this, the geometry would be linked to both the old and the
+                                // new parent-reference info.
+                                structureRepository.DeleteAllInfoLinks(geo.ID, true);
+                                structureRepository.SaveInformationList(geo, true);
+                            }
+                        }
+
+                        #endregion
+
+                        //Save Regions
+                        SaveAssignedRegions(newNodeID, luminaire.Regions);
+                    
+                        EndTransaction();
+
+                        return newNodeID;
+                    }
+                    throw new Exception("Article-Node-Creation failed");
+                }
+                catch
                 {
-                    SaveArticleStatus(newNodeID, luminaire.Status, true);
-                    structureRepository.CreateLinkIfNotExists((int)StructureEnums.GlobalIDs.RootID, TableNames.Node, newNodeID, TableNames.Node);
+                    RollBackTransaction();
+                    throw;
+                }
+            }
+            else
+            {
+                // A negative node ID is rejected before any transaction is started.
+                if (luminaire.ID < 0)
+                {
+                    throw new Exception("Update failed: Invalid node id " + luminaire.ID);
+                } 
+                BeginTransaction();
+                           
+                try
+                {
+                    SaveArticleStatus(luminaire.ID, luminaire.Status, true);
+                    UpdateArticleLastModified(luminaire.ArticleInfoID, true);
+
+                    // The update path works as delete-then-recreate. Info, language-dependent info,
+                    // group, design-category and node links are all removed first, then rebuilt from
+                    // the luminaire object. Anything not held in the object is therefore no longer
+                    // linked afterwards. These deletes must come before the CreateLinkIfNotExists
+                    // calls below.
+                    structureRepository.DeleteAllInfoLinks(luminaire.ID, true);
+                    structureRepository.DeleteAllLangDepInfoLinks(luminaire.ID, true);
                     structureRepository.SaveInformationList(luminaire, true);
                     structureRepository.SaveLangDepInfoList(luminaire, true);
+
+                    groupsRepository.DeleteAllGroupLinks(luminaire.ID, true);
+
+                    designCategoryRepository.DeleteAllDesignCategorieLinks(luminaire.ID, true);
+
+                    // After all node links are dropped, mountings, geometries and geometry
+                    // combinations are linked again further down. Moving this line below those steps
+                    // would remove the links that were just created.
+                    structureRepository.DeleteAllNodeLinks(luminaire.ID, true);
+
                     lumSearchRepository.SaveLUMsearchApplicationForArticle(luminaire, true);
 
-                    //Groups
-                    foreach (Group luminaireGroup in luminaire.Groups)
+                    #region Save Groups
+                    foreach (Group article in luminaire.Groups)
                     {
-                        // Groups may only be linked. A group that is not LinkOnly throws from
-                        // inside the open transaction. GetSimpleLuminaire sets LinkOnly on every
-                        // group it reads, so an article loaded from the database saves back
-                        // without throwing here.
-                        if (luminaireGroup.LinkOnly)
+                        if (article.LinkOnly)
                         {
-                            structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, luminaireGroup.ID, TableNames.Node);
+                            structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, article.ID, TableNames.Node);
                         }
                         else
                         {
                             throw new Exception("Groups should not be saved while luminaire is saved. Groups should be linked");
                         }
                     }
+                    #endregion
 
-                    //Design Criteria
+                    #region Save Design Criteria
                     foreach (DesignCategory designCategory in luminaire.DesignCategories)
                     {
-                        // The same link-only rule as for groups applies to design categories.
                         if (designCategory.LinkOnly)
                         {
-                            structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, designCategory.ID, TableNames.Node);
+                            structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, designCategory.ID, TableNames.Node);
                         }
                         else
                         {
                             throw new Exception("Design criteria should not be saved while luminaire is saved. Design criteria should be linked");
                         }
                     }
-
-                    
-                    // ArticleInfoID is forced to -1, so a new node always gets its own new Article
-                    // row, even when the caller passed an existing ID. The condition on the next
-                    // line is therefore always true.
-                    luminaire.ArticleInfoID = -1;
+                    #endregion
+                  
+                    // An ArticleInfoID of -1 means the node has no Article row yet. Any Article link
+                    // the node has is removed first, so the node ends up linked to exactly the row
+                    // inserted here.
                     if (luminaire.ArticleInfoID == -1)
-                    // This is the article-info which might be connected to the article node via link.
                     {
+                        structureRepository.DeleteLinkByChildType(luminaire.ID, (int)TableNames.Article, true);
+
                         int newArticleID = structureRepository.GetNextFreeId("Article", true);
                         luminaire.ArticleInfoID = newArticleID;
-                        string sqlInsertFormat = "INSERT INTO Article (ID, InternalIdentifier, [TimeStamp], Manufacturer, LastModified) VALUES ([ID:], [InternalIdentifier:], [TimeStamp:], [Manufacturer:], [LastModified:])";
                         var insertQueryParams = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>
                             {
                                 new OleDatabaseCommandParameter("ID", OleDbType.Integer, newArticleID),
-                                new OleDatabaseCommandParameter("InternalIdentifier", OleDbType.WChar, luminaire.InternalIdentifier),
+                                new OleDatabaseCommandParameter("InternalIdentifier", OleDbType.WChar, Helper.ShortenString(luminaire.InternalIdentifier, 255)),
                                 new OleDatabaseCommandParameter("TimeStamp", OleDbType.DBTimeStamp, GetDateTimeAsOleCompatibleString(luminaire.TimeStamp)),
                                 new OleDatabaseCommandParameter("Manufacturer", OleDbType.WChar, luminaire.Manufacturer),
                                 new OleDatabaseCommandParameter("LastModified", OleDbType.DBTimeStamp, GetDateTimeAsOleCompatibleString(luminaire.LastModified))
                             };
+                        const string SQLInsertFormat = "INSERT INTO Article (ID, InternalIdentifier, [TimeStamp], Manufacturer, LastModified) VALUES ([ID:], [InternalIdentifier:], [TimeStamp:], [Manufacturer:], [LastModified:])";
 
-                        if (ExecuteDBNonQuery(sqlInsertFormat, insertQueryParams, true) != 1)
+                        if (ExecuteDBNonQuery(SQLInsertFormat, insertQueryParams, true) != 1)
                         {
                             throw new Exception(
                                 "Save Article-Information failed");
                         }
 
-                        structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, newArticleID,
-                                                     TableNames.Article);
+                        structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, newArticleID, TableNames.Article);
+                    }
+                    else
+                    {
+                        var parameters = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>
+                                             {
+                                                 new OleDatabaseCommandParameter("InternalIdentifier", OleDbType.WChar, Helper.ShortenString(luminaire.InternalIdentifier, 255)),
+                                                 new OleDatabaseCommandParameter("Manufacturer", OleDbType.WChar, luminaire.Manufacturer),
+                                                 new OleDatabaseCommandParameter("ID", OleDbType.Integer, luminaire.ArticleInfoID)
+                                             };
+                        // Only the identifier and manufacturer are changed here. TimeStamp and
+                        // LastModified are not touched by this statement. It throws unless exactly one
+                        // Article row matches the ID.
+                        const string SQLUpdateFormat = "UPDATE Article SET InternalIdentifier=[InternalIdentifier:], Manufacturer=[Manufacturer:] WHERE ID=[ID:]";
+
+                        if (ExecuteDBNonQuery(SQLUpdateFormat, parameters, true) != 1)
+                        {
+                            throw new Exception(
+                                "Update Article-Information failed");
+                        }
                     }
 
                     if (luminaire.MountingNode != null)
                     {
-                        int newMountingNodeID = mountingRepository.SaveMounting(luminaire.MountingNode, true);
-                        structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, newMountingNodeID, TableNames.Node);
+                        int newMountingNodeID = mountingRepository.SaveMounting(luminaire.MountingNode, true)
+                        ;
+                        structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, newMountingNodeID, TableNames.Node);
                     }
                     if (luminaire.MountingOptionalsNode != null)
                     {
                         int newMountingOptionalsNodeID = mountingRepository.SaveMountingOptionals(luminaire.MountingOptionalsNode, true);
-                        structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, newMountingOptionalsNodeID, TableNames.Node);
+                        structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, newMountingOptionalsNodeID, TableNames.Node);
                     }
 
                     foreach (Geometry curGeo in luminaire.Geometries)
                     {
                         int geoID = curGeo.ID;
-                        // A link-only geometry keeps its existing ID and is only linked. A
-                        // geometry ID of -1 is never linked.
                         if (!curGeo.LinkOnly)
                         {
                             geoID = geometryRepository.SaveGeometry(curGeo, true);
                         }
+                    
                         if (geoID != -1)
                         {
-                            structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, geoID, TableNames.Node);
+                            structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, geoID, TableNames.Node);
                         }
                     }
 
                     foreach (GeometryCombi curGeoCombi in luminaire.GeometryCombis)
                     {
                         int geoCombiID = geometryRepository.SaveGeometryCombi(curGeoCombi, true);
-                        structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, geoCombiID, TableNames.Node);
+                        structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, geoCombiID, TableNames.Node);
                     }
 
-                    // The ID is reset to -1 so each file is saved as a new record for the new node
-                    // rather than overwriting the record it was read from.
-                    foreach (File curFile in luminaire.Files)
-                    {
-                        curFile.ID = -1;
-                        int newFileID = filesRepository.SaveFile(curFile, true);
-                        structureRepository.CreateLinkIfNotExists(newNodeID, TableNames.Node, newFileID, TableNames.Node);
-                    }
+                    // On update, the file list is handed over as a whole. On create, each file is
+                    // saved and linked one by one.
+                    filesRepository.SaveFileList(luminaire.ID, luminaire.Files, true);
 
                     #region Save Geometry Parent References
 
-                    // This pass has to run after every geometry, combination and file above has
-                    // been saved, because it reads the parent geometry's final ID and throws while
-                    // that ID is still -1. TempIdTable was reset at the top of this method, so it
-                    // only holds entries added during this save.
+                    // Same parent-reference pass as for a new node. It has to stay after the geometry
+                    // saves and the file list so that every parent geometry has a real ID.
                     foreach (Geometry geo in reposStorage.TempIdTable.Keys)
                     {
                         if (reposStorage.TempIdTable[geo] != null && reposStorage.TempIdTable[geo] is Geometry)
@@ -454,17 +674,13 @@ namespace Structure.Repositories
                             bool parentRefInfoFound = false;
                             for (int i = 0; i < infos.Count; i++)
                             {
-                                if (infos[i].InformationTypeID == (int)InformationTypes.GEOMETRYTEMP &&
+                                if (infos[i].InformationTypeID == (int) InformationTypes.GEOMETRYTEMP &&
                                     infos[i].LandenoDefined == 1)
                                 {
-                                        // Setting the ID to -1 makes the existing parent-reference
-                                        // info be written as a new record when the list is saved
-                                        // again below. Only the first LandenoDefined GEOMETRYTEMP
-                                        // entry is reused and the loop stops there.
-                                        infos[i].ID = -1;
-                                        infos[i].NumericContent = parentID;
-                                        parentRefInfoFound = true;
-                                        break;
+                                    infos[i].ID = -1;
+                                    infos[i].NumericContent = parentID;
+                                    parentRefInfoFound = true;
+                                    break;
                                 }
                             }
 
@@ -474,17 +690,14 @@ namespace Structure.Repositories
                                                {
                                                    ID = -1,
                                                    LandenoDefined = 1,
-                                                   Content = string.Empty,
                                                    InformationTypeID = (int)InformationTypes.GEOMETRYTEMP,
+                                                   Content = string.Empty,
                                                    NumericContent = parentID
                                                };
                                 infos.Add(info);
                             }
 
                             geo.Infos = infos;
-                            // The old info links are removed before the list is saved again.
-                            // Without this, the geometry would be linked to both the old and the
-                            // new parent-reference info.
                             structureRepository.DeleteAllInfoLinks(geo.ID, true);
                             structureRepository.SaveInformationList(geo, true);
                         }
@@ -493,215 +706,18 @@ namespace Structure.Repositories
                     #endregion
 
                     //Save Regions
-                    SaveAssignedRegions(newNodeID, luminaire.Regions);
-                    
+                    ClearAssignedRegions(luminaire.ID, true);
+                    SaveAssignedRegions(luminaire.ID, luminaire.Regions);
+                
                     EndTransaction();
 
-                    return newNodeID;
+                    return luminaire.ID;
                 }
-                throw new Exception("Article-Node-Creation failed");
-            }
-            else
-            {
-                // A negative node ID is rejected before any transaction is started.
-                if (luminaire.ID < 0)
+                catch
                 {
-                    throw new Exception("Update failed: Invalid node id " + luminaire.ID);
-                } 
-                BeginTransaction();
-                           
-                SaveArticleStatus(luminaire.ID, luminaire.Status, true);
-                UpdateArticleLastModified(luminaire.ArticleInfoID, true);
-
-                // The update path works as delete-then-recreate. Info, language-dependent info,
-                // group, design-category and node links are all removed first, then rebuilt from
-                // the luminaire object. Anything not held in the object is therefore no longer
-                // linked afterwards. These deletes must come before the CreateLinkIfNotExists
-                // calls below.
-                structureRepository.DeleteAllInfoLinks(luminaire.ID, true);
-                structureRepository.DeleteAllLangDepInfoLinks(luminaire.ID, true);
-                structureRepository.SaveInformationList(luminaire, true);
-                structureRepository.SaveLangDepInfoList(luminaire, true);
-
-                groupsRepository.DeleteAllGroupLinks(luminaire.ID, true);
-
-                designCategoryRepository.DeleteAllDesignCategorieLinks(luminaire.ID, true);
-
-                // After all node links are dropped, mountings, geometries and geometry
-                // combinations are linked again further down. Moving this line below those steps
-                // would remove the links that were just created.
-                structureRepository.DeleteAllNodeLinks(luminaire.ID, true);
-
-                lumSearchRepository.SaveLUMsearchApplicationForArticle(luminaire, true);
-
-                #region Save Groups
-                foreach (Group article in luminaire.Groups)
-                {
-                    if (article.LinkOnly)
-                    {
-                        structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, article.ID, TableNames.Node);
-                    }
-                    else
-                    {
-                        throw new Exception("Groups should not be saved while luminaire is saved. Groups should be linked");
-                    }
+                    RollBackTransaction();
+                    throw;
                 }
-                #endregion
-
-                #region Save Design Criteria
-                foreach (DesignCategory designCategory in luminaire.DesignCategories)
-                {
-                    if (designCategory.LinkOnly)
-                    {
-                        structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, designCategory.ID, TableNames.Node);
-                    }
-                    else
-                    {
-                        throw new Exception("Design criteria should not be saved while luminaire is saved. Design criteria should be linked");
-                    }
-                }
-                #endregion
-                  
-                // An ArticleInfoID of -1 means the node has no Article row yet. Any Article link
-                // the node has is removed first, so the node ends up linked to exactly the row
-                // inserted here.
-                if (luminaire.ArticleInfoID == -1)
-                {
-                    structureRepository.DeleteLinkByChildType(luminaire.ID, (int)TableNames.Article, true);
-
-                    int newArticleID = structureRepository.GetNextFreeId("Article", true);
-                    luminaire.ArticleInfoID = newArticleID;
-                    var insertQueryParams = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>
-                        {
-                            new OleDatabaseCommandParameter("ID", OleDbType.Integer, newArticleID),
-                            new OleDatabaseCommandParameter("InternalIdentifier", OleDbType.WChar, Helper.ShortenString(luminaire.InternalIdentifier, 255)),
-                            new OleDatabaseCommandParameter("TimeStamp", OleDbType.DBTimeStamp, GetDateTimeAsOleCompatibleString(luminaire.TimeStamp)),
-                            new OleDatabaseCommandParameter("Manufacturer", OleDbType.WChar, luminaire.Manufacturer),
-                            new OleDatabaseCommandParameter("LastModified", OleDbType.DBTimeStamp, GetDateTimeAsOleCompatibleString(luminaire.LastModified))
-                        };
-                    const string SQLInsertFormat = "INSERT INTO Article (ID, InternalIdentifier, [TimeStamp], Manufacturer, LastModified) VALUES ([ID:], [InternalIdentifier:], [TimeStamp:], [Manufacturer:], [LastModified:])";
-
-                    if (ExecuteDBNonQuery(SQLInsertFormat, insertQueryParams, true) != 1)
-                    {
-                        throw new Exception(
-                            "Save Article-Information failed");
-                    }
-
-                    structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, newArticleID, TableNames.Article);
-                }
-                else
-                {
-                    var parameters = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>
-                                         {
-                                             new OleDatabaseCommandParameter("InternalIdentifier", OleDbType.WChar, Helper.ShortenString(luminaire.InternalIdentifier, 255)),
-                                             new OleDatabaseCommandParameter("Manufacturer", OleDbType.WChar, luminaire.Manufacturer),
-                                             new OleDatabaseCommandParameter("ID", OleDbType.Integer, luminaire.ArticleInfoID)
-                                         };
-                    // Only the identifier and manufacturer are changed here. TimeStamp and
-                    // LastModified are not touched by this statement. It throws unless exactly one
-                    // Article row matches the ID.
-                    const string SQLUpdateFormat = "UPDATE Article SET InternalIdentifier=[InternalIdentifier:], Manufacturer=[Manufacturer:] WHERE ID=[ID:]";
-
-                    if (ExecuteDBNonQuery(SQLUpdateFormat, parameters, true) != 1)
-                    {
-                        throw new Exception(
-                            "Update Article-Information failed");
-                    }
-                }
-
-                if (luminaire.MountingNode != null)
-                {
-                    int newMountingNodeID = mountingRepository.SaveMounting(luminaire.MountingNode, true)
-                    ;
-                    structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, newMountingNodeID, TableNames.Node);
-                }
-                if (luminaire.MountingOptionalsNode != null)
-                {
-                    int newMountingOptionalsNodeID = mountingRepository.SaveMountingOptionals(luminaire.MountingOptionalsNode, true);
-                    structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, newMountingOptionalsNodeID, TableNames.Node);
-                }
-
-                foreach (Geometry curGeo in luminaire.Geometries)
-                {
-                    int geoID = curGeo.ID;
-                    if (!curGeo.LinkOnly)
-                    {
-                        geoID = geometryRepository.SaveGeometry(curGeo, true);
-                    }
-                    
-                    if (geoID != -1)
-                    {
-                        structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, geoID, TableNames.Node);
-                    }
-                }
-
-                foreach (GeometryCombi curGeoCombi in luminaire.GeometryCombis)
-                {
-                    int geoCombiID = geometryRepository.SaveGeometryCombi(curGeoCombi, true);
-                    structureRepository.CreateLinkIfNotExists(luminaire.ID, TableNames.Node, geoCombiID, TableNames.Node);
-                }
-
-                // On update, the file list is handed over as a whole. On create, each file is
-                // saved and linked one by one.
-                filesRepository.SaveFileList(luminaire.ID, luminaire.Files, true);
-
-                #region Save Geometry Parent References
-
-                // Same parent-reference pass as for a new node. It has to stay after the geometry
-                // saves and the file list so that every parent geometry has a real ID.
-                foreach (Geometry geo in reposStorage.TempIdTable.Keys)
-                {
-                    if (reposStorage.TempIdTable[geo] != null && reposStorage.TempIdTable[geo] is Geometry)
-                    {
-                        var parentGeo = (Geometry) reposStorage.TempIdTable[geo];
-                        int parentID = parentGeo.ID;
-                        if (parentID == -1)
-                        {
-                            throw new NotSupportedException("ParentID must not be -1");
-                        }
-
-                        List<Information> infos = structureRepository.GetInformationList(geo.ID, true);
-                        bool parentRefInfoFound = false;
-                        for (int i = 0; i < infos.Count; i++)
-                        {
-                            if (infos[i].InformationTypeID == (int) InformationTypes.GEOMETRYTEMP &&
-                                infos[i].LandenoDefined == 1)
-                            {
-                                infos[i].ID = -1;
-                                infos[i].NumericContent = parentID;
-                                parentRefInfoFound = true;
-                                break;
-                            }
-                        }
-
-                        if (!parentRefInfoFound)
-                        {
-                            var info = new Information
-                                           {
-                                               ID = -1,
-                                               LandenoDefined = 1,
-                                               InformationTypeID = (int)InformationTypes.GEOMETRYTEMP,
-                                               Content = string.Empty,
-                                               NumericContent = parentID
-                                           };
-                            infos.Add(info);
-                        }
-
-                        geo.Infos = infos;
-                        structureRepository.DeleteAllInfoLinks(geo.ID, true);
-                        structureRepository.SaveInformationList(geo, true);
-                    }
-                }
-
-                #endregion
-
-                //Save Regions
-                ClearAssignedRegions(luminaire.ID, true);
-                SaveAssignedRegions(luminaire.ID, luminaire.Regions);
-                
-                EndTransaction();
-
-                return luminaire.ID;
             }
         }  
 
@@ -776,7 +792,7 @@ namespace Structure.Repositories
                                              new OleDatabaseCommandParameter("LastModified", OleDbType.Date, DateTime.UtcNow),
                                              new OleDatabaseCommandParameter("ArticleID", OleDbType.Integer, articleId),
                                          };
-            ExecuteDBNonQuery("UPDATE Article SET LastModified=[LastModified:] WHERE ID=[ArticleID]",
+            ExecuteDBNonQuery("UPDATE Article SET LastModified=[LastModified:] WHERE ID=[ArticleID:]",
                                                       parameters, transaction);
         }
 
@@ -945,7 +961,7 @@ namespace Structure.Repositories
                 }
                 // A row is dropped only when it carries every excluded bit at once. With an
                 // exclusion mask of 10, a status of 7 (only bit 2 of 10) is kept.
-                if (dt.Rows[i][4] != DBNull.Value && (Convert.ToInt32(dt.Rows[i][4]) & exAll) == exAll)
+                if (exAll != 0 && dt.Rows[i][4] != DBNull.Value && (Convert.ToInt32(dt.Rows[i][4]) & exAll) == exAll)
                 {
                     dt.Rows.RemoveAt(i);
                 }
