@@ -1522,12 +1522,8 @@ namespace Structure.Repositories
             {
                 return null;
             }
-            Image Image_Picture;
-            using (MemoryStream ms = new MemoryStream(bContent))
-            {
-                Image_Picture = Image.FromStream(ms);
-            }
-            return Image_Picture;
+            // The stream stays open for the lifetime of the image, as GDI+ reads from it lazily.
+            return Image.FromStream(new MemoryStream(bContent));
         }
 
         /// <summary>
