@@ -182,7 +182,7 @@ namespace Structure.Repositories
             HAVING Node.NodeTypeID=[NodeTypeID:] AND Node.NodeSubTypeID=[NodeSubTypeID:] AND LanguageDependentInfo.LanguageID=[LangID:] AND LanguageDependentInfo.LandenoDefined=1 AND LanguageDependentInfo.LanguageDependentInfoTypeID=[LDIType:]", parameters, transaction);
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> parameters2 = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
             OleDatabaseCommandParameter parameter6 = new OleDatabaseCommandParameter("InfoType", OleDbType.Integer, (int) StructureEnums.InformationType.Luminaire_DeleteStatus);
-            OleDatabaseCommandParameter parameter7 = new OleDatabaseCommandParameter("StatusDeleted", OleDbType.Integer, Convert.ToString(0));
+            OleDatabaseCommandParameter parameter7 = new OleDatabaseCommandParameter("StatusDeleted", OleDbType.VarWChar, Convert.ToString(0));
             parameters2.Add(parameter6);
             parameters2.Add(parameter7);
             DataTable infos = ExecuteDBQuery(@"SELECT InformationLink.ParentID AS ID
