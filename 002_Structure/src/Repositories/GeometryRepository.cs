@@ -717,7 +717,7 @@ namespace Structure.Repositories
                 var success =
                     ExecuteDBNonQuery(
                         "INSERT INTO Geometry (ID, GeometryTypeID, Shape2DID, Shape3DID, SizeX, SizeY, SizeZ, Color, IncludedInMeasurement, Rotatable) VALUES ([ID:], [GeometryTypeID:], [Shape2DID:], [Shape3DID:], [SizeX:], [SizeY:], [SizeZ:], [Color:], [IncludedInMeasurement:], [Rotatable:])",
-                        parameterCollection, true);
+                        parameterCollection, transaction);
                 // Any row count other than one throws. Because geoData.ID was already set, a
                 // failed insert leaves the object with an ID that has no row.
                 if (success != 1)
@@ -1462,7 +1462,7 @@ namespace Structure.Repositories
         {
             GeometryData geoData = null;
             var strSQL =
-                "SELECT Geometry.ID AS GeometryDataID, Geometry.Shape2DID, Geometry.Shape3DID, Geometry.SizeX, Geometry.SizeY, Geometry.SizeZ, Geometry.Color, Geometry.IncludedInMeasurement, Geometry.Rotatable\n            FROM (Node INNER JOIN Link ON (Node.ID = Link.ParentID) AND (Node.ID = Link.ParentID) AND (Node.ID = Link.ParentID) AND (Node.ID = Link.ParentID) AND (Node.ID = Link.ParentID)) INNER JOIN Geometry ON Link.ChildID = Geometry.ID\n            WHERE Node.ID=[NodeID:] AND Link.ChildTableNameID=[GeometryTableName:]";
+                "SELECT Geometry.ID AS GeometryDataID, Geometry.GeometryTypeID, Geometry.Shape2DID, Geometry.Shape3DID, Geometry.SizeX, Geometry.SizeY, Geometry.SizeZ, Geometry.Color, Geometry.IncludedInMeasurement, Geometry.Rotatable\n            FROM (Node INNER JOIN Link ON (Node.ID = Link.ParentID) AND (Node.ID = Link.ParentID) AND (Node.ID = Link.ParentID) AND (Node.ID = Link.ParentID) AND (Node.ID = Link.ParentID)) INNER JOIN Geometry ON Link.ChildID = Geometry.ID\n            WHERE Node.ID=[NodeID:] AND Link.ChildTableNameID=[GeometryTableName:]";
 
             var parameterCollection = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
 
@@ -1479,6 +1479,7 @@ namespace Structure.Repositories
                 geoData = new GeometryData
                 {
                     ID = Convert.ToInt32(geoDataTable.Rows[0]["GeometryDataID"]),
+                    GeometryTypeID = Convert.ToInt32(geoDataTable.Rows[0]["GeometryTypeID"]),
                     Shape2D = Convert.ToInt32(geoDataTable.Rows[0]["Shape2DID"]),
                     Shape3D = Convert.ToInt32(geoDataTable.Rows[0]["Shape3DID"]),
                     SizeX = Convert.ToDouble(geoDataTable.Rows[0]["SizeX"]),
