@@ -86,7 +86,7 @@ namespace Structure.Repositories
                     // whose PreviousNodeID is the hierarchy ID: loading would read them as that
                     // item's children, and the fallback in DeleteHierarchy would treat the ID as
                     // an item row. The bump avoids that.
-                    if (nextId == hierarchy.ID)
+                    while (nextId == hierarchy.ID || GetHierarchyChildIds(nextId, transaction) != null)
                     {
                         nextId += 1;
                     }
@@ -166,7 +166,7 @@ namespace Structure.Repositories
                 int nextId = repo.GetNextFreeId("HierarchyNode", "NodeID", transaction);
                 // Same collision rule as in SaveHierarchyItemList: an item ID must never equal the
                 // hierarchy node ID, or loading and deleting confuse the two.
-                if (nextId == hierarchy.ID)
+                while (nextId == hierarchy.ID || GetHierarchyChildIds(nextId, transaction) != null)
                 {
                     nextId += 1;
                 }
@@ -371,6 +371,7 @@ namespace Structure.Repositories
             StructureRepository repo = Locator.Resolve<StructureRepository>();
             FileRepository fileRepo = Locator.Resolve<FileRepository>();
             HierarchyItemNode item = new HierarchyItemNode();
+            item.ID = hierarchyItemNodeID;
             item.Infos = repo.GetInformationList(hierarchyItemNodeID, transaction);
             item.LangDepInfos = repo.GetLanguageDependentInformationList(hierarchyItemNodeID, 0, transaction);
             item.Files = fileRepo.GetFileListUsingCache(hierarchyItemNodeID, transaction);
