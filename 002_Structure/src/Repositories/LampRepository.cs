@@ -1944,7 +1944,7 @@ namespace Structure.Repositories
                 // IDs are sent in batches of at most 10000 per IN list, to keep each query string
                 // bounded. They are joined as "4,7,9", and the last comma is trimmed.
                 int maxMembers = 10000;
-                int limit = ((lampIDList.Count - 1) / maxMembers);
+                int limit = ((lampIDList.Count - 1) / maxMembers) + 1;
 
                 for (int item = 0; item < limit; item++)
                 {
@@ -1974,7 +1974,7 @@ namespace Structure.Repositories
                             if (Convert.ToInt32(rowInner["ID"]) == id)
                             {
                                 object[] iO = rowInner.ItemArray;
-                                iO[2] = 0;
+                                iO[3] = 0;
                                 rowInner.ItemArray = iO;
                             }
                         }
@@ -2102,7 +2102,7 @@ namespace Structure.Repositories
             // create and add parameters to avoid injections:
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> parameters3 = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
             OleDatabaseCommandParameter parameterInfoType = new OleDatabaseCommandParameter("InfoType", OleDbType.Integer, 8);
-            OleDatabaseCommandParameter parameterStatusDeleted = new OleDatabaseCommandParameter("StatusDeleted", OleDbType.Integer, System.Convert.ToString(0));
+            OleDatabaseCommandParameter parameterStatusDeleted = new OleDatabaseCommandParameter("StatusDeleted", OleDbType.VarWChar, System.Convert.ToString(0));
 
             parameters3.Add(parameterInfoType);
             parameters3.Add(parameterStatusDeleted);
