@@ -443,7 +443,7 @@ namespace Structure.Repositories
 
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> parameters2 = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
             OleDatabaseCommandParameter infoTypeId = new OleDatabaseCommandParameter("InfoType", OleDbType.Integer, 8);
-            OleDatabaseCommandParameter StatusDeleted = new OleDatabaseCommandParameter("StatusDeleted", OleDbType.Integer, Convert.ToString(0));
+            OleDatabaseCommandParameter StatusDeleted = new OleDatabaseCommandParameter("StatusDeleted", OleDbType.VarWChar, Convert.ToString(0));
             parameters2.Add(infoTypeId);
             parameters2.Add(StatusDeleted);
 
