@@ -640,8 +640,11 @@ namespace Structure.Repositories
             parameters.Add(new OleDatabaseCommandParameter("ChildID", OleDbType.Integer, childId));
             // Aggregate without a seed throws on an empty list, so parentIds must hold at least
             // one ID.
-            parameters.Add(new OleDatabaseCommandParameter("ParentID", OleDbType.VarChar, parentIds.Select(x => x.ToString()).Aggregate<string>((cur, next) => cur + "," + next)));
-            this.ExecuteDBNonQuery("DELETE FROM NodeLink WHERE ChildID=[ChildID:] AND ParentID NOT IN ([ParentID:])", parameters, transaction);
+            // Each parent ID is bound as its own parameter.
+            for (int i = 0; i < parentIds.Count; i++)
+                parameters.Add(new OleDatabaseCommandParameter("ParentID" + i, OleDbType.Integer, parentIds[i]));
+            string parentIdList = parentIds.Select((x, i) => "[ParentID" + i + ":]").Aggregate<string>((cur, next) => cur + "," + next);
+            this.ExecuteDBNonQuery("DELETE FROM NodeLink WHERE ChildID=[ChildID:] AND ParentID NOT IN (" + parentIdList + ")", parameters, transaction);
         }
         
         /// <summary>
