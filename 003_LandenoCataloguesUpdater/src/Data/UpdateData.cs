@@ -46,7 +46,7 @@ namespace Landeno.Catalogues.Updater.Data
             // Checks the disk, so validation, and with it ToString, fails when the executable is
             // not present.
             Guard.Against<FileNotFoundException>(!File.Exists(this.CatalogueExecutableFilename), "The catalogue executable has not been found");
-            Guard.CheckForNullOrEmpty(this.CatalogueStartupArguments, "The catalogue startup arguments has not been defined.");
+            Guard.Against<ArgumentException>(this.CatalogueStartupArguments == null, "The catalogue startup arguments has not been defined.");
             Guard.CheckForNullOrEmpty(this.CatalogueDatabaseLocation, "Path to the database has not been set");
             Guard.CheckForNullOrEmpty(this.CatalogueUpdateInformationUrl, "Catalogue update information url has not been set");
             Guard.CheckForNullOrEmpty(this.CatalogueDatabaseUpdateIndexUrl, "Catalogue database update index url has not been set");
