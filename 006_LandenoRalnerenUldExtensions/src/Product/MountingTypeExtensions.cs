@@ -14,10 +14,9 @@ namespace Landeno.Ralneren.UldExtensions.Product
         /// <returns><c>true</c> if floor mounted is set; otherwise <c>false</c></returns>
         public static bool IsFloorMounted(this IProductDisp6 uld)
         {
-            // The constant is the receiver, so this is true only when every bit of the product's
-            // value lies inside MOUNTTYPE_FLOOR. A value of 0 always gives true. The cast is
-            // required because HasFlag throws ArgumentException for a different enum type.
-            return MountingType.MOUNTTYPE_FLOOR.HasFlag((MountingType) uld.MountingType);
+            // True when any bit of MOUNTTYPE_FLOOR (standing or floor recessed) is set, whatever
+            // other bits are set. A value of 0 gives false.
+            return (((MountingType) uld.MountingType) & MountingType.MOUNTTYPE_FLOOR) != 0;
         }
 
         /// <summary>
@@ -27,9 +26,9 @@ namespace Landeno.Ralneren.UldExtensions.Product
         /// <returns><c>true</c> if wall mounted is set; otherwise <c>false</c></returns>
         public static bool IsWallMounted(this IProductDisp6 uld)
         {
-            // Same subset rule as IsFloorMounted: true only when all set bits lie inside
-            // MOUNTTYPE_WALL, and true for 0.
-            return MountingType.MOUNTTYPE_WALL.HasFlag((MountingType)uld.MountingType);
+            // Same rule as IsFloorMounted: true when a bit of MOUNTTYPE_WALL is set, and false
+            // for 0.
+            return (((MountingType)uld.MountingType) & MountingType.MOUNTTYPE_WALL) != 0;
         }
 
         /// <summary>
@@ -39,9 +38,9 @@ namespace Landeno.Ralneren.UldExtensions.Product
         /// <returns><c>true</c> if ceiling mounted (recessed/continously/suspended) is set; otherwise <c>false</c></returns>
         public static bool IsCeillingMounted(this IProductDisp6 uld)
         {
-            // True when the product's bits are any mix of bits inside MOUNTTYPE_CEILING_ANY and
-            // nothing else, and true for 0.
-            return MountingType.MOUNTTYPE_CEILING_ANY.HasFlag((MountingType)uld.MountingType);
+            // True when any of the bits inside MOUNTTYPE_CEILING_ANY is set, whatever other
+            // bits are set, and false for 0.
+            return (((MountingType)uld.MountingType) & MountingType.MOUNTTYPE_CEILING_ANY) != 0;
         }
 
         /// <summary>
@@ -51,8 +50,8 @@ namespace Landeno.Ralneren.UldExtensions.Product
         /// <returns><c>true</c> if pole mounted is set; otherwise <c>false</c></returns>
         public static bool IsPoleMounted(this IProductDisp6 uld)
         {
-            // Same subset rule: true for 0.
-            return MountingType.MOUNTTYPE_POLE.HasFlag((MountingType)uld.MountingType);
+            // Same rule: false for 0.
+            return (((MountingType)uld.MountingType) & MountingType.MOUNTTYPE_POLE) != 0;
         }
 
         /// <summary>
@@ -62,8 +61,8 @@ namespace Landeno.Ralneren.UldExtensions.Product
         /// <returns><c>true</c> if standing mounted is set; otherwise <c>false</c></returns>
         public static bool IsStandingMounted(this IProductDisp6 uld)
         {
-            // Same subset rule: true for 0.
-            return MountingType.MOUNTTYPE_STANDING.HasFlag((MountingType)uld.MountingType);
+            // Same rule: false for 0.
+            return ((MountingType)uld.MountingType).HasFlag(MountingType.MOUNTTYPE_STANDING);
         }
 
         /// <summary>
@@ -73,8 +72,8 @@ namespace Landeno.Ralneren.UldExtensions.Product
         /// <returns><c>true</c> if workplane mounted is set; otherwise <c>false</c></returns>
         public static bool IsWorkingPlaneMounted(this IProductDisp6 uld)
         {
-            // Same subset rule: true for 0.
-            return MountingType.MOUNTTYPE_WORKINGPLANE.HasFlag((MountingType)uld.MountingType);
+            // Same rule: false for 0.
+            return ((MountingType)uld.MountingType).HasFlag(MountingType.MOUNTTYPE_WORKINGPLANE);
         }
 
         /// <summary>
@@ -84,8 +83,8 @@ namespace Landeno.Ralneren.UldExtensions.Product
         /// <returns><c>true</c> if surface mounted is set; otherwise <c>false</c></returns>
         public static bool IsSurfaceMounted(this IProductDisp6 uld)
         {
-            // Same subset rule: true for 0.
-            return MountingType.MOUNTTYPE_SURFACE.HasFlag((MountingType)uld.MountingType);
+            // Same rule: false for 0.
+            return ((MountingType)uld.MountingType).HasFlag(MountingType.MOUNTTYPE_SURFACE);
         }
     }
 }
