@@ -252,9 +252,9 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         public virtual void get_CPlanes(out int pnPlanes, System.IntPtr ppPlanes)
         {
             // Reports zero planes and writes zero into the caller's slot. ppPlanes must point to
-            // writable memory, because Marshal.WriteInt32 writes through it.
+            // writable memory, because Marshal.WriteIntPtr writes through it.
             pnPlanes = 0;
-            System.Runtime.InteropServices.Marshal.WriteInt32(ppPlanes, IntPtr.Zero.ToInt32());
+            System.Runtime.InteropServices.Marshal.WriteIntPtr(ppPlanes, IntPtr.Zero);
         }
 
         public virtual void put_CPlanes(int nPlanes, ref double pPlanes)
@@ -266,7 +266,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         {
             // Same contract as get_CPlanes: zero count, and zero written to the slot at ppAngles.
             pnAngles = 0;
-            System.Runtime.InteropServices.Marshal.WriteInt32(ppAngles, IntPtr.Zero.ToInt32());
+            System.Runtime.InteropServices.Marshal.WriteIntPtr(ppAngles, IntPtr.Zero);
         }
 
         public virtual void put_GAngles(int nAngles, ref double pAngles)
@@ -280,7 +280,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             // writable memory.
             pnCPlanes = 0;
             pnGAngles = 0;
-            System.Runtime.InteropServices.Marshal.WriteInt32(ppValues, IntPtr.Zero.ToInt32());
+            System.Runtime.InteropServices.Marshal.WriteIntPtr(ppValues, IntPtr.Zero);
         }
 
         public virtual void put_IValues(int nValues, ref double pValues)
@@ -298,7 +298,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         {
             // Same contract as get_CPlanes, with ppAngles written through.
             pnAngles = 0;
-            System.Runtime.InteropServices.Marshal.WriteInt32(ppAngles, IntPtr.Zero.ToInt32());
+            System.Runtime.InteropServices.Marshal.WriteIntPtr(ppAngles, IntPtr.Zero);
         }
 
         public virtual void put_HalfValueAngles(int nAngles, ref double pAngles)
