@@ -18,7 +18,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
         void RemoteWrite([In] ref byte pv, uint cb, out uint pcbWritten);
     }
 
-    [ComVisible(false), ComImport, Guid("0c733a30-2a1c-11ce-ade5-00aa0044773d"),
+    [ComVisible(false), ComImport, Guid("0000000c-0000-0000-C000-000000000046"),
      InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IStream : ISequentialStream
     {
