@@ -65,9 +65,8 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             }
             else
             {
-                // The arguments are passed swapped, so InterpolateLinear's first parameter
-                // receives y and searches it in _xVals.
-                res = InterpolateLinear(y, x);
+                // InterpolateLinear's first parameter receives x and searches it in _xVals.
+                res = InterpolateLinear(x, y);
             }
 
             return res;
@@ -93,10 +92,10 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             double x2 = _xVals[xindex + 1];
             double y2 = _yVals[yindex + 1];
 
-            double valx1Y1 = _array[xindex * _dimY + yindex];//point 1
-            double valx1Y2 = _array[xindex * _dimY + yindex + 1];//point 3
-            double valx2Y1 = _array[(xindex + 1) * _dimY + yindex];//point 2
-            double valx2Y2 = _array[(xindex + 1) * _dimY + yindex + 1];//point 4
+            double valx1Y1 = _array[yindex * _dimX + xindex];//point 1
+            double valx1Y2 = _array[(yindex + 1) * _dimX + xindex];//point 3
+            double valx2Y1 = _array[yindex * _dimX + xindex + 1];//point 2
+            double valx2Y2 = _array[(yindex + 1) * _dimX + xindex + 1];//point 4
 
             return InterpolateLinear(x1, x2, y1, y2, valx1Y1, valx1Y2, valx2Y1, valx2Y2, x, y);
         }
