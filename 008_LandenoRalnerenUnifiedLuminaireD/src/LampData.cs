@@ -372,7 +372,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             // ownership of it.
             var ptr = Marshal.AllocHGlobal(Marshal.SizeOf<double>() * pnValues);
             Marshal.Copy(UldLampData.MaintenanceFactors.LumenFactors, 0, ptr, pnValues);
-            Marshal.WriteInt32(ppValues, ptr.ToInt32());
+            Marshal.WriteIntPtr(ppValues, ptr);
         }
         public unsafe void put_LumenMaintenanceFactors(int nValues, ref double pValues)
         {
@@ -402,7 +402,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             pnValues = UldLampData.MaintenanceFactors.SurvivalFactors.Length;
             var ptr = Marshal.AllocHGlobal(Marshal.SizeOf<double>() * pnValues);
             Marshal.Copy(UldLampData.MaintenanceFactors.SurvivalFactors, 0, ptr, pnValues);
-            Marshal.WriteInt32(ppValues, ptr.ToInt32());
+            Marshal.WriteIntPtr(ppValues, ptr);
         }
         public unsafe void put_SurvivalFactors(int nValues, ref double pValues)
         {
@@ -428,7 +428,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             pnValues = UldLampData.MaintenanceFactors.BurningTimes.Length;
             var ptr = Marshal.AllocHGlobal(Marshal.SizeOf<double>() * pnValues);
             Marshal.Copy(UldLampData.MaintenanceFactors.BurningTimes, 0, ptr, pnValues);
-            Marshal.WriteInt32(ppValues, ptr.ToInt32());
+            Marshal.WriteIntPtr(ppValues, ptr);
         }
         public unsafe void put_BurningTimes(int nValues, ref double pValues)
         {
@@ -738,8 +738,9 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             {
                 // The underlying object of the given PhotometricObj is stored on UldLampData, so
                 // the wrapper and the ULD data point to the same object.
+                var uldPhotometricObject = value == null ? null : ((PhotometricObj) value).UldPhotometricObject;
                 _photometricObj = value;
-                UldLampData.PhotometricObject = ((PhotometricObj) value).UldPhotometricObject;
+                UldLampData.PhotometricObject = uldPhotometricObject;
             }
         }
 
@@ -865,8 +866,8 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             {
                 // The out slots get null pointers and a zero count before the throw, so the caller
                 // sees defined values on the error path too.
-                Marshal.WriteInt32(ppWaveLengths, IntPtr.Zero.ToInt32());
-                Marshal.WriteInt32(ppIntensities, IntPtr.Zero.ToInt32());
+                Marshal.WriteIntPtr(ppWaveLengths, IntPtr.Zero);
+                Marshal.WriteIntPtr(ppIntensities, IntPtr.Zero);
                 pnValues = 0;
 
                 throw new WrappedCOMException("Spectrum is empty");
@@ -880,11 +881,11 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             // frees them, so the caller owns both after return.
             var ptr = Marshal.AllocHGlobal(size * pnValues);
             Marshal.Copy(UldLampData.SpectrumData.WaveLengths, 0, ptr, pnValues);
-            Marshal.WriteInt32(ppWaveLengths, ptr.ToInt32());
+            Marshal.WriteIntPtr(ppWaveLengths, ptr);
 
             ptr = Marshal.AllocHGlobal(size * pnValues);
             Marshal.Copy(UldLampData.SpectrumData.Intensities, 0, ptr, pnValues);
-            Marshal.WriteInt32(ppIntensities, ptr.ToInt32());
+            Marshal.WriteIntPtr(ppIntensities, ptr);
         }
         public unsafe void put_Spectrum(int nValues, ref int pWaveLengths, ref double pIntensities)
         {
