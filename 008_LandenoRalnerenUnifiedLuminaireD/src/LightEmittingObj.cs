@@ -4,6 +4,7 @@ using System.ComponentModel.Design;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Landeno.Ralneren.UnifiedLuminaireData.Extensions;
 using M3DToolBox;
@@ -636,6 +637,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
                 if (value is null)
                 {
                     UldLightEmittingObject.PhotometricObject = null;
+                    _photometricObj = null;
                     return;
                 }
 
@@ -1158,7 +1160,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             if (!UldLightEmittingObject.MaintenanceFactors.IsIntervalsValid())
             {
                 pnValues = 0;
-                Marshal.WriteInt32(ppValues, IntPtr.Zero.ToInt32());
+                Marshal.WriteIntPtr(ppValues, IntPtr.Zero);
             }
             else
             {
@@ -1167,7 +1169,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
                 // it.
                 var pArr = Marshal.AllocHGlobal(8 * pnValues);
                 Marshal.Copy(UldLightEmittingObject.MaintenanceFactors.Intervals, 0, pArr, pnValues);
-                Marshal.WriteInt32(ppValues, pArr.ToInt32());
+                Marshal.WriteIntPtr(ppValues, pArr);
             }
         }
 
@@ -1218,7 +1220,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             if (!UldLightEmittingObject.MaintenanceFactors.IsFactoryValid(e))
             {
                 pnValues = 0;
-                Marshal.WriteInt32(ppValues, IntPtr.Zero.ToInt32());
+                Marshal.WriteIntPtr(ppValues, IntPtr.Zero);
                 return;
             }
 
@@ -1241,7 +1243,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             // freed here, so ownership passes to the caller.
             var pArr = Marshal.AllocHGlobal(8 * pnValues);
             Marshal.Copy(factors, 0, pArr, pnValues);
-            Marshal.WriteInt32(ppValues, pArr.ToInt32());
+            Marshal.WriteIntPtr(ppValues, pArr);
         }
 
         public unsafe void put_LuminaireMaintenanceFactors(int environmentCondition, int nValues, ref double pValues)
@@ -1403,14 +1405,12 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             if (UldLightEmittingObject.LampSelectionDatas.Count == 0)
             {
                 pnValues = 0;
-                Marshal.WriteInt32(ppValues, IntPtr.Zero.ToInt32());
+                Marshal.WriteIntPtr(ppValues, IntPtr.Zero);
                 return;
             }
 
             pnValues = UldLightEmittingObject.LampSelectionDatas.Count;
             var allocated = Marshal.AllocHGlobal(Marshal.SizeOf<LampSelectionData>() * pnValues);
-            var current = new nint[pnValues];
-            Marshal.Copy(allocated, current, 0, pnValues);
 
             for (int i = 0; i < UldLightEmittingObject.LampSelectionDatas.Count; i++)
             {
@@ -1427,10 +1427,10 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
                     BallastType = uldObj.ControlGear
                 };
 
-                Marshal.StructureToPtr(convertedData, current[i], true);
+                Marshal.StructureToPtr(convertedData, IntPtr.Add(allocated, i * Marshal.SizeOf<LampSelectionData>()), false);
             }
 
-            Marshal.WriteInt32(ppValues, allocated.ToInt32());
+            Marshal.WriteIntPtr(ppValues, allocated);
         }
 
         public void put_LampSelectionData(int nValues, ref LampSelectionData pValues)
@@ -1445,21 +1445,10 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
 
             for (int i = 0; i < nValues; i++)
             {
-                // Each pass of this loop reads from the same pValues reference and replaces
+                // Each pass of this loop reads the record at offset i from pValues and replaces
                 // nothing it added earlier. The list was cleared above, so records accumulate on
                 // top of an empty list.
-                var allocated = Marshal.AllocHGlobal(Marshal.SizeOf<LampSelectionData>() * nValues);
-                Marshal.StructureToPtr(pValues, allocated, true);
-
-                var original = new nint[nValues];
-                Marshal.Copy(
-                    allocated, 
-                    original,
-                    0,
-                    nValues);
-
-                var data = original
-                    .Select(x => Marshal.PtrToStructure<LampSelectionData>(x))
+                var data = new[] { Unsafe.Add(ref pValues, i) }
                     .Select(x =>
                         (ILampSelectionData) new UnifiedLuminaireDataTools.Impl.LightEmittingObj.LampSelectionData
                         {
@@ -1478,7 +1467,6 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
                     UldLightEmittingObject.LampSelectionDatas.Add(uldObj);
                 } 
 
-                Marshal.FreeHGlobal(allocated);
             }
         }
 
@@ -2409,7 +2397,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             // The buffer is allocated here and never freed. The caller owns it.
             var pArr = Marshal.AllocHGlobal(Marshal.SizeOf<double>() * pnPlanes);
             Marshal.Copy(UldLightEmittingObject.PhotometricObject.CAngles, 0, pArr, pnPlanes);
-            Marshal.WriteInt32(ppPlanes, pArr.ToInt32());
+            Marshal.WriteIntPtr(ppPlanes, pArr);
         }
 
         public override unsafe void put_CPlanes(int nPlanes, ref double pPlanes)
@@ -2460,7 +2448,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             // The caller owns this AllocHGlobal buffer.
             var pArr = Marshal.AllocHGlobal(Marshal.SizeOf<double>() * pnAngles);
             Marshal.Copy(UldLightEmittingObject.PhotometricObject.GAngles, 0, pArr, pnAngles);
-            Marshal.WriteInt32(ppAngles, pArr.ToInt32());
+            Marshal.WriteIntPtr(ppAngles, pArr);
         }
 
         public override unsafe void put_GAngles(int nAngles, ref double pAngles)
@@ -2521,7 +2509,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             var length = pnCPlanes * pnGAngles;
             var pArr = Marshal.AllocHGlobal(Marshal.SizeOf<double>() * length);
             Marshal.Copy(UldLightEmittingObject.PhotometricObject.IntensityValues, 0, pArr, length);
-            Marshal.WriteInt32(ppValues, pArr.ToInt32());
+            Marshal.WriteIntPtr(ppValues, pArr);
         }
 
         public override unsafe void put_IValues(int nValues, ref double pValues)
@@ -2590,7 +2578,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             // The caller owns this AllocHGlobal buffer.
             var pArr = Marshal.AllocHGlobal(Marshal.SizeOf<double>() * pnAngles);
             Marshal.Copy(UldLightEmittingObject.PhotometricObject.HalfValueAngles, 0, pArr, pnAngles);
-            Marshal.WriteInt32(ppAngles, pArr.ToInt32());
+            Marshal.WriteIntPtr(ppAngles, pArr);
         }
 
         public override unsafe void put_HalfValueAngles(int nAngles, ref double pAngles)
