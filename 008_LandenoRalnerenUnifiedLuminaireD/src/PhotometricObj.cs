@@ -256,8 +256,8 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
 
         public override double DeltaG
         {
-            get => UldPhotometricObject.CIncrement;
-            set => UldPhotometricObject.CIncrement = value;
+            get => UldPhotometricObject.GIncrement;
+            set => UldPhotometricObject.GIncrement = value;
         }
 
         public override string MeasureProtocol
@@ -735,7 +735,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             var pPoint = Marshal.AllocHGlobal(allocSize);
 
             Marshal.Copy(UldPhotometricObject.CAngles, 0, pPoint, pnPlanes);
-            Marshal.WriteInt32(ppPlanes, pPoint.ToInt32());
+            Marshal.WriteIntPtr(ppPlanes, pPoint);
         }
 
         /// <summary>
@@ -780,7 +780,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             var pPoint = Marshal.AllocHGlobal(allocSize);
 
             Marshal.Copy(UldPhotometricObject.GAngles, 0, pPoint, pnAngles);
-            Marshal.WriteInt32(ppAngles, pPoint.ToInt32());
+            Marshal.WriteIntPtr(ppAngles, pPoint);
         }
 
         public override void put_GAngles(int nAngles, ref double pAngles)
@@ -792,12 +792,12 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
                     throw new WrappedCOMException("nAngles cannot be = 0", new ArgumentOutOfRangeException(nameof(nAngles)));
                 }
 
-                UldPhotometricObject.CAngles = new double[nAngles];
+                UldPhotometricObject.GAngles = new double[nAngles];
                 fixed (double* p = &pAngles)
                 {
                     for (var i = 0; i < nAngles; i++)
                     {
-                        UldPhotometricObject.CAngles[i] = p[i];
+                        UldPhotometricObject.GAngles[i] = p[i];
                     }
                 }
             }
@@ -828,7 +828,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             var pPoint = Marshal.AllocHGlobal(allocSize);
             
             Marshal.Copy(UldPhotometricObject.IntensityValues, 0, pPoint, alength);
-            Marshal.WriteInt32(ppValues, pPoint.ToInt32());
+            Marshal.WriteIntPtr(ppValues, pPoint);
         }
 
         /// <summary>
@@ -974,7 +974,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             var pPoint = Marshal.AllocHGlobal(allocSize);
 
             Marshal.Copy(UldPhotometricObject.HalfValueAngles, 0, pPoint, pnAngles);
-            Marshal.WriteInt32(ppAngles, pPoint.ToInt32());
+            Marshal.WriteIntPtr(ppAngles, pPoint);
         }
 
         /// <summary>
@@ -1296,7 +1296,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             var pPoint = Marshal.AllocHGlobal(allocSize);
             
             Marshal.Copy(UldPhotometricObject.LuminanceValues, 0, pPoint, alength);
-            Marshal.WriteInt32(ppValues, pPoint.ToInt32());
+            Marshal.WriteIntPtr(ppValues, pPoint);
         }
 
         /// <summary>
