@@ -726,6 +726,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             if (clone == null) { throw new WrappedCOMException("Clone is null"); }
 
             UldProduct.LoadFile(clone.SaveToArray());
+            _dataItemCache.Reload(UldProduct.DataItems);
         }
 
         public string FormatIDString(short langid)
