@@ -145,12 +145,14 @@ namespace CSpectrumUtilities
         public static Color ColorFromTemperature(double Temperature)
         {
             someColor col;
-            col = XYZfromTemperature(Temperature);
-            XYZtoRGB(ref col);
+            col = xyYfromTemperature(Temperature);
+            col.val3 = 1.0;
+            xyYtoRGB(ref col);
 
-            // The components are truncated toward zero with no scaling or clamping; Color.FromArgb
-            // throws ArgumentException unless each lies in 0..255.
-            return Color.FromArgb((int)col.val1, (int)col.val2, (int)col.val3);
+            // Negative components are clamped to 0 and the largest component is scaled to 255,
+            // keeping each within Color.FromArgb's 0..255 range.
+            double maxVal = Math.Max(col.val1, Math.Max(col.val2, col.val3));
+            return Color.FromArgb((int)(255 * Math.Max(0.0, col.val1) / maxVal), (int)(255 * Math.Max(0.0, col.val2) / maxVal), (int)(255 * Math.Max(0.0, col.val3) / maxVal));
         }
         /// <summary>
         /// Get an easily displayed RGB representation of the specified wavelength as reproduced on a typical computer monitor  
