@@ -118,6 +118,12 @@ namespace Program.Tests.UldExtensions
 
             Assert.True(product.IsCeillingMounted());
             Assert.False(product.IsFloorMounted() || product.IsWallMounted() || product.IsPoleMounted() || product.IsSurfaceMounted());
+
+            // A product mounted in several ways has each of them; one mounted in no way has none.
+            var standingOrPendant = new ProductClass { MountingType = (int)(MountingType.MT_STANDING | MountingType.MT_PENDANT) };
+            Assert.True(standingOrPendant.IsFloorMounted() && standingOrPendant.IsStandingMounted() && standingOrPendant.IsCeillingMounted());
+            var none = new ProductClass { MountingType = (int)MountingType.MT_NONE };
+            Assert.False(none.IsFloorMounted() || none.IsWallMounted() || none.IsCeillingMounted() || none.IsPoleMounted());
         }
 
         [Fact]

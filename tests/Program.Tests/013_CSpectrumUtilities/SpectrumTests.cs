@@ -98,6 +98,7 @@ namespace Program.Tests.SpectrumUtilities
             Assert.Equal(4000, matched.ColorTemperatureFromSpectrum());
             var xyY = new CSpectrum(CSpectrum.SpectrumD65Data.ToList()).xyYfromSpectrum(true);
             Assert.Equal((0.3127, 0.3290), (Math.Round(xyY.val1, 4), Math.Round(xyY.val2, 4)));
+            Assert.Equal(System.Drawing.Color.FromArgb(255, 140, 26), CColorTools.ColorFromTemperature(2000));
         }
 
         [Fact]
