@@ -222,7 +222,7 @@ namespace Structure.LumSearchDataAccess
             _dba.BeginTransaction();
             foreach (AttributeGroup attributeGroup in attributeGroups)
             {
-                bool insertMode = false;
+                bool rowExists = false;
                 int id = 0;
 
                 // Check if ID exist in LS_AttributeGroup
@@ -232,15 +232,15 @@ namespace Structure.LumSearchDataAccess
                 DataTable dataTable = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true);
                 if (dataTable.Rows.Count > 0)
                 {
-                    // insertMode is set when the group row already exists, and that case takes the
+                    // rowExists is set when the group row already exists, and that case takes the
                     // UPDATE branch. A missing row leads to the INSERT.
-                    insertMode = true;
+                    rowExists = true;
                     id = (int)dataTable.Rows[0]["AttributeGroupId"];
                 }
 
                 string saveSql;
                 OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> saveParameters;
-                if (insertMode)
+                if (rowExists)
                 {
                     saveSql = string.Format("UPDATE LS_AttributeGroup SET InternalName = [InternalName:] WHERE ReplicationID = [ReplicationID:];");
                     saveParameters = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
@@ -270,7 +270,7 @@ namespace Structure.LumSearchDataAccess
                 _dba.ExecuteDBNonQuery(saveSql, saveParameters, true);
 
                 // Save AttributeGroup Translations.
-                if (!insertMode)
+                if (!rowExists)
                 {
                     id = attributeGroup.Id;
                 }
@@ -743,7 +743,7 @@ namespace Structure.LumSearchDataAccess
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> oleDatabaseCommandParameters = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[AttributeID:]", OleDbType.Integer, attributeData.Id));
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[ArticleNodeId:]", OleDbType.Integer, articleNodeId));
-            bool insertMode = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
+            bool rowExists = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
 
             string saveSql = string.Empty;
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> saveParameters;
@@ -752,7 +752,7 @@ namespace Structure.LumSearchDataAccess
             int switchValue = Convert.ToInt32(attributeData.IsTagged);
 
             // Check for insert or update
-            if (insertMode)
+            if (rowExists)
             {
                 // A tagged attribute that is off is stored as no row at all, never as a 0. Reading
                 // it back gives Data null and DataState Empty, the same as an attribute that was
@@ -815,11 +815,11 @@ namespace Structure.LumSearchDataAccess
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[AttributeID:]", OleDbType.Integer, attributeData.Id));
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[ArticleNodeId:]", OleDbType.Integer, articleNodeId));
             string sql = "SELECT * FROM LS_AttributeValues WHERE AttributeID = [AttributeID:] AND ArticleNodeId = [ArticleNodeId:];";
-            bool insertMode = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
+            bool rowExists = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
 
             double doubleValue = attributeData.Value;
             string saveSql;
-            if (insertMode)
+            if (rowExists)
             {
                 // Only the Empty state removes a numeric row. A value of 0 with any other state is
                 // stored as 0, unlike text, where an empty value alone removes the row.
@@ -937,7 +937,7 @@ namespace Structure.LumSearchDataAccess
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> oleDatabaseCommandParameters = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[AttributeID:]", OleDbType.Integer, attributeData.Id));
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[ArticleNodeId:]", OleDbType.Integer, articleNodeId));
-            bool insertMode = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
+            bool rowExists = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
 
             // Make sure we are storing values with a conserving dot as decuimal.
             string saveMinValue = Convert.ToString(range.Min, CultureInfo.InvariantCulture.NumberFormat);
@@ -947,7 +947,7 @@ namespace Structure.LumSearchDataAccess
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> saveParameters;
             // An existing row is deleted on Empty and updated otherwise; with no row, Empty ends
             // without a write.
-            if (insertMode)
+            if (rowExists)
             {
                 if (attributeData.DataState == DataState.Empty)
                 {
@@ -1509,11 +1509,11 @@ namespace Structure.LumSearchDataAccess
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[AttributeID:]", OleDbType.Integer, attributeData.Id));
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[TemplateId:]", OleDbType.Integer, templateId));
             string sql = "SELECT * FROM LS_AttributeTemplateValues WHERE AttributeID = [AttributeID:] AND TemplateId = [TemplateId:];";
-            bool insertMode = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
+            bool rowExists = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
 
             double doubleValue = attributeData.Value;
             string saveSql;
-            if (insertMode)
+            if (rowExists)
             {
                 // As for article values, only the Empty state removes a template number. Zero is
                 // kept as a value.
@@ -1573,7 +1573,7 @@ namespace Structure.LumSearchDataAccess
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> oleDatabaseCommandParameters = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[AttributeID:]", OleDbType.Integer, attributeData.Id));
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[TemplateId:]", OleDbType.Integer, templateId));
-            bool insertMode = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
+            bool rowExists = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
 
             // Make sure we are storing values with a conserving dot as decuimal.
             string saveMinValue = Convert.ToString(range.Min, CultureInfo.InvariantCulture.NumberFormat);
@@ -1581,7 +1581,7 @@ namespace Structure.LumSearchDataAccess
 
             string saveSql;
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> saveParameters;
-            if (insertMode)
+            if (rowExists)
             {
                 if (attributeData.DataState == DataState.Empty)
                 {
@@ -1665,14 +1665,14 @@ namespace Structure.LumSearchDataAccess
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> oleDatabaseCommandParameters = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[AttributeID:]", OleDbType.Integer, attributeData.Id));
             oleDatabaseCommandParameters.Add(new OleDatabaseCommandParameter("[TemplateId:]", OleDbType.Integer, templateId));
-            bool insertMode = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
+            bool rowExists = _dba.ExecuteDBQuery(sql, oleDatabaseCommandParameters, true).Rows.Count > 0;
 
             string saveSql = string.Empty;
             OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> saveParameters;
             int switchValue = Convert.ToInt32(attributeData.IsTagged);
 
             // Check for insert or update
-            if (insertMode)
+            if (rowExists)
             {
                 // As for article data, an untagged flag is represented by the template having no
                 // row.
