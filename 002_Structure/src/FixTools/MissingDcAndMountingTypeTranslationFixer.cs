@@ -40,10 +40,10 @@ namespace Structure.FixTools
             try
             {
                 // sync all DC types between production and template db
-                SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)19);
+                SyncDesignCriteria(productiveDba, templateDba, NodeSubTypes.beanAdjustable);
                 SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)20);
                 SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)21);
-                SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)22);
+                SyncDesignCriteria(productiveDba, templateDba, NodeSubTypes.LampType);
                 SyncDesignCriteria(productiveDba, templateDba, NodeSubTypes.DCShape);
                 SyncDesignCriteria(productiveDba, templateDba, (NodeSubTypes)24);
                 SyncDesignCriteria(productiveDba, templateDba, NodeSubTypes.DCIP);
