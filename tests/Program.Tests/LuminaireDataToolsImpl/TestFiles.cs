@@ -9,7 +9,7 @@ namespace Program.Tests.LuminaireDataToolsImpl
     internal static class TestFiles
     {
         public static string Path(string name) =>
-            System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "012_LuminaireDataToolsImpl", "Data", name);
+            System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LuminaireDataToolsImpl", "Data", name);
 
         public static byte[] Bytes(string name) => File.ReadAllBytes(Path(name));
 
