@@ -1448,25 +1448,19 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
                 // Each pass of this loop reads the record at offset i from pValues and replaces
                 // nothing it added earlier. The list was cleared above, so records accumulate on
                 // top of an empty list.
-                var data = new[] { Unsafe.Add(ref pValues, i) }
-                    .Select(x =>
-                        (ILampSelectionData) new UnifiedLuminaireDataTools.Impl.LightEmittingObj.LampSelectionData
-                        {
-                            ParamsVersion = x.ParamsVersion,
-                            DesignationType = ((int) x.DesignationType),
-                            Manufacturer = x.Manufacturer,
-                            Power = x.Power,
-                            Socket = x.SocketType,
-                            Voltage = x.Voltage,
-                            LampType = x.LampType,
-                            ControlGear = x.BallastType
-                        });
-
-                foreach (var uldObj in data)
-                {
-                    UldLightEmittingObject.LampSelectionDatas.Add(uldObj);
-                } 
-
+                var x = Unsafe.Add(ref pValues, i);
+                UldLightEmittingObject.LampSelectionDatas.Add(
+                    new UnifiedLuminaireDataTools.Impl.LightEmittingObj.LampSelectionData
+                    {
+                        ParamsVersion = x.ParamsVersion,
+                        DesignationType = ((int) x.DesignationType),
+                        Manufacturer = x.Manufacturer,
+                        Power = x.Power,
+                        Socket = x.SocketType,
+                        Voltage = x.Voltage,
+                        LampType = x.LampType,
+                        ControlGear = x.BallastType
+                    });
             }
         }
 
