@@ -1897,7 +1897,7 @@ namespace Landeno.Ralneren.UnifiedLuminaireData
             {
                 if (_dataItemParent is not null)
                 {
-                    return _dataItemParent.NestingIdentifier + index.ToString();
+                    return _dataItemParent.NestingIdentifier + _dataItemParent.UldDataItem.DataItems.IndexOf(UldDataItem).ToString();
                 }
 
                 // For a top-level item the identifier is just the decimal index, for example "3".

@@ -73,15 +73,13 @@ namespace Structure
                 // the limit, one item is evicted below before adding.
                 if (Limit > 0 && m_Contents.Count > Limit)
                     return false;
-            }
 
-            // Runs outside the lock because Remove takes the lock itself. With Limit 3 and 3
-            // items, 3 + 1 > 3, so one item goes and the count returns to 3.
-            if (Limit > 0 && m_Contents.Count + 1 > Limit)
-                RemoveLeastUsedItem();
+                // Runs under the same lock as the check and the insert; Remove takes the lock
+                // again, which the same thread may. With Limit 3 and 3 items, 3 + 1 > 3, so one
+                // item goes and the count returns to 3.
+                if (Limit > 0 && m_Contents.Count + 1 > Limit)
+                    RemoveLeastUsedItem();
 
-            lock (_lockObject)
-            {
                 m_Contents.Add(key, item);
                 if (m_DeletionOrder.Contains(key))
                     m_DeletionOrder.Remove(key);

@@ -84,8 +84,7 @@ namespace Structure.Repositories
                     // GetNextFreeId looks only at HierarchyNode, so it can return the hierarchy's
                     // own node ID. An item with that ID would collide with the top-level rows,
                     // whose PreviousNodeID is the hierarchy ID: loading would read them as that
-                    // item's children, and the fallback in DeleteHierarchy would treat the ID as
-                    // an item row. The bump avoids that.
+                    // item's children. The bump avoids that.
                     while (nextId == hierarchy.ID || GetHierarchyChildIds(nextId, transaction) != null)
                     {
                         nextId += 1;
@@ -257,9 +256,11 @@ namespace Structure.Repositories
             }
             else //When the hierarchy is containing some invalid data, a simpler function is used
             {
-                HierarchyItem item = new HierarchyItem();
-                item.ItemID = hierarchyNodeID;
-                DeleteHierarchyItems(item, transaction);
+                // Its own rows are the level 0 rows that point at it, also where their links are
+                // gone. A row whose NodeID equals the hierarchy's node ID is another hierarchy's item.
+                OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> parameters = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
+                parameters.Add(new OleDatabaseCommandParameter("ID", System.Data.OleDb.OleDbType.Integer, hierarchyNodeID));
+                ExecuteDBNonQuery(@"DELETE FROM HierarchyNode WHERE PreviousNodeID = [ID:] AND HierarchyLevel = 0", parameters, transaction);
             }
             
             // Runs only after the item rows are gone. Link, information and node rows are removed

@@ -51,9 +51,9 @@ namespace Structure.Repositories
                     int id = SaveMounting(mountOpt.Mountings[i], transaction);
                     structRep.CreateLinkIfNotExists(nodeID, StructureEnums.TableNames.Node, id, StructureEnums.TableNames.Node, i, transaction);
                 }
+                mountOpt.ID = nodeID;
                 structRep.SaveInformationList(mountOpt, transaction);
                 structRep.SaveLangDepInfoList(mountOpt, transaction);
-                mountOpt.ID = nodeID;
                 return nodeID;
             }
             // Existing child links are dropped and rebuilt from the current list, so removed

@@ -32,6 +32,7 @@ namespace Program.Tests.UnifiedLuminaireData
             Assert.Equal((1.0, 2.0), (c.AbsolutePositionM3D.m_X, c.AbsolutePositionM3D.m_Y));
             Assert.Equal((1, -45.0, 45.0, 15.0, 0.0), (c.YAxisRotateParams.bIsRotatable, c.YAxisRotateParams.dMin, c.YAxisRotateParams.dMax, c.YAxisRotateParams.dStep, c.YAxisRotateParams.dDefaultAngle));
             Assert.Equal(tagJointRotationOrder.RotationOrderZYX, c.RotationOrder);
+            Assert.Equal("00", c.NestingIdentifier);
             Assert.Equal("normal", p.get_LightEmittingObj(0).Name);
             Assert.Equal("emergency", p.get_EmergencyLightEmittingObj(0).Name);
             var model = Path.GetTempFileName();
